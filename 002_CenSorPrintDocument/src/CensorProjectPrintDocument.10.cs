@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using CenSor.Common;
 using System.IO;
 using System.Windows.Forms;
 using System.Data;
@@ -14,7 +13,7 @@ namespace CenSorPrintDocument
     /// Fills the two Harbin review forms (administrative and technical) from one DataSet and saves
     /// each as a .doc file.
     /// </summary>
-    public class CensorProjectPrintDocument
+    public partial class CensorProjectPrintDocument
     {
         /// <summary>
         /// 打印房屋建筑图纸审查意见书-深圳文本-黑龙江哈尔滨

@@ -1,9 +1,6 @@
 using System.Windows.Forms;
 using System.Data;
 using System.Data.OleDb;
-using CanPrintWord;
-using StoneQuery;
-using WordPrintDocument;
 
 namespace CenSorPrintDocument
 {

@@ -1,7 +1,5 @@
 using System.Data;
 using System.Windows.Forms;
-using Lib.LabelPrint;
-using SmokingOutLib;
 
 
 namespace CenSorPrintDocument

@@ -8,7 +8,7 @@ namespace CenSorPrintDocument
     /**
      * 用来处理"受理通知单"的打印
      * **/
-    public class CensorProjectPrintDocument
+    public partial class CensorProjectPrintDocument
     {
        #region 档案审图
 

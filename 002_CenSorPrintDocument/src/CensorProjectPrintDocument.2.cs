@@ -7,7 +7,7 @@ namespace CenSorPrintDocument
     /// Fills two print templates from a project DataSet. Each placeholder key is added to
     /// ReplaceTable once, and the tables and columns named here must exist in the DataSet.
     /// </summary>
-    public class CensorProjectPrintDocument
+    public partial class CensorProjectPrintDocument
     {
         #region 打印房屋建筑工程设计审查表
         /// <summary>

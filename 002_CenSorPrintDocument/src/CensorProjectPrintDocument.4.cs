@@ -7,7 +7,7 @@ using System.Diagnostics;
 
 namespace CenSorPrintDocument
 {
-	public class CensorProjectPrintDocument
+	public partial class CensorProjectPrintDocument
 	{
 		/// <summary>
 		/// Fills the review-document template with the common tags, then one page per row of

@@ -9,7 +9,7 @@ namespace CenSorPrintDocument
     /// company they concern: 001 is the builder, 002 the surveyor and 003 the designer. Each group
     /// fills its own template section, and a section with no findings is hidden.
     /// </summary>
-    public class CensorProjectPrintDocument
+    public partial class CensorProjectPrintDocument
     {
         /// <summary>
         /// 生成不良行为记录

@@ -7,7 +7,7 @@ namespace CenSorPrintDocument
     /// Fills Word templates from a review DataSet. Placeholders look like %Name%, and each is
     /// mapped to a string through ReplaceTable before PrintDoc writes the output.
     /// </summary>
-    public class CensorProjectPrintDocument
+    public partial class CensorProjectPrintDocument
     {
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace CenSorPrintDocument
     /// Fills %NAME% placeholders of a NewTemplatePrint from a DataSet and prints the result. Ticked
     /// boxes print as "√" and unticked ones as "□".
     /// </summary>
-    public class CensorProjectPrintDocument
+    public partial class CensorProjectPrintDocument
     {
         /// <summary>
         /// Prints the technical review report from tbCensorPrjInfo, tbCensorInfo, tbspeccensorinfo

@@ -9,7 +9,7 @@ namespace CenSorPrintDocument
     /// Fills the administrative-review templates from a DataSet, with one method for each kind of
     /// form.
     /// </summary>
-    public class CensorProjectPrintDocument
+    public partial class CensorProjectPrintDocument
     {
         /// <summary>
         /// Builds the survey-review form: it fills the project header, one box pair for each of
