@@ -390,7 +390,7 @@ namespace Update
 
             try
             {
-                string strRoot = Path.GetFullPath(Application.StartupPath).TrimEnd('\\', '/') + @"\";
+                string strRoot = Path.GetFullPath(Application.StartupPath).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
                 string strTarget = strPath == ""
                     ? Application.StartupPath + @"\" + strFileName
                     : Application.StartupPath + @"\" + strPath + @"\" + strFileName;

@@ -2,9 +2,6 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Collections.Generic;
-using ELLALIX.Web.WebReferenceSurrogate;
-using ELLALIX.Data;
-using ELLALIX.ExceptionHandle;
 
 
 namespace ELLALIX.OperationLogic

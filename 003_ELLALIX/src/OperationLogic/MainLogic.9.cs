@@ -5,10 +5,7 @@ using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Windows.Forms;
 using ELLALIX;
-using ELLALIX.ExceptionManagement;
-using ELLALIX.Web;
 using System.Net.Mail;
-using ELLALIX.MIS;
 
 namespace ELLALIX.OperationLogic
 {
