@@ -512,6 +512,8 @@ namespace ELLALIX.PolicyFlies
             // toolStripTextBox1
             // 
             toolStripTextBox1.Alignment = ToolStripItemAlignment.Right;
+            // Mono 按文字宽度排放 ToolStripTextBox，空框宽为 0；最小宽度保住 200
+            toolStripTextBox1.TextBox.MinimumSize = new Size(200, 0);
             toolStripTextBox1.Name = "toolStripTextBox1";
             toolStripTextBox1.Size = new Size(200, 25);
             toolStripTextBox1.KeyPress += new KeyPressEventHandler(toolStripTextBox1_KeyPress);
