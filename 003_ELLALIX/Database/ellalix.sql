@@ -54,9 +54,9 @@ CREATE TABLE tbPrjDocTypeDic(PrjDocTypeNum varchar(3), PrjDocTypeName varchar(10
 CREATE TABLE tbPrjDocSubTypeDic(PrjDocSubTypeNum varchar(6), PrjDocSubTypeName varchar(100), PrjDocTypeNum varchar(3), ProvinceNum int);
 CREATE TABLE tbPrjDocDic(DocNum int PRIMARY KEY, PrjDocTypeNum varchar(3), PrjDocSubTypeName varchar(100), DocName varchar(200), CensorTypeNum varchar(3), ProvinceNum int);
 
--- 单位、审查机构（FullCorpCode 放最后：下载更新时参数按列序绑定，where 参数在最后）
-CREATE TABLE tbCorpBasicInfo(CorpName varchar(100), TITLELEVEL varchar(3), CertTypeNum varchar(3), CertCode varchar(50), LinkMan varchar(20), LinkPhone varchar(50), ProvinceNum int, CityNum int, FullCorpCode varchar(50) PRIMARY KEY);
-CREATE TABLE tbCensorDepartInfo(DepartName varchar(100), CensorShipTitleLevelNum varchar(3), CensorCertCode varchar(50), LinkMan varchar(20), LinkPhone varchar(50), ProvinceNum int, CityNum int, FullCorpCode varchar(50) PRIMARY KEY);
+-- 单位、审查机构
+CREATE TABLE tbCorpBasicInfo(FullCorpCode varchar(50) PRIMARY KEY, CorpName varchar(100), TITLELEVEL varchar(3), CertTypeNum varchar(3), CertCode varchar(50), LinkMan varchar(20), LinkPhone varchar(50), ProvinceNum int, CityNum int);
+CREATE TABLE tbCensorDepartInfo(FullCorpCode varchar(50) PRIMARY KEY, DepartName varchar(100), CensorShipTitleLevelNum varchar(3), CensorCertCode varchar(50), LinkMan varchar(20), LinkPhone varchar(50), ProvinceNum int, CityNum int);
 CREATE TABLE tbCensorShipDepart(DepartNum int PRIMARY KEY, DepartName varchar(100), PreDepartNum int, SortNum int);
 
 -- 报审项目

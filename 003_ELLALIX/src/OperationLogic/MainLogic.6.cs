@@ -517,7 +517,67 @@ namespace ELLALIX.OperationLogic
         public bool UploadBuildCorpBasicInfo(string strProvinceNum, out string strErrMsg)
         {
             strErrMsg = "";
-            return true;
+            if (m_UserInfo.SerialNumber == "")
+            {
+                strErrMsg = "您还未进行软件注册！不能进行单位基本信息的上报操作！";
+                return false;
+            }
+
+            DataSet ds = null;
+            OleDbDataAdapter cmd = null;
+            bool bOK = InitConnection(out strErrMsg);
+            if (!bOK) return false;
+
+            try
+            {//读取本地数据库中的单位基本信息
+                cmd = new OleDbDataAdapter("select * from tbBuildCorpBasicInfo", conn);
+                ds = new DataSet();
+                cmd.Fill(ds, "tbBuildCorpBasicInfo");
+            }
+            catch (Exception Err)
+            {
+                strErrMsg = Err.Message;
+                return false;
+            }
+            finally
+            {
+                conn.Close();
+                if (cmd != null) cmd.Dispose();
+                cmd = null;
+            }
+
+            if (ds.Tables["tbBuildCorpBasicInfo"].Rows.Count <= 0)
+            {
+                strErrMsg = "单位基本信息为空！不能进行上报。";
+                return false;
+            }
+
+            if (m_serverIP == "")
+            {
+                bOK = GetServerUrl(out strErrMsg);
+                if (!bOK) return false;
+            }
+            ELLALIX.QMIService.ELLALIXService ellalixService = null;
+            GetManageService(out ellalixService);
+            byte[] bData = CompressionDataSet(ds, out strErrMsg);
+            try
+            {
+                bOK = ellalixService.UploadBuildCorpBasicInfo(bData, strProvinceNum, out strErrMsg);
+            }
+            catch (Exception Err)
+            {
+                strErrMsg = "无法连接到远程服务器！" + Err.Message;
+                return false;
+            }
+            finally
+            {
+                ellalixService.Dispose();
+                ellalixService = null;
+                ds.Dispose();
+                ds = null;
+            }
+
+            return bOK;
         }//end UploadBuildCorpBasicInfo
 
         /// <summary>
@@ -530,7 +590,45 @@ namespace ELLALIX.OperationLogic
         public bool DownloadBuildCorpBasicInfo(string strSerialNumber, string strProvinceNum, out string strErrMsg)
         {
             strErrMsg = "";
-            return true;
+            if (strSerialNumber == "")
+            {
+                strErrMsg = "请填写软件注册序列号！";
+                return false;
+            }
+
+            bool bOK = true;
+            if (m_serverIP == "")
+            {
+                bOK = GetServerUrl(out strErrMsg);
+                if (!bOK) return false;
+            }
+            ELLALIX.QMIService.ELLALIXService ellalixService = null;
+            DataSet ds = null;
+            GetManageService(out ellalixService);
+            try
+            {
+                // 序列号不正确时服务器返回null，strErrMsg为服务器给出的原因
+                byte[] bData = ellalixService.DownloadBuildCorpBasicInfoDataSet(strSerialNumber, strProvinceNum, out strErrMsg);
+                if (bData != null)
+                    ds = DecompressDataSet(bData, out strErrMsg);
+            }
+            catch (Exception Err)
+            {
+                strErrMsg = "无法连接到远程服务器！" + Err.Message;
+                return false;
+            }
+            finally
+            {
+                ellalixService.Dispose();
+                ellalixService = null;
+            }
+
+            if (ds == null) return false;
+            //保存单位信息，本软件即为已注册；UpdateBuildCorpBasicInfo不刷新当前用户的上报状态
+            bOK = UpdateBuildCorpBasicInfo(ds, out strErrMsg);
+            if (bOK) m_UserInfo.RecStateNum = ds.Tables["tbBuildCorpBasicInfo"].Rows[0]["RecStateNum"].ToString();
+            ds.Dispose();
+            return bOK;
         }//end DownloadBuildCorpBasicInfo
 
         /// <summary>
@@ -747,6 +845,7 @@ namespace ELLALIX.OperationLogic
             }
 
             if (!bOK) return false;
+            IsUpload = true;
 
             //数据上报成功后，更新数据库本地上报信息
             bOK = SaveProjectUploadStatus(OutDS, strID, out strErrMsg);

@@ -67,19 +67,21 @@ namespace ELLALIX.OperationLogic
                     adapter.SelectCommand.Parameters.Clear();
                     // Existence is checked against the snapshot read before the loop. Rows written
                     // inside this loop are not added to that snapshot.
-                    rowArray = dataTable.Select("FullCorpCode=" + row["FullCorpCode"].ToString());
+                    rowArray = dataTable.Select("FullCorpCode='" + row["FullCorpCode"].ToString() + "'");
                     if ((rowArray != null) && (rowArray.Length > 0))
                     {
                         adapter.SelectCommand.CommandText = updateCommand;
                         foreach (DataColumn column2 in dataTable.Columns)
                         {
-                            if (ds.Tables["tbCorpBasicInfo"].Columns.Contains(column2.ColumnName))
+                            if (ds.Tables["tbCorpBasicInfo"].Columns.Contains(column2.ColumnName) && string.Compare(column2.ColumnName, "FullCorpCode", true) != 0)
                             {
                                 // Parameters are added in local table column order, the same order
-                                // that was used to build the column lists.
+                                // that was used to build the SET list; FULLCORPCODE goes last, for
+                                // the WHERE clause.
                                 adapter.SelectCommand.Parameters.AddWithValue("@" + column2.ColumnName.ToUpper(), row[column2.ColumnName]);
                             }
                         }
+                        adapter.SelectCommand.Parameters.AddWithValue("@FULLCORPCODE", row["FullCorpCode"]);
                         adapter.SelectCommand.ExecuteNonQuery();
                     }
                     else
@@ -249,17 +251,18 @@ namespace ELLALIX.OperationLogic
                 foreach (DataRow row in ds.Tables["tbCensorDepartInfo"].Rows)
                 {
                     adapter.SelectCommand.Parameters.Clear();
-                    rowArray = dataTable.Select("FullCorpCode=" + row["FullCorpCode"].ToString());
+                    rowArray = dataTable.Select("FullCorpCode='" + row["FullCorpCode"].ToString() + "'");
                     if ((rowArray != null) && (rowArray.Length > 0))
                     {
                         adapter.SelectCommand.CommandText = updateCommand;
                         foreach (DataColumn column2 in dataTable.Columns)
                         {
-                            if (ds.Tables["tbCensorDepartInfo"].Columns.Contains(column2.ColumnName))
+                            if (ds.Tables["tbCensorDepartInfo"].Columns.Contains(column2.ColumnName) && string.Compare(column2.ColumnName, "FullCorpCode", true) != 0)
                             {
                                 adapter.SelectCommand.Parameters.AddWithValue("@" + column2.ColumnName.ToUpper(), row[column2.ColumnName]);
                             }
                         }
+                        adapter.SelectCommand.Parameters.AddWithValue("@FULLCORPCODE", row["FullCorpCode"]);
                         adapter.SelectCommand.ExecuteNonQuery();
                     }
                     else

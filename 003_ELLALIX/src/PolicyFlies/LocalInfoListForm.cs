@@ -65,6 +65,7 @@ namespace ELLALIX.PolicyFlies
         private ComboBox comboBox1;
         private DataTable discdt = null;
         private ToolStripButton toolStripButton4;
+        private ToolStripButton toolStripButton1;
         private IContainer components = null;
 
         public LocalInfoListForm()
@@ -398,6 +399,7 @@ namespace ELLALIX.PolicyFlies
             toolStripTextBox1 = new ToolStripTextBox();
             toolStripLabel1 = new ToolStripLabel();
             toolStripButton4 = new ToolStripButton();
+            toolStripButton1 = new ToolStripButton();
             toolStripButton3 = new ToolStripButton();
             groupBox1 = new GroupBox();
             comboBox1 = new ComboBox();
@@ -482,6 +484,7 @@ namespace ELLALIX.PolicyFlies
                 toolStripTextBox1,
                 toolStripLabel1,
                 toolStripButton4,
+                toolStripButton1,
                 toolStripButton3});
             toolStrip1.Location = new Point(0, 27);
             toolStrip1.Name = "toolStrip1";
@@ -533,6 +536,15 @@ namespace ELLALIX.PolicyFlies
             toolStripButton4.Size = new Size(52, 22);
             toolStripButton4.Text = "查看";
             toolStripButton4.Click += new EventHandler(toolStripButton4_Click);
+            // 
+            // toolStripButton1
+            // 
+            toolStripButton1.Image = Properties.Resources.Download;
+            toolStripButton1.ImageTransparentColor = Color.Magenta;
+            toolStripButton1.Name = "toolStripButton1";
+            toolStripButton1.Size = new Size(76, 22);
+            toolStripButton1.Text = "导出附件";
+            toolStripButton1.Click += new EventHandler(toolStripButton1_Click);
             // 
             // toolStripButton3
             // 

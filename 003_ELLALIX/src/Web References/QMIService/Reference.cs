@@ -102,6 +102,25 @@ namespace ELLALIX.QMIService
         }
 
         [SoapHeaderAttribute("AuthenticationHeaderValue")]
+        [SoapDocumentMethodAttribute("http://tempuri.org/UploadBuildCorpBasicInfo", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public bool UploadBuildCorpBasicInfo([XmlElementAttribute(DataType = "base64Binary")] byte[] data, string strProvinceNum, out string strErrMsg)
+        {
+            object[] results = this.Invoke("UploadBuildCorpBasicInfo", new object[] { data, strProvinceNum });
+            strErrMsg = ((string)(results[1]));
+            return ((bool)(results[0]));
+        }
+
+        [SoapHeaderAttribute("AuthenticationHeaderValue")]
+        [SoapDocumentMethodAttribute("http://tempuri.org/DownloadBuildCorpBasicInfoDataSet", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [return: XmlElementAttribute(DataType = "base64Binary")]
+        public byte[] DownloadBuildCorpBasicInfoDataSet(string strSerialNumber, string strProvinceNum, out string strErrMsg)
+        {
+            object[] results = this.Invoke("DownloadBuildCorpBasicInfoDataSet", new object[] { strSerialNumber, strProvinceNum });
+            strErrMsg = ((string)(results[1]));
+            return ((byte[])(results[0]));
+        }
+
+        [SoapHeaderAttribute("AuthenticationHeaderValue")]
         [SoapDocumentMethodAttribute("http://tempuri.org/GetPrjDocDataSet", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         [return: XmlElementAttribute(DataType = "base64Binary")]
         public byte[] GetPrjDocDataSet(out string strErrMsg)
