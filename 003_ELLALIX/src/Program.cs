@@ -19,7 +19,7 @@ namespace ELLALIX
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            MainLogic _mainLogic = MainLogic.CreateInstance();
+            MainLogic logic = MainLogic.CreateInstance();
             // ELLALIX.xml 中的 ServerIP 为空时保留 MainLogic 的默认地址
             string strFile = Application.StartupPath + @"\ELLALIX.xml";
             if (File.Exists(strFile))
@@ -28,9 +28,9 @@ namespace ELLALIX
                 doc.Load(strFile);
                 XmlElement setup = doc.SelectSingleNode("root/Setup") as XmlElement;
                 if (setup != null && setup.GetAttribute("ServerIP") != "")
-                    _mainLogic.ServerIP = setup.GetAttribute("ServerIP");
+                    logic.ServerIP = setup.GetAttribute("ServerIP");
             }
-            _mainLogic.NoRegSigPicIP = Properties.Settings.Default.NoRegSigPicIP;
+            logic.NoRegSigPicIP = Properties.Settings.Default.NoRegSigPicIP;
             using (LoginForm login = new LoginForm())
             {
                 if (login.ShowDialog() != DialogResult.OK)
