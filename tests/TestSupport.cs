@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 
 namespace Program.Tests
@@ -48,6 +50,59 @@ namespace Program.Tests
         public void Dispose()
         {
             m_Timer.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// 运行一个打印方法：在它的另存为对话框中把建议的文件名存到新的临时目录，关闭随后的消息框并记下其文字
+    /// </summary>
+    public sealed class Printed
+    {
+        public string FileName;    //写出的文件名（没有写出时为 null）
+        public string Text;        //写出的内容（按本机默认编码读出）
+        public string Messages = "";
+
+        public static Printed Run(Action print)
+        {
+            Printed p = new Printed();
+            string strDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(strDir);
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 200;
+                timer.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms)
+                    {
+                        if (!f.Modal)
+                            continue;
+                        FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        if (fi != null)
+                        {
+                            p.Messages += fi.GetValue(f) + "\n";
+                            f.Close();
+                        }
+                        else
+                        {
+                            foreach (Control c in f.Controls)
+                                if (c.GetType() == typeof(ComboBox) && c.Text != "")
+                                    c.Text = Path.Combine(strDir, c.Text);
+                            ((Button)f.AcceptButton).PerformClick();
+                        }
+                        return;
+                    }
+                };
+                timer.Start();
+                print();
+            }
+            string[] files = Directory.GetFiles(strDir);
+            if (files.Length > 0)
+            {
+                p.FileName = Path.GetFileName(files[0]);
+                p.Text = File.ReadAllText(files[0], Encoding.Default);
+            }
+            Directory.Delete(strDir, true);
+            return p;
         }
     }
 }

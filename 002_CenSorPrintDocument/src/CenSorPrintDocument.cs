@@ -293,7 +293,7 @@ namespace CenSorPrintDocument
             for (int i = 0; i < dt.Rows.Count; i++)//循环读取记录
             {
                 if (_IsFimited && 
-                    nMaxRowCount >0 &&i == nMaxRowCount - 1)   //限长的扩频报表
+                    nMaxRowCount >0 &&i == nMaxRowCount)   //限长的扩频报表
                 {
                     break;
                 }

@@ -31,9 +31,9 @@ namespace CenSorPrintDocument
             if (ds.Tables["tbCensorPrjInfo"].Rows[0]["ALLAREA"] != System.DBNull.Value)
             {
                 // Overwrites the stored value, so 1.5 becomes 15000, and a second call multiplies
-                // it again. float.Parse follows the current culture. A DBNull value is left
+                // it again. double.Parse follows the current culture. A DBNull value is left
                 // untouched.
-                ds.Tables["tbCensorPrjInfo"].Rows[0]["ALLAREA"] = float.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["ALLAREA"].ToString()) * 10000f;
+                ds.Tables["tbCensorPrjInfo"].Rows[0]["ALLAREA"] = double.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["ALLAREA"].ToString()) * 10000;
             }
 
             #region 修改表字段名
