@@ -1,8 +1,10 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using Xunit;
 
 namespace Program.Tests
 {
@@ -103,6 +105,29 @@ namespace Program.Tests
             }
             Directory.Delete(strDir, true);
             return p;
+        }
+
+        /// <summary>写出的文件名是 strFileName，内容中没有留下 %…% 标记，并含有给出的各个值</summary>
+        public Printed Check(string strFileName, params string[] strValues)
+        {
+            Assert.True(FileName != null, Messages);
+            Assert.Equal(strFileName, FileName);
+            Assert.DoesNotContain("%", Text);
+            foreach (string strValue in strValues)
+                Assert.Contains(strValue, Text);
+            return this;
+        }
+
+        /// <summary>在数据集中加一张表：列名用逗号隔开，列的类型取第一行的值的类型（没有值时为 string），每行的值按列的次序给出</summary>
+        public static DataTable Table(DataSet ds, string strName, string strColumns, params object[][] rows)
+        {
+            DataTable dt = ds.Tables.Add(strName);
+            string[] columns = strColumns.Split(',');
+            for (int i = 0; i < columns.Length; i++)
+                dt.Columns.Add(columns[i], rows.Length > 0 && rows[0][i] != null ? rows[0][i].GetType() : typeof(string));
+            foreach (object[] row in rows)
+                dt.Rows.Add(row);
+            return dt;
         }
     }
 }
