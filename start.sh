@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# 启动已生成的程序（先运行 bash .ci/run 生成 out/）：bash start.sh ELLALIX | bash start.sh Update [主程序进程ID]
+# 启动已生成的程序（先运行 bash .ci/run 生成 out/）：bash start.sh ELLALIX | bash start.sh Update [主程序进程ID] | bash start.sh PrintExample
 # 服务器替身没有运行时先在后台启动它（127.0.0.1:1269，输出在 out/server/server.log）
 set -e
 cd "$(dirname "$0")/out"
