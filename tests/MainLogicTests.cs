@@ -59,7 +59,7 @@ namespace Program.Tests
             return string.Join(",", list);
         }
 
-        private static DataRow Add(DataTable dt, params object[] nameValues)
+        internal static DataRow Add(DataTable dt, params object[] nameValues)
         {
             DataRow dr = dt.NewRow();
             for (int i = 0; i < nameValues.Length; i += 2)

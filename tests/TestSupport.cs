@@ -118,6 +118,14 @@ namespace Program.Tests
             return this;
         }
 
+        /// <summary>方法拒绝打印：给出提示，不写文件</summary>
+        public static void Refused(Action print, string strMessage)
+        {
+            Printed p = Run(print);
+            Assert.Null(p.FileName);
+            Assert.Contains(strMessage, p.Messages);
+        }
+
         /// <summary>在数据集中加一张表：列名用逗号隔开，列的类型取第一行的值的类型（没有值时为 string），每行的值按列的次序给出</summary>
         public static DataTable Table(DataSet ds, string strName, string strColumns, params object[][] rows)
         {
