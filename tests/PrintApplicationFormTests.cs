@@ -51,11 +51,6 @@ namespace Program.Tests
             return ds;
         }
 
-        private static int Count(string strText, string strPart)
-        {
-            return strText.Split(new string[] { strPart }, StringSplitOptions.None).Length - 1;
-        }
-
         [Fact]
         public void ApplicationFormsFillProjectLoopsTickBoxesAndOverflowTablesPastTheirLimit()
         {
@@ -66,32 +61,32 @@ namespace Program.Tests
                 .Check("松北大楼_项目报审表_工程勘察（" + Today + "）.doc", "PRJECONTYPENUM_2</td><td>√", "PRJECONTYPENUM_1</td><td>□", "PRJFUNCTIONNUM_3</td><td>√",
                     "ISLIMITED_1</td><td>√", "STRUCTURETYPENAME</td><td>框架结构，剪力墙结构", "PRJDOCTYPENUM_101</td><td>√", "SumDocCount_101</td><td>5", "PRJDOCTYPENUM_102</td><td>□",
                     "<td>2</td><td>图纸</td><td>勘察合同</td><td>3</td>", "<td>张工4</td>");
-            Assert.Equal("1|1|1", Count(p.Text, "<td>1号楼</td>") + "|" + Count(p.Text, "<td>4号楼</td>") + "|" + Count(p.Text, "<td>张工1</td>"));
+            Assert.Equal("1|1|1", Printed.Count(p.Text, "<td>1号楼</td>") + "|" + Printed.Count(p.Text, "<td>4号楼</td>") + "|" + Printed.Count(p.Text, "<td>张工1</td>"));
             // 5 个时第一张表印前 4 个，续表显示全部 5 个
             strPrj = NewProject("001", 5, 5, "101");
             p = Printed.Run(() => Doc.Print_Econ(Data(strPrj, Doc.PreparePrint_Econ()), "松北大楼", "Print_Econ.htm")).Check("松北大楼_项目报审表_工程勘察（" + Today + "）.doc");
-            Assert.Equal("2|1|2|1", Count(p.Text, "<td>4号楼</td>") + "|" + Count(p.Text, "<td>5号楼</td>") + "|" + Count(p.Text, "<td>张工4</td>") + "|" + Count(p.Text, "<td>张工5</td>"));
+            Assert.Equal("2|1|2|1", Printed.Count(p.Text, "<td>4号楼</td>") + "|" + Printed.Count(p.Text, "<td>5号楼</td>") + "|" + Printed.Count(p.Text, "<td>张工4</td>") + "|" + Printed.Count(p.Text, "<td>张工5</td>"));
 
             // 市政工程设计：限 3 行，4 个子项显示续表，3 个人员不显示
             strPrj = NewProject("002", 4, 3, "301");
             p = Printed.Run(() => Doc.Print_Design(Data(strPrj, Doc.PreparePrint_Design()), "松北大楼", "Print_Design.htm"))
                 .Check("松北大楼_项目报审表_市政工程设计（" + Today + "）.doc", "PRJTRADETYPENUM_5</td><td>√", "CHECKRESULTNUM</td><td>通过", "SumDocCount_301</td><td>5",
                     "PRJDOCTYPENUM_304</td><td></td>", "<td>4</td><td>4号楼</td>", "<td>一类</td><td>&nbsp;</td><td>二级</td>", "<td>3</td><td>张工3</td>");
-            Assert.Equal("2|1", Count(p.Text, "<td>3号楼</td>") + "|" + Count(p.Text, "<td>张工3</td>"));
+            Assert.Equal("2|1", Printed.Count(p.Text, "<td>3号楼</td>") + "|" + Printed.Count(p.Text, "<td>张工3</td>"));
 
             // 房屋建筑工程设计：子项不限，5 个人员显示续表
             strPrj = NewProject("003", 2, 5, "201");
             p = Printed.Run(() => Doc.Print_HouseDesign(Data(strPrj, Doc.PreparePrint_HouseDesign()), "松北大楼", "Print_HouseDesign.htm"))
                 .Check("松北大楼_项目报审表_房屋建筑工程设计（" + Today + "）.doc", "ALLAREA</td><td>2.3456789</td>", "HASLEESTEP_1</td><td>√", "ISDIVIDEDHEATING_0</td><td>√",
                     "PRJFUNCTIONNUM_9</td><td>□", "SumDocCount_201</td><td>5", "<td>2</td><td>2号楼</td>", "<td>5</td><td>张工5</td>", "<td>1</td><td>合同</td><td>施工图设计文件</td>");
-            Assert.Equal(2, Count(p.Text, "<td>张工1</td>"));
+            Assert.Equal(2, Printed.Count(p.Text, "<td>张工1</td>"));
 
             // 哈尔滨的申请表：材料加序号和份数（不足 5 行补空行），字典表逐项打勾，编号按年递增
             strPrj = NewProject("001", 1, 1, "101");
             p = Printed.Run(() => Doc.Print_Econ_haerbin(Data(strPrj, Doc.PreparePrint_Econ_haerbin()), "松北大楼", "Print_Econ_haerbin.htm"))
                 .Check("松北大楼_行政性审查申请表_工程勘察（" + Today + "）.doc", "NUMBER</td><td>000005", "PRJECONTYPE2</td><td>√", "PRJTYPE3</td><td>□", "PRJFUNCTION3</td><td>√",
                     "subprjinfocount</td><td>10", "<td>1号楼</td>", "<td>1、合同</td><td><u>&nbsp;2&nbsp;</u>份&nbsp;&nbsp;哈建2024-7</td>", "<td>2、图纸</td>");
-            Assert.Equal(3, Count(p.Text, "<tr><td>&nbsp;</td><td>&nbsp;</td></tr>"));
+            Assert.Equal(3, Printed.Count(p.Text, "<tr><td>&nbsp;</td><td>&nbsp;</td></tr>"));
             Printed.Run(() => Doc.Print_Design_haerbin(Data(strPrj, Doc.PreparePrint_Design_haerbin()), "松北大楼", "Print_Design_haerbin.htm"))
                 .Check("松北大楼_行政性审查申请表_市政工程设计（" + Today + "）.doc", "NUMBER</td><td>000005", "PRJTRADETYPENUM5</td><td>√", "PRJPROPERTYNUM2</td><td>√",
                     "CHECKRESULTNAME</td><td>通过", "<td>1号楼</td><td>&nbsp;</td><td>住宅</td><td>一类</td>", "tbCensorPrjDocInfoDetailCount</td><td>9");

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Text.RegularExpressions;
 using CenSorPrintDocument;
 using Xunit;
 
@@ -56,11 +55,6 @@ namespace Program.Tests
             return ds;
         }
 
-        private static int Count(string strText, string strValue)
-        {
-            return Regex.Matches(strText, Regex.Escape(strValue)).Count;
-        }
-
         /// <summary>技术性审查意见书（两种）和节能审查意见书：每个专业（审查组）一页，意见表补足空行</summary>
         [Fact]
         public void OpinionsArePagedPerSpecialty()
@@ -72,8 +66,8 @@ namespace Program.Tests
                     "<td>Prjcode</td><td>SB-001</td>", "<td>BYYYY</td><td>2024</td>", "<td>BCRNum_1</td><td>□</td>", "<td>BCRNum_2</td><td>√</td>",
                     "<td>PageIndex</td><td>4</td>", "<td>PageIndex_1</td><td>3</td>", "<td>CensorResultNum_3</td><td>√</td>", "<td>SDD</td><td>06</td>",
                     "<td>1</td><td>结施-3</td><td>梁配筋不足</td><td>GB50010 9.2.1</td><td>强条</td><td>需修改</td>", "<td>2</td><td>结施-5</td><td>板厚不足</td><td>&nbsp;</td>").Text;
-            Assert.Equal(2, Count(t, "<td>SpecName</td>"));
-            Assert.Equal(2, Count(t, "<tr><td>12</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td></tr>"));
+            Assert.Equal(2, Printed.Count(t, "<td>SpecName</td>"));
+            Assert.Equal(2, Printed.Count(t, "<tr><td>12</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td></tr>"));
             Assert.DoesNotContain("<td>13</td>", t);
 
             t = Printed.Run(() => doc.Print_Technology_CensorInfo_haerbin(Opinion(), "松北大楼", "Print_Technology_CensorInfo_haerbin.htm"))
@@ -81,16 +75,16 @@ namespace Program.Tests
                     "<td>CensorName</td><td>施工图查</td>", "<td>year</td><td>2024</td>", "<td>BCRNum_2</td><td>√</td>", "<td>PageIndex</td><td>4</td>",
                     "<td>SpecName</td><td>给排水</td>", "<td>a1</td><td>2</td>", "<td>a2</td><td>1</td>", "<td>a3</td><td>0</td>", "<td>a4</td><td>1</td>",
                     "<td>1</td><td>结施-3</td><td>梁配筋不足</td>").Text;
-            Assert.Equal(2, Count(t, "<td>SpecName</td>"));
-            Assert.Equal(2, Count(t, "<tr><td>11</td><td>&nbsp;</td>"));
+            Assert.Equal(2, Printed.Count(t, "<td>SpecName</td>"));
+            Assert.Equal(2, Printed.Count(t, "<tr><td>11</td><td>&nbsp;</td>"));
             Assert.DoesNotContain("<td>12</td>", t);
 
             t = Printed.Run(() => doc.Print_JieNeng_CenSorIdea_haerbin(JieNeng(), "松北大楼", "Print_JieNeng_CenSorIdea_haerbin.htm"))
                 .Check("松北大楼_节能_审查意见书（" + Today + "）.doc",
                     "<td>JieNeng</td><td>节 能</td>", "<td>BUILDCORPNAME</td><td>松北建设</td>", "<td>CensorDate</td><td>2024-05-06</td>",
                     "<td>UserName</td><td>李四</td>", "<td>PageIndex</td><td>2</td>", "<td>2</td><td>建施-2</td><td>窗墙比超限</td><td>&nbsp;</td>").Text;
-            Assert.Equal(2, Count(t, "<td>PageCount</td><td>2</td>"));
-            Assert.Equal(2, Count(t, "<tr><td>10</td><td>&nbsp;</td>"));
+            Assert.Equal(2, Printed.Count(t, "<td>PageCount</td><td>2</td>"));
+            Assert.Equal(2, Printed.Count(t, "<tr><td>10</td><td>&nbsp;</td>"));
             Assert.DoesNotContain("<td>11</td>", t);
         }
 
@@ -135,7 +129,7 @@ namespace Program.Tests
                     "<td>KCorpName</td><td>龙江勘察</td>", "<td>JCorpName</td><td>松北建设</td>", "<td>SHCorpName</td><td>北方设计</td>", "<td>SHPrjCode</td><td>SB-001</td>",
                     "(1)未按规定报审", "(3)勘察深度不足", "(12)设计违反强条", "设计单位说明", "Page30",
                     "<td>人员1</td>", "<td>人员2</td><td>男</td><td>身份证</td><td>230102</td><td>负责人</td><td>记录2</td>", "<td>人员3</td>").Text;
-            Assert.Equal(24, Count(t, "<tr><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td></tr>"));
+            Assert.Equal(24, Printed.Count(t, "<tr><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td></tr>"));
         }
 
         /// <summary>不良行为记录单：只有设计单位的记录时只显示第三部分且隐去 Page30 区；没有记录或未开始审查时拒绝</summary>

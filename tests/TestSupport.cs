@@ -118,6 +118,12 @@ namespace Program.Tests
             return this;
         }
 
+        /// <summary>strPart 在 strText 中出现的次数</summary>
+        public static int Count(string strText, string strPart)
+        {
+            return strText.Split(new string[] { strPart }, StringSplitOptions.None).Length - 1;
+        }
+
         /// <summary>方法拒绝打印：给出提示，不写文件</summary>
         public static void Refused(Action print, string strMessage)
         {
