@@ -4,7 +4,9 @@
 set -e
 cd "$(dirname "$0")/out"
 mkdir -p "$HOME/.mono/registry/CurrentUser/software/microsoft/windows/currentversion/internet settings"
-export MONO_IOMAP=all
+# 按中文 Windows 的代码页运行（GBK）
+locale -a | grep -qix 'zh_CN.gbk' || localedef -i zh_CN -f GBK zh_CN.GBK
+export MONO_IOMAP=all LANG=zh_CN.GBK LC_ALL=zh_CN.GBK
 if ! (exec 3<>/dev/tcp/127.0.0.1/1269) 2>/dev/null; then
   nohup mono server/bin/ServerHost.exe > server/server.log 2>&1 &
   for i in $(seq 1 50); do grep -q . server/server.log 2>/dev/null && break; sleep 0.2; done

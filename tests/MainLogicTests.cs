@@ -471,13 +471,14 @@ namespace Program.Tests
             using (Form form = new Form())
             {
                 form.Controls.AddRange(new Control[] { text, rich, combo });
-                text.Text = rich.Text = combo.Text = "abcdef";
+                text.Text = rich.Text = combo.Text = "大庆市审图中心站";
                 foreach (Func<bool> check in checks)
                     Assert.Null(Refusal(check));
-                text.MaxLength = rich.MaxLength = combo.MaxLength = 4;
+                // 按中文 Windows 的代码页（GBK）计数：一个汉字 2 个字节
+                text.MaxLength = rich.MaxLength = combo.MaxLength = 14;
                 foreach (Func<bool> check in checks)
-                    Assert.Equal("名称输入过长！只能输入： 4 个字符，其中一个汉字相当于2个字符。", Refusal(check));
-                text.Text = rich.Text = combo.Text = "abcd";
+                    Assert.Equal("名称输入过长！只能输入： 14 个字符，其中一个汉字相当于2个字符。", Refusal(check));
+                text.Text = rich.Text = combo.Text = "大庆市审图中心";
                 foreach (Func<bool> check in checks)
                     Assert.Null(Refusal(check));
             }

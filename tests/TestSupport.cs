@@ -101,7 +101,7 @@ namespace Program.Tests
             if (files.Length > 0)
             {
                 p.FileName = Path.GetFileName(files[0]);
-                p.Text = File.ReadAllText(files[0], Encoding.Default);
+                p.Text = File.ReadAllText(files[0], Encoding.GetEncoding("gb2312"));
             }
             Directory.Delete(strDir, true);
             return p;

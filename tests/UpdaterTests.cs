@@ -12,9 +12,17 @@ namespace Program.Tests
     /// 在线升级程序：在测试输出目录（即安装目录）中打开 Update.MainForm，从服务器替身下载 Update/ELLALIX/ 的更新
     /// </summary>
     [Collection("ELLALIX")]
-    public class UpdaterTests
+    public class UpdaterTests : IDisposable
     {
         private static readonly string Root = Application.StartupPath;
+        private static readonly string Template = Path.Combine(Root, "Templates", "Print_Accept.htm");
+        private readonly byte[] m_Template = File.ReadAllBytes(Template);
+
+        /// <summary>打印测试用的模板恢复原样</summary>
+        public void Dispose()
+        {
+            File.WriteAllBytes(Template, m_Template);
+        }
 
         private static T Field<T>(object obj, string strName)
         {
@@ -39,8 +47,7 @@ namespace Program.Tests
         [Fact]
         public void CheckListsNewerAndMissingEntriesAndSkipsEntryOutsideFolder()
         {
-            Directory.CreateDirectory(Path.Combine(Root, "Templates"));
-            File.WriteAllText(Path.Combine(Root, "Templates", "Print_Accept.htm"), "旧模板");
+            File.WriteAllText(Template, "旧模板");
             File.WriteAllText(Path.Combine(Root, "db20240601.sql.txt"), "");
             File.WriteAllText(Path.Combine(Root, "version.xml"), "<root ID=\"1\">"
                 + "<File Name=\"Print_Accept.htm\" Path=\"Templates\" Ver=\"1.0\"/>"
@@ -59,14 +66,14 @@ namespace Program.Tests
         {
             Database.Reset();
             File.Delete(Path.Combine(Root, "version.xml"));
-            File.Delete(Path.Combine(Root, "Templates", "Print_Accept.htm"));
+            File.Delete(Template);
 
             Update.MainForm form = OpenUpdater();
             Assert.Equal(2, Field<DataTable>(form, "dt").Rows.Count);
             using (Dialogs.AutoClose())
                 Field<Button>(form, "button1").PerformClick();
 
-            Assert.Contains("%PrjName%", File.ReadAllText(Path.Combine(Root, "Templates", "Print_Accept.htm"), System.Text.Encoding.GetEncoding("gb2312")));
+            Assert.Contains("%PrjName%", File.ReadAllText(Template, System.Text.Encoding.GetEncoding("gb2312")));
             Assert.Contains("db20240601.sql.txt", File.ReadAllText(Path.Combine(Root, "version.xml")));
             Assert.False(Directory.Exists(Path.Combine(Root, "DownLoad")));
             string strErrMsg;
