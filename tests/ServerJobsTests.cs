@@ -185,6 +185,28 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ServerRefusesClientThatIsNoAccount()
+        {
+            ELLALIXDownLoadDataState state = State();
+            Assert.True(m_logic.DownLoadReciveMessageDataSet("23", state));
+            Wait(() => state.IsEnd);
+            Assert.False(state.Result);
+            Assert.Contains("您还未进行软件注册！远程服务器拒绝了本次操作！", m_box.Text);
+        }
+
+        [Fact]
+        public void ReportingTheCorpRecordLiftsTheNotReportedGate()
+        {
+            // 替身中大庆的审查机构账号还未上报本单位信息（001）
+            Assert.True(m_logic.DownloadBuildCorpBasicInfo("HLJ2306SC0003", "23", out m_strErrMsg), m_strErrMsg);
+            Assert.False(m_logic.DownloadCorpBasicInfoData("23", out m_strErrMsg));
+            Assert.StartsWith("单位基本信息还未进行上报！", m_strErrMsg);
+            Assert.True(m_logic.UploadBuildCorpBasicInfo("23", out m_strErrMsg), m_strErrMsg);
+            Assert.Equal("002", Local("select RecStateNum from tbBuildCorpBasicInfo").Rows[0][0]);
+            Assert.True(m_logic.DownloadCorpBasicInfoData("23", out m_strErrMsg), m_strErrMsg);
+        }
+
+        [Fact]
         public void ServerAddressComesFromNameServer()
         {
             string strXml = Path.Combine(Application.StartupPath, "ELLALIX.xml");
@@ -310,7 +332,7 @@ namespace Program.Tests
             client.Encoding = Encoding.UTF8;
             string strPage = client.DownloadString(m_logic.ServerIP + "SearchForm.aspx?key=" + Uri.EscapeDataString("第一中学"));
             Assert.Contains("<td>哈尔滨市第一中学教学楼</td><td>HRB-2024-001</td><td>哈尔滨市住房和城乡建设局</td>", strPage);
-            Assert.Contains("<td>已受理</td>", strPage);
+            Assert.Contains("<td>待受理</td>", strPage);
             Assert.Contains("共找到 1 个项目", client.DownloadString(m_logic.ServerIP + "SearchForm.aspx?key=HRB-2024-001"));
             Assert.Contains("共找到 0 个项目", client.DownloadString(m_logic.ServerIP + "SearchForm.aspx?key=HRB-2024-999"));
         }
@@ -321,10 +343,19 @@ namespace Program.Tests
             Register();
             string strPrj = NewProject(23, 2301, "哈尔滨市第一中学教学楼", "HRB-2024-001");
             Upload(strPrj, 1);
-            // 主管部门审查合格
+            // 上报后增加一个标段，再次上报：它的服务器编号不与本项目已有的重复
+            DataTable sub = m_logic.ReadCensorPrjInfo001("001", strPrj, "", out m_strErrMsg).Tables["tbCensorSubPrjInfo"];
+            DataRow drSub = sub.NewRow();
+            drSub["PrjNum"] = strPrj;
+            drSub["SubPrjName"] = "2号楼";
+            sub.Rows.Add(drSub);
+            Assert.True(m_logic.SaveCensorSubPrjInfo(drSub, out m_strErrMsg), m_strErrMsg);
+            Upload(strPrj, 1);
+            // 主管部门受理并审查合格
             DataSet ds = Store("tbCensorPrjInfo");
             ds.Tables["tbCensorPrjInfo"].Rows[0]["CensorStateNum"] = "013";
-            ds.Tables["tbCensorSubPrjInfo"].Rows[0]["SubPrjName"] = "1号教学楼";
+            ds.Tables["tbCensorPrjInfo"].Rows[0]["AcceptOpinion"] = "资料齐全，予以受理。";
+            ds.Tables["tbCensorSubPrjInfo"].Select("SubPrjName='1号楼'")[0]["SubPrjName"] = "1号教学楼";
             Save(ds, "tbCensorPrjInfo");
 
             ELLALIXDownLoadDataState state = State();
@@ -336,9 +367,10 @@ namespace Program.Tests
             Assert.Equal("004", prj["CensorStateNum"]);
             Assert.Equal("资料齐全，予以受理。", prj["AcceptOpinion"]);
             Assert.Equal("黑龙江省住房和城乡建设厅", prj["ManageDepartName"]);
-            DataTable dt = Local("select * from tbCensorSubPrjInfo where PrjNum=" + strPrj);
-            Assert.Equal(1, dt.Rows.Count);
+            DataTable dt = Local("select * from tbCensorSubPrjInfo where PrjNum=" + strPrj + " order by SubPrjNum");
+            Assert.Equal(2, dt.Rows.Count);
             Assert.Equal("1号教学楼", dt.Rows[0]["SubPrjName"]);
+            Assert.Equal("2号楼", dt.Rows[1]["SubPrjName"]);
         }
 
         [Fact]
@@ -359,8 +391,10 @@ namespace Program.Tests
             Assert.Equal(1, Local("select * from tbFirstCensor").Rows[0]["SHZTNum"]);
             DataSet store = Store("tbFirstCensor");
             Assert.Equal("哈尔滨市住房和城乡建设局", store.Tables[0].Rows[0]["FCDepartName"]);
+            Assert.Equal(0, store.Tables[0].Rows[0]["SHZTNum"]);
             // 主管部门审查通过
             store.Tables[0].Rows[0]["SHZTNum"] = 2;
+            store.Tables[0].Rows[0]["SHYJ"] = "同意。";
             store.Tables[0].Rows[0]["FCFileNum"] = "哈建审〔2024〕15号";
             Save(store, "tbFirstCensor");
 
@@ -371,7 +405,7 @@ namespace Program.Tests
             DataRow row = Local("select * from tbFirstCensor").Rows[0];
             Assert.Equal(2, row["SHZTNum"]);
             Assert.Equal("哈建审〔2024〕15号", row["FCFileNum"]);
-            Assert.Equal("已受理，正在审查。", row["SHYJ"]);
+            Assert.Equal("同意。", row["SHYJ"]);
             Assert.Equal("哈尔滨市住房和城乡建设局", row["FCDepartName"]);
         }
 

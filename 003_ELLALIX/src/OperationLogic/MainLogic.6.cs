@@ -563,6 +563,13 @@ namespace ELLALIX.OperationLogic
             try
             {
                 bOK = ellalixService.UploadBuildCorpBasicInfo(bData, strProvinceNum, out strErrMsg);
+                //服务器接收后，本地的单位信息和当前用户也记为已上报
+                if (bOK)
+                {
+                    ds.Tables["tbBuildCorpBasicInfo"].Rows[0]["RecStateNum"] = "002";
+                    bOK = UpdateBuildCorpBasicInfo(ds, out strErrMsg);
+                    if (bOK) m_UserInfo.RecStateNum = "002";
+                }
             }
             catch (Exception Err)
             {

@@ -36,6 +36,16 @@ namespace Services
         }
 
         /// <summary>
+        /// 登录头中的序列号不是本服务器上的单位账号时拒绝：返回 true，strErrMsg 为原因
+        /// </summary>
+        private bool Refused(out string strErrMsg)
+        {
+            lock (Store.Lock)
+                strErrMsg = Account(Store.Load("tbBuildCorpBasicInfo")) == null ? "您还未进行软件注册！远程服务器拒绝了本次操作！" : "";
+            return strErrMsg != "";
+        }
+
+        /// <summary>
         /// 省、市和管理部门级别对应的审查流程（tbWorkFlow）：CityNum、ManageDepartLevel 为 0 表示不限，越具体越优先
         /// </summary>
         private static DataRow Route(object objProvinceNum, object objCityNum, int nLevel)
@@ -48,9 +58,10 @@ namespace Services
         /// <summary>
         /// 一张表中某省的数据，压缩后返回
         /// </summary>
-        private static byte[] ProvinceData(string strTable, string strProvinceNum, out string strErrMsg)
+        private byte[] ProvinceData(string strTable, string strProvinceNum, out string strErrMsg)
         {
-            strErrMsg = "";
+            if (Refused(out strErrMsg))
+                return null;
             DataSet ds = new DataSet();
             lock (Store.Lock)
                 ds.Tables.Add(Store.Pick(Store.Load(strTable).Tables[strTable], "ProvinceNum=" + Store.ToInt(strProvinceNum)));
@@ -118,7 +129,8 @@ namespace Services
             strFullCorpCode = "";
             strDepartName = "";
             data = null;
-            strErrMsg = "";
+            if (Refused(out strErrMsg))
+                return false;
             DataSet ds = new DataSet();
             DataTable dt = ds.Tables.Add("tbCenSorShipBasicInfo");
             dt.Columns.Add("FullCorpCode");
@@ -144,20 +156,25 @@ namespace Services
         }
 
         /// <summary>
-        /// 接收上报的项目：按 SingleKey 认项目，再次上报时沿用服务器编号并替换上次的数据；项目即被受理
+        /// 接收上报的项目：按 SingleKey 认项目，再次上报时沿用服务器编号并替换上次的数据；受理和审查由主管部门在存储中填写
         /// </summary>
         [WebMethod]
         [SoapHeader("AuthenticationHeaderValue")]
         public bool UploadCensorProjectInfo(byte[] data, out DataSet OutDS, out string strErrMsg)
         {
-            strErrMsg = "";
+            OutDS = new DataSet();
+            if (Refused(out strErrMsg))
+                return false;
             DataSet ds = Store.Decompress(data);
             DataRow prj = ds.Tables["tbCensorPrjInfo"].Rows[0];
-            OutDS = new DataSet();
             lock (Store.Lock)
             {
                 DataSet store = Store.Load("tbCensorPrjInfo");
                 int nServerPrjNum = NextNum(store.Tables["tbCensorPrjInfo"], "ServerPrjNum");
+                // 标段、人员和材料的下一个服务器编号，在删去本项目上次的数据之前算出，不与本项目已有的编号重复
+                int[] nNext = new int[PrjTables.Length];
+                for (int i = 1; i < PrjTables.Length; i++)
+                    nNext[i] = NextNum(store.Tables[PrjTables[i]], "Server" + PrjKeys[i]);
                 if (store.Tables["tbCensorPrjInfo"] != null)
                 {
                     DataRow[] old = store.Tables["tbCensorPrjInfo"].Select("SingleKey=" + Store.Quote(prj["SingleKey"].ToString()));
@@ -182,18 +199,14 @@ namespace Services
                 for (int i = 1; i < PrjTables.Length; i++)
                 {
                     string strServerKey = "Server" + PrjKeys[i];
-                    int nNext = NextNum(store.Tables[PrjTables[i]], strServerKey);
                     foreach (DataRow row in ds.Tables[PrjTables[i]].Rows)
                     {
                         if (row[strServerKey] == DBNull.Value)
-                            row[strServerKey] = nNext++;
+                            row[strServerKey] = nNext[i]++;
                     }
                 }
                 prj["RecStateNum"] = "002";
                 prj["ReceiveCrePrjDate"] = DateTime.Now;
-                prj["CensorStateNum"] = "002";
-                prj["AcceptDate"] = DateTime.Now;
-                prj["AcceptOpinion"] = "资料齐全，予以受理。";
                 store.Merge(ds, false, MissingSchemaAction.Add);
                 Store.Save(store, "tbCensorPrjInfo");
             }
@@ -215,7 +228,8 @@ namespace Services
         [SoapHeader("AuthenticationHeaderValue")]
         public byte[] GetPrjDocDataSet(out string strErrMsg)
         {
-            strErrMsg = "";
+            if (Refused(out strErrMsg))
+                return null;
             lock (Store.Lock)
                 return Store.Compress(Store.Load("tbPrjDocDic"));
         }
@@ -241,7 +255,8 @@ namespace Services
         [SoapHeader("AuthenticationHeaderValue")]
         public byte[] ReceiveCenSorProjectInfo(string strServerPrjNums, out string strErrMsg)
         {
-            strErrMsg = "";
+            if (Refused(out strErrMsg))
+                return null;
             DataSet ds = new DataSet();
             lock (Store.Lock)
             {
@@ -287,7 +302,8 @@ namespace Services
         [SoapHeader("AuthenticationHeaderValue")]
         public byte[] DownLoadReciveMessageDataSet(string strSerialNumber, out string strErrMsg)
         {
-            strErrMsg = "";
+            if (Refused(out strErrMsg))
+                return null;
             DataSet ds = new DataSet();
             lock (Store.Lock)
                 ds.Tables.Add(Store.Pick(Store.Load("tbMessage").Tables["tbMessage"], "IsReceived=false and SerialNumber=" + Store.Quote(strSerialNumber)));
@@ -306,7 +322,8 @@ namespace Services
         [SoapHeader("AuthenticationHeaderValue")]
         public bool UpLoadReciveMessageDataSetStatus(string strMsgLists, out string strErrMsg)
         {
-            strErrMsg = "";
+            if (Refused(out strErrMsg))
+                return false;
             lock (Store.Lock)
             {
                 DataSet ds = Store.Load("tbMessage");
@@ -319,13 +336,14 @@ namespace Services
         }
 
         /// <summary>
-        /// 初步设计审查上报：按 Row_GUID 保存，报送省级（isProvince）或本市的主管部门受理
+        /// 初步设计审查上报：按 Row_GUID 保存，报送省级（isProvince）或本市的主管部门；审查状态和意见由主管部门在存储中填写
         /// </summary>
         [WebMethod]
         [SoapHeader("AuthenticationHeaderValue")]
         public bool UploadFirstCensor(byte[] data, bool isProvince, out string strErrMsg)
         {
-            strErrMsg = "";
+            if (Refused(out strErrMsg))
+                return false;
             DataSet ds = Store.Decompress(data);
             DataRow corp = ds.Tables["tbBuildCorpBasicInfo"].Rows[0];
             lock (Store.Lock)
@@ -339,9 +357,6 @@ namespace Services
                         foreach (DataRow old in store.Tables["tbFirstCensor"].Select("Row_GUID=" + Store.Quote(row["Row_GUID"].ToString())))
                             old.Delete();
                     }
-                    row["SHZTNum"] = 1;
-                    row["SHDate"] = DateTime.Now;
-                    row["SHYJ"] = "已受理，正在审查。";
                     row["FCDepartName"] = route == null ? "" : route["DepartName"];
                 }
                 store.AcceptChanges();
@@ -358,7 +373,8 @@ namespace Services
         [SoapHeader("AuthenticationHeaderValue")]
         public byte[] ReceiveFirstCensorInfo(string strPrjCodes, out string strErrMsg)
         {
-            strErrMsg = "";
+            if (Refused(out strErrMsg))
+                return null;
             string strCodes = "''";
             foreach (string s in (strPrjCodes ?? "").Split(','))
                 strCodes += "," + Store.Quote(s.Trim().Trim('\''));
