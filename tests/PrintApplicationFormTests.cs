@@ -8,7 +8,7 @@ using static Program.Tests.MainLogicTests;
 namespace Program.Tests
 {
     /// <summary>
-    /// 打印库的报审表（工程勘察、市政工程设计、房屋建筑工程设计及哈尔滨的三种申请表）和初步设计申报单：数据像程序那样取自 MainLogic
+    /// 打印库的报审表（工程勘察、市政工程设计、房屋建筑工程设计及哈尔滨的三种申请表）、受理和补图通知单、初步设计申报单：数据像程序那样取自 MainLogic
     /// </summary>
     [Collection("ELLALIX")]
     public class PrintApplicationFormTests
@@ -94,6 +94,20 @@ namespace Program.Tests
             Printed.Run(() => Doc.Print_HouseDesign_haerbin(Data(strPrj, Doc.PreparePrint_HouseDesign_haerbin()), "松北大楼", "Print_HouseDesign_haerbin.htm"))
                 .Check("松北大楼_行政性审查申请表_房屋建筑设计（" + Today + "）.doc", "ALLAREA</td><td>23456.789</td>", "ISSUPERHIGHBUILDING1</td><td>√", "PRJFUNCTIONNUM3</td><td>√",
                     "<td>1号楼</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>剪力墙结构</td><td>&nbsp;</td><td>住宅</td><td>一类</td>");
+        }
+
+        /// <summary>受理通知单和补图通知单：受理部门是项目的主管部门</summary>
+        [Fact]
+        public void AcceptanceNoticesNameTheManagingDepartment()
+        {
+            Login();
+            string strPrj = NewProject("003", 1, 1, "201");
+            Assert.True(Logic.SaveCensorProjectManageDepartInfo(strPrj, "230100001", "哈尔滨市住房和城乡建设局", out m_Err), m_Err);
+            string strFile = "松北大楼_受理通知单（" + DateTime.Now.ToString("yyyy-MM-dd") + "）.doc";
+            Printed.Run(() => Doc.Print_Accept(Data(strPrj, ""), "松北大楼", "Print_Accept.htm")).Check(strFile, "哈尔滨市住房和城乡建设局", "房屋建筑工程设计");
+            DataSet ds = Data(strPrj, "");
+            ds.Tables["tbCensorPrjInfo"].Rows[0]["AcceptOpinion"] = "补交节能计算书";
+            Printed.Run(() => Doc.Print_NoAccept(ds, "松北大楼", "Print_NoAccept.htm")).Check(strFile, "哈尔滨市住房和城乡建设局", "补交节能计算书");
         }
 
         /// <summary>打印库的示例程序：新库中没有工程勘察项目时录入示例项目，写出它的报审表</summary>

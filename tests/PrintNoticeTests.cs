@@ -6,7 +6,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// 打印库的节能表、程序性审查意见书和通知书、受理通知：用调用方给出的数据集和同名模板写出文档
+    /// 打印库的节能表、程序性审查意见书和通知书、哈尔滨的受理通知书：用调用方给出的数据集和同名模板写出文档
     /// </summary>
     [Collection("ELLALIX")]
     public class PrintNoticeTests
@@ -106,17 +106,14 @@ namespace Program.Tests
             Refused(Doc.Print_ExecutiveCenSor_Notify_haerbin, Prj("003", "102", "HB-7"), "模版文件：NoSuch.htm 不存在！", "NoSuch.htm");
         }
 
-        /// <summary>受理通知单、补图通知单（受理部门取自调用方的 DeptName）和哈尔滨建设行政许可受理通知书</summary>
+        /// <summary>哈尔滨建设行政许可受理通知书</summary>
         [Fact]
-        public void AcceptanceNotices()
+        public void HaerbinAcceptanceNotice()
         {
             DataSet ds = new DataSet();
-            Printed.Table(ds, "tbCensorPrjInfo", "PrjName,BuildCorpName,DeptName,CensorTypeName,AcceptDate,AcceptOpinion,ReceiveCrePrjDate",
-                new object[] { "松北大楼", "松北建设", "哈尔滨市建委", "房屋建筑工程设计", new DateTime(2024, 5, 6), "补交节能计算书", new DateTime(2024, 3, 5) });
+            Printed.Table(ds, "tbCensorPrjInfo", "PrjName,BuildCorpName,ReceiveCrePrjDate", new object[] { "松北大楼", "松北建设", new DateTime(2024, 3, 5) });
             Printed.Table(ds, "tbCensorPrjDocInfoDetail", "DocName,WENNO,DocCount",
                 new object[] { "建设工程规划许可证", "哈规-12", 2 }, new object[] { "其他资料", "", 1 });
-            Run(Doc.Print_Accept, ds).Check("松北大楼_受理通知单（" + D10 + "）.doc", "哈尔滨市建委", "房屋建筑工程设计");
-            Run(Doc.Print_NoAccept, ds).Check("松北大楼_受理通知单（" + D10 + "）.doc", "哈尔滨市建委", "补交节能计算书");
             Run(Doc.Template_AcceptanceNotify_haerbin, ds).Check("松北大楼_建设行政许可受理通知书（" + D8 + "）.doc", "松北建设",
                 "<td>year</td><td>2024</td>", "<td>MM</td><td>03</td>", "<td>n4</td><td>√</td>", "<td>wenno4</td><td>哈规-12</td>",
                 "<td>4</td><td>2</td>", "<td>n15</td><td>√</td>", "<td>n1</td><td>□</td>");

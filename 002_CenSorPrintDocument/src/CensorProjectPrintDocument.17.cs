@@ -167,7 +167,7 @@ namespace CenSorPrintDocument
             NewTemplatePrint printform = new NewTemplatePrint(strTemplateName);
             if (ds.Tables["tbCensorPrjInfo"].Rows.Count > 0)
             {
-                unit = ds.Tables["tbCensorPrjInfo"].Rows[0]["DeptName"].ToString();
+                unit = ds.Tables["tbCensorPrjInfo"].Rows[0]["ManageDepartName"].ToString();
                 reviewtypename = ds.Tables["tbCensorPrjInfo"].Rows[0]["CensorTypeName"].ToString();
                 // A null AcceptDate leaves issueTime empty, so %AcceptDate% prints blank.
                 // DateTime.Parse and ToShortDateString both use the current culture.
@@ -204,7 +204,7 @@ namespace CenSorPrintDocument
             NewTemplatePrint printform = new NewTemplatePrint(strTemplateName);
             if (ds.Tables["tbCensorPrjInfo"].Rows.Count > 0)
             {
-                unit = ds.Tables["tbCensorPrjInfo"].Rows[0]["DeptName"].ToString();
+                unit = ds.Tables["tbCensorPrjInfo"].Rows[0]["ManageDepartName"].ToString();
                 reviewtypename = ds.Tables["tbCensorPrjInfo"].Rows[0]["CensorTypeName"].ToString();
                 // A DBNull opinion converts to an empty string through ToString, so
                 // %AcceptOpinion% prints blank rather than throwing.
