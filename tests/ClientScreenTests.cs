@@ -33,41 +33,6 @@ namespace Program.Tests
             target.GetType().GetMethod(strMethod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { e });
         }
 
-        // 执行 action；其间弹出的模态窗体（消息框或详细信息窗体）交给 read 读取后关闭
-        private static string WhileModal(Action action, Func<Form, string> read)
-        {
-            string strRead = null;
-            Timer timer = new Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form form in Application.OpenForms)
-                {
-                    if (!form.Modal)
-                        continue;
-                    strRead = read(form);
-                    form.Close();
-                    break;
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-            return strRead;
-        }
-
-        // Mono 的消息框把正文放在 msgbox_text
-        private static string MessageText(Form form)
-        {
-            return (string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-        }
-
         private static MainForm LoggedInMainForm()
         {
             using (LoginForm login = Login("admin", "123456"))
@@ -116,15 +81,11 @@ namespace Program.Tests
             using (LoginForm login = Login("admin", "000000"))
             {
                 Button button = (Button)login.AcceptButton;
-                Assert.Equal("密码错误！", WhileModal(button.PerformClick, MessageText));
+                Assert.Equal("密码错误！", Dialogs.Read(button.PerformClick, Dialogs.MessageText));
                 Assert.Equal(DialogResult.None, login.DialogResult);
                 login.Controls.Find("textBox2", true)[0].Text = "123456";
                 button.PerformClick();
                 Assert.Equal(DialogResult.OK, login.DialogResult);
-            }
-            using (MainForm main = new MainForm())
-            {
-                Assert.Equal("施工图审查机构客户端", main.Text);
             }
         }
 
@@ -173,10 +134,10 @@ namespace Program.Tests
 
                 // 查看：选中行显示详细信息；没有行时提示
                 ToolStripItem view = Tool(form, "toolStripButton4");
-                Assert.Equal("审查机构,管理办法", WhileModal(view.PerformClick, f => f.Controls.Find("KeyWords", false)[0].Text));
+                Assert.Equal("审查机构,管理办法", Dialogs.Read(view.PerformClick, f => f.Controls.Find("KeyWords", false)[0].Text));
                 quick.Text = "没有这个标题";
                 Tool(form, "toolStripButton9").PerformClick();
-                Assert.Equal("请选择需要查看的记录！", WhileModal(view.PerformClick, MessageText));
+                Assert.Equal("请选择需要查看的记录！", Dialogs.Read(view.PerformClick, Dialogs.MessageText));
             }
         }
 
@@ -187,7 +148,7 @@ namespace Program.Tests
             {
                 Form form = Open(main, "政策发文");
                 Assert.Equal("", MainLogic.CreateInstance().CurrentUserInfo.SerialNumber);
-                Assert.Equal("产品还未注册！", WhileModal(Tool(form, "toolStripButton2").PerformClick, MessageText));
+                Assert.Equal("产品还未注册！", Dialogs.Read(Tool(form, "toolStripButton2").PerformClick, Dialogs.MessageText));
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Reflection;
 using System.Windows.Forms;
 using ELLALIX.OperationLogic;
 using Xunit;
@@ -71,25 +70,9 @@ namespace Program.Tests
         /// <summary>运行输入检查并关闭它弹出的消息框：通过返回 null，不通过返回消息框的文字</summary>
         private static string Refusal(Func<bool> check)
         {
-            string strText = null;
-            using (Timer timer = new Timer())
-            {
-                timer.Interval = 100;
-                timer.Tick += delegate
-                {
-                    foreach (Form f in Application.OpenForms)
-                    {
-                        FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                        if (fi == null)
-                            continue;
-                        strText = (string)fi.GetValue(f);
-                        f.Close();
-                        return;
-                    }
-                };
-                timer.Start();
-                Assert.Equal(check(), strText == null);
-            }
+            bool bOK = false;
+            string strText = Dialogs.Read(() => bOK = check(), Dialogs.MessageText);
+            Assert.Equal(bOK, strText == null);
             return strText;
         }
 

@@ -2,13 +2,11 @@ using System;
 using System.Data;
 using System.IO;
 using System.Net;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
-using ELLALIX.BasicInfo;
 using ELLALIX.OperationLogic;
 using ELLALIX.PolicyFlies;
 using Xunit;
@@ -283,25 +281,13 @@ namespace Program.Tests
 
             // 浙江的项目由报审单位选择审查机构
             string strPrj2 = NewProject(33, 3301, "杭州市滨江区文化中心", "HZ-2024-007");
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
+            Dialogs.WhileModal(() => Upload(strPrj2, 2), form =>
             {
-                foreach (Form form in Application.OpenForms)
-                {
-                    if (!(form is SelectCenSorShipBasicInfoForm))
-                        continue;
-                    timer.Stop();
-                    DataGridView grid = (DataGridView)form.Controls.Find("dataGridView1", true)[0];
-                    Assert.Equal(2, grid.Rows.Count);
-                    grid.CurrentCell = grid.Rows[1].Cells[0];
-                    ((Button)form.Controls.Find("button1", true)[0]).PerformClick();
-                    break;
-                }
-            };
-            timer.Start();
-            Upload(strPrj2, 2);
-            timer.Dispose();
+                DataGridView grid = (DataGridView)form.Controls.Find("dataGridView1", true)[0];
+                Assert.Equal(2, grid.Rows.Count);
+                grid.CurrentCell = grid.Rows[1].Cells[0];
+                ((Button)form.Controls.Find("button1", true)[0]).PerformClick();
+            });
             stored = Store("tbCensorPrjInfo").Tables["tbCensorPrjInfo"].Select("ServerPrjNum=2")[0];
             Assert.Equal("12330100-2", stored["ReportDepFullCorpCode"]);
             Assert.Equal("杭州市建筑工程施工图审查中心", stored["CenSorShipName"]);
@@ -440,24 +426,7 @@ namespace Program.Tests
                 ToolStripItem button = ((ToolStrip)form.Controls.Find("toolStrip1", true)[0]).Items["toolStripButton1"];
                 Assert.Equal("导出附件", button.Text);
                 ((DataGridView)form.Controls.Find("dataGridView1", true)[0]).ClearSelection();
-                string strMessage = null;
-                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-                timer.Interval = 100;
-                timer.Tick += delegate
-                {
-                    foreach (Form f in Application.OpenForms)
-                    {
-                        if (!f.Modal)
-                            continue;
-                        strMessage = (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
-                        f.Close();
-                        break;
-                    }
-                };
-                timer.Start();
-                button.PerformClick();
-                timer.Dispose();
-                Assert.Equal("请选择需要导出的记录！", strMessage);
+                Assert.Equal("请选择需要导出的记录！", Dialogs.Read(button.PerformClick, Dialogs.MessageText));
             }
         }
 

@@ -20,38 +20,44 @@ namespace Program.Tests
     }
 
     /// <summary>
-    /// 自动关闭模态的消息框和对话框，并记下消息框的文字
+    /// 应答测试中弹出的模态窗体（消息框、对话框）
     /// </summary>
-    public sealed class Dialogs : IDisposable
+    public static class Dialogs
     {
-        private readonly Timer m_Timer = new Timer();
-        public string Text = "";
-
-        public static Dialogs AutoClose()
+        /// <summary>执行 action；其间弹出的模态窗体逐个交给 answer（由它读取并关闭或应答）</summary>
+        public static void WhileModal(Action action, Action<Form> answer)
         {
-            Dialogs d = new Dialogs();
-            d.m_Timer.Interval = 300;
-            d.m_Timer.Tick += d.Tick;
-            d.m_Timer.Start();
-            return d;
-        }
-
-        private void Tick(object sender, EventArgs e)
-        {
-            foreach (Form f in Application.OpenForms)
+            using (Timer timer = new Timer())
             {
-                if (!f.Modal)
-                    continue;
-                foreach (Control c in f.Controls)
-                    Text += c.Text + "\n";
-                f.Close();
-                return;
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms)
+                    {
+                        if (!f.Modal)
+                            continue;
+                        answer(f);
+                        return;
+                    }
+                };
+                timer.Start();
+                action();
             }
         }
 
-        public void Dispose()
+        /// <summary>执行 action，关闭其间弹出的模态窗体，返回 read 从最后一个读到的文字（没有弹出时为 null）</summary>
+        public static string Read(Action action, Func<Form, string> read)
         {
-            m_Timer.Dispose();
+            string strRead = null;
+            WhileModal(action, f => { strRead = read(f); f.Close(); });
+            return strRead;
+        }
+
+        /// <summary>Mono 的消息框把正文放在 msgbox_text；不是消息框时为 null</summary>
+        public static string MessageText(Form f)
+        {
+            FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            return fi == null ? null : (string)fi.GetValue(f);
         }
     }
 
@@ -69,34 +75,20 @@ namespace Program.Tests
             Printed p = new Printed();
             string strDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(strDir);
-            using (Timer timer = new Timer())
+            Dialogs.WhileModal(print, f =>
             {
-                timer.Interval = 200;
-                timer.Tick += delegate
+                string strMessage = Dialogs.MessageText(f);
+                if (strMessage != null)
                 {
-                    foreach (Form f in Application.OpenForms)
-                    {
-                        if (!f.Modal)
-                            continue;
-                        FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                        if (fi != null)
-                        {
-                            p.Messages += fi.GetValue(f) + "\n";
-                            f.Close();
-                        }
-                        else
-                        {
-                            foreach (Control c in f.Controls)
-                                if (c.GetType() == typeof(ComboBox) && c.Text != "")
-                                    c.Text = Path.Combine(strDir, c.Text);
-                            ((Button)f.AcceptButton).PerformClick();
-                        }
-                        return;
-                    }
-                };
-                timer.Start();
-                print();
-            }
+                    p.Messages += strMessage + "\n";
+                    f.Close();
+                    return;
+                }
+                foreach (Control c in f.Controls)
+                    if (c.GetType() == typeof(ComboBox) && c.Text != "")
+                        c.Text = Path.Combine(strDir, c.Text);
+                ((Button)f.AcceptButton).PerformClick();
+            });
             string[] files = Directory.GetFiles(strDir);
             if (files.Length > 0)
             {

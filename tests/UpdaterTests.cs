@@ -70,8 +70,7 @@ namespace Program.Tests
 
             Update.MainForm form = OpenUpdater();
             Assert.Equal(2, Field<DataTable>(form, "dt").Rows.Count);
-            using (Dialogs.AutoClose())
-                Field<Button>(form, "button1").PerformClick();
+            Dialogs.WhileModal(Field<Button>(form, "button1").PerformClick, f => f.Close());
 
             Assert.Contains("%PrjName%", File.ReadAllText(Template, System.Text.Encoding.GetEncoding("gb2312")));
             Assert.Contains("db20240601.sql.txt", File.ReadAllText(Path.Combine(Root, "version.xml")));

@@ -8,18 +8,12 @@ namespace Update
         private string m_FileName = "";
         private bool m_IsEnd = false;
 
-        public DownLoadFileState(string strFileName)
-        {
-            m_FileName = strFileName;
-        }
-
         /// <summary>
         /// 下载的文件名称
         /// </summary>
         public string FileName
         {
             get { return m_FileName; }
-            set { m_FileName = value; }
         }
 
         /// <summary>

@@ -2,17 +2,6 @@ namespace ELLALIX.BasicInfo
 {
     partial class SelectCenSorShipBasicInfoForm
     {
-        private System.ComponentModel.IContainer components = null;
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         #region Windows 窗体设计器生成的代码
 
         private void InitializeComponent()

@@ -34,21 +34,13 @@ namespace ELLALIX.Controls
         }
 
         /// <summary>
-        /// true 只显示日期，false 同时显示时间
+        /// 窗体设为 true：只显示日期
         /// </summary>
-        public bool IsDate
-        {
-            get { return m_Picker.Format == DateTimePickerFormat.Short; }
-            set
-            {
-                m_Picker.Format = value ? DateTimePickerFormat.Short : DateTimePickerFormat.Custom;
-                m_Picker.CustomFormat = "yyyy-MM-dd HH:mm";
-            }
-        }
+        public bool IsDate { get; set; }
 
         public override string Text
         {
-            get { return m_Picker.Checked ? m_Picker.Value.ToString(IsDate ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm") : ""; }
+            get { return m_Picker.Checked ? m_Picker.Value.ToString("yyyy-MM-dd") : ""; }
             set
             {
                 if (value == "")
