@@ -36,7 +36,7 @@ namespace Program.Tests
 
         public ServerJobsTests()
         {
-            File.Copy(Path.Combine(Application.StartupPath, "ellalix.orig.mdb"), Path.Combine(Application.StartupPath, "ellalix.mdb"), true);
+            Database.Reset();
             foreach (string strFile in Directory.GetFiles(StoreDir))
                 File.Delete(strFile);
             foreach (string strFile in Directory.GetFiles(Path.Combine(Repo(), "stubs", "server", "www", "App_Data")))
@@ -54,7 +54,7 @@ namespace Program.Tests
         {
             m_form.Dispose();
             m_logic.ServerIP = "http://localhost:1269/";
-            File.Copy(Path.Combine(Application.StartupPath, "ellalix.orig.mdb"), Path.Combine(Application.StartupPath, "ellalix.mdb"), true);
+            Database.Reset();
         }
 
         private static DataSet Store(string strName)

@@ -67,7 +67,7 @@ namespace Program.Tests
     public sealed class Printed
     {
         public string FileName;    //写出的文件名（没有写出时为 null）
-        public string Text;        //写出的内容（按本机默认编码读出）
+        public string Text;        //写出的内容（按 gb2312 读出，即中文 Windows 的代码页）
         public string Messages = "";
 
         public static Printed Run(Action print)
