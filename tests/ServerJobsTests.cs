@@ -357,6 +357,16 @@ namespace Program.Tests
             Assert.Equal(2, dt.Rows.Count);
             Assert.Equal("1号教学楼", dt.Rows[0]["SubPrjName"]);
             Assert.Equal("2号楼", dt.Rows[1]["SubPrjName"]);
+            // 再次上报不改主管部门的审查结果
+            Upload(strPrj, 1);
+            ds = Store("tbCensorPrjInfo");
+            Assert.Equal("013", ds.Tables["tbCensorPrjInfo"].Rows[0]["CensorStateNum"]);
+            Assert.Equal("资料齐全，予以受理。", ds.Tables["tbCensorPrjInfo"].Rows[0]["AcceptOpinion"]);
+            state = State();
+            Assert.True(m_logic.ReceiveCenSorProjectInfo("23", state));
+            Wait(() => state.IsEnd);
+            Assert.True(state.Result, m_box.Text);
+            Assert.Equal("004", Local("select * from tbCensorPrjInfo where PrjNum=" + strPrj).Rows[0]["CensorStateNum"]);
         }
 
         [Fact]
@@ -377,14 +387,26 @@ namespace Program.Tests
             Assert.Equal(1, Local("select * from tbFirstCensor").Rows[0]["SHZTNum"]);
             DataSet store = Store("tbFirstCensor");
             Assert.Equal("哈尔滨市住房和城乡建设局", store.Tables[0].Rows[0]["FCDepartName"]);
-            Assert.Equal(0, store.Tables[0].Rows[0]["SHZTNum"]);
+            Assert.Equal(1, store.Tables[0].Rows[0]["SHZTNum"]);
+            // 主管部门审查之前接收：本地仍为已报送，以后还会再接收
+            ELLALIXDownLoadDataState state = State();
+            Assert.True(m_logic.ReceiveFirstCensorInfo("23", state));
+            Wait(() => state.IsEnd);
+            Assert.True(state.Result, m_box.Text);
+            Assert.Equal(1, Local("select * from tbFirstCensor").Rows[0]["SHZTNum"]);
             // 主管部门审查通过
             store.Tables[0].Rows[0]["SHZTNum"] = 2;
             store.Tables[0].Rows[0]["SHYJ"] = "同意。";
             store.Tables[0].Rows[0]["FCFileNum"] = "哈建审〔2024〕15号";
             Save(store, "tbFirstCensor");
+            // 本地还是已报送时再次上报，不改主管部门的审查结果
+            Assert.True(m_logic.UploadFirstCensorInfo(strGuid, false, out m_strErrMsg), m_strErrMsg);
+            store = Store("tbFirstCensor");
+            Assert.Equal(2, store.Tables[0].Rows[0]["SHZTNum"]);
+            Assert.Equal("同意。", store.Tables[0].Rows[0]["SHYJ"]);
+            Assert.Equal("哈建审〔2024〕15号", store.Tables[0].Rows[0]["FCFileNum"]);
 
-            ELLALIXDownLoadDataState state = State();
+            state = State();
             Assert.True(m_logic.ReceiveFirstCensorInfo("23", state));
             Wait(() => state.IsEnd);
             Assert.True(state.Result, m_box.Text);

@@ -156,7 +156,7 @@ namespace Services
         }
 
         /// <summary>
-        /// 接收上报的项目：按 SingleKey 认项目，再次上报时沿用服务器编号并替换上次的数据；受理和审查由主管部门在存储中填写
+        /// 接收上报的项目：按 SingleKey 认项目，再次上报时沿用服务器编号并替换上次的数据，只保留主管部门已填写的审查状态、受理日期和受理意见；受理和审查由主管部门在存储中填写
         /// </summary>
         [WebMethod]
         [SoapHeader("AuthenticationHeaderValue")]
@@ -179,7 +179,10 @@ namespace Services
                 {
                     DataRow[] old = store.Tables["tbCensorPrjInfo"].Select("SingleKey=" + Store.Quote(prj["SingleKey"].ToString()));
                     if (old.Length > 0)
+                    {
                         nServerPrjNum = (int)old[0]["ServerPrjNum"];
+                        Keep(old[0], prj, "CensorStateNum", "AcceptDate", "AcceptOpinion");
+                    }
                     foreach (DataTable dt in store.Tables)
                     {
                         foreach (DataRow row in dt.Select("ServerPrjNum=" + nServerPrjNum))
@@ -215,6 +218,13 @@ namespace Services
             for (int i = 0; i < PrjTables.Length; i++)
                 OutDS.Tables.Add(new DataView(ds.Tables[PrjTables[i]]).ToTable(PrjTables[i], false, i == 0 ? new string[] { "PrjNum", "ServerPrjNum", "RecStateNum", "ReceiveCrePrjDate" } : new string[] { PrjKeys[i], "Server" + PrjKeys[i] }));
             return true;
+        }
+
+        // 再次上报时，主管部门填写的列沿用存储中的值
+        private static void Keep(DataRow stored, DataRow row, params string[] columns)
+        {
+            foreach (string strColumn in columns)
+                row[strColumn] = stored[strColumn];
         }
 
         private static int NextNum(DataTable dt, string strColumn)
@@ -336,7 +346,8 @@ namespace Services
         }
 
         /// <summary>
-        /// 初步设计审查上报：按 Row_GUID 保存，报送省级（isProvince）或本市的主管部门；审查状态和意见由主管部门在存储中填写
+        /// 初步设计审查上报：按 Row_GUID 保存，报送省级（isProvince）或本市的主管部门；新收到的记录为已报送（SHZTNum 1），
+        /// 再次上报时保留主管部门已填写的审查状态、审查日期、审查意见和文号；审查由主管部门在存储中填写
         /// </summary>
         [WebMethod]
         [SoapHeader("AuthenticationHeaderValue")]
@@ -352,11 +363,13 @@ namespace Services
                 DataSet store = Store.Load("tbFirstCensor");
                 foreach (DataRow row in ds.Tables["tbFirstCensor"].Rows)
                 {
-                    if (store.Tables["tbFirstCensor"] != null)
-                    {
-                        foreach (DataRow old in store.Tables["tbFirstCensor"].Select("Row_GUID=" + Store.Quote(row["Row_GUID"].ToString())))
-                            old.Delete();
-                    }
+                    DataRow[] old = store.Tables["tbFirstCensor"] == null ? new DataRow[0] : store.Tables["tbFirstCensor"].Select("Row_GUID=" + Store.Quote(row["Row_GUID"].ToString()));
+                    if (old.Length > 0)
+                        Keep(old[0], row, "SHZTNum", "SHDate", "SHYJ", "FCFileNum");
+                    else
+                        row["SHZTNum"] = 1;
+                    foreach (DataRow dr in old)
+                        dr.Delete();
                     row["FCDepartName"] = route == null ? "" : route["DepartName"];
                 }
                 store.AcceptChanges();
