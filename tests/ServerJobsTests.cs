@@ -81,12 +81,14 @@ namespace Program.Tests
             Assert.True(m_logic.DownloadBuildCorpBasicInfo(SerialNumber, "23", out m_strErrMsg), m_strErrMsg);
         }
 
-        // 新的进度状态，进度文字写进窗体上的文本框
-        private ELLALIXDownLoadDataState State()
+        // 用新的进度状态开始一次异步下载（进度文字写进窗体上的文本框），等它结束
+        private ELLALIXDownLoadDataState Run(Func<ELLALIXDownLoadDataState, bool> start)
         {
             ELLALIXDownLoadDataState state = new ELLALIXDownLoadDataState();
             state.UpdateRichTextBox = m_box;
             m_box.Text = "";
+            Assert.True(start(state));
+            Wait(() => state.IsEnd);
             return state;
         }
 
@@ -185,10 +187,7 @@ namespace Program.Tests
         [Fact]
         public void ServerRefusesClientThatIsNoAccount()
         {
-            ELLALIXDownLoadDataState state = State();
-            Assert.True(m_logic.DownLoadReciveMessageDataSet("23", state));
-            Wait(() => state.IsEnd);
-            Assert.False(state.Result);
+            Assert.False(Run(state => m_logic.DownLoadReciveMessageDataSet("23", state)).Result);
             Assert.Contains("您还未进行软件注册！远程服务器拒绝了本次操作！", m_box.Text);
         }
 
@@ -344,10 +343,7 @@ namespace Program.Tests
             ds.Tables["tbCensorSubPrjInfo"].Select("SubPrjName='1号楼'")[0]["SubPrjName"] = "1号教学楼";
             Save(ds, "tbCensorPrjInfo");
 
-            ELLALIXDownLoadDataState state = State();
-            Assert.True(m_logic.ReceiveCenSorProjectInfo("23", state));
-            Wait(() => state.IsEnd);
-            Assert.True(state.Result, m_box.Text);
+            Assert.True(Run(state => m_logic.ReceiveCenSorProjectInfo("23", state)).Result, m_box.Text);
             Assert.Contains("保存项目：哈尔滨市第一中学教学楼 审查信息成功！", m_box.Text);
             DataRow prj = Local("select * from tbCensorPrjInfo where PrjNum=" + strPrj).Rows[0];
             Assert.Equal("004", prj["CensorStateNum"]);
@@ -362,10 +358,7 @@ namespace Program.Tests
             ds = Store("tbCensorPrjInfo");
             Assert.Equal("013", ds.Tables["tbCensorPrjInfo"].Rows[0]["CensorStateNum"]);
             Assert.Equal("资料齐全，予以受理。", ds.Tables["tbCensorPrjInfo"].Rows[0]["AcceptOpinion"]);
-            state = State();
-            Assert.True(m_logic.ReceiveCenSorProjectInfo("23", state));
-            Wait(() => state.IsEnd);
-            Assert.True(state.Result, m_box.Text);
+            Assert.True(Run(state => m_logic.ReceiveCenSorProjectInfo("23", state)).Result, m_box.Text);
             Assert.Equal("004", Local("select * from tbCensorPrjInfo where PrjNum=" + strPrj).Rows[0]["CensorStateNum"]);
         }
 
@@ -389,10 +382,7 @@ namespace Program.Tests
             Assert.Equal("哈尔滨市住房和城乡建设局", store.Tables[0].Rows[0]["FCDepartName"]);
             Assert.Equal(1, store.Tables[0].Rows[0]["SHZTNum"]);
             // 主管部门审查之前接收：本地仍为已报送，以后还会再接收
-            ELLALIXDownLoadDataState state = State();
-            Assert.True(m_logic.ReceiveFirstCensorInfo("23", state));
-            Wait(() => state.IsEnd);
-            Assert.True(state.Result, m_box.Text);
+            Assert.True(Run(state => m_logic.ReceiveFirstCensorInfo("23", state)).Result, m_box.Text);
             Assert.Equal(1, Local("select * from tbFirstCensor").Rows[0]["SHZTNum"]);
             // 主管部门审查通过
             store.Tables[0].Rows[0]["SHZTNum"] = 2;
@@ -406,10 +396,7 @@ namespace Program.Tests
             Assert.Equal("同意。", store.Tables[0].Rows[0]["SHYJ"]);
             Assert.Equal("哈建审〔2024〕15号", store.Tables[0].Rows[0]["FCFileNum"]);
 
-            state = State();
-            Assert.True(m_logic.ReceiveFirstCensorInfo("23", state));
-            Wait(() => state.IsEnd);
-            Assert.True(state.Result, m_box.Text);
+            Assert.True(Run(state => m_logic.ReceiveFirstCensorInfo("23", state)).Result, m_box.Text);
             DataRow row = Local("select * from tbFirstCensor").Rows[0];
             Assert.Equal(2, row["SHZTNum"]);
             Assert.Equal("哈建审〔2024〕15号", row["FCFileNum"]);
@@ -456,10 +443,7 @@ namespace Program.Tests
         public void MessagesAreReceivedOnce()
         {
             Register();
-            ELLALIXDownLoadDataState state = State();
-            Assert.True(m_logic.DownLoadReciveMessageDataSet("23", state));
-            Wait(() => state.IsEnd);
-            Assert.True(state.Result, m_box.Text);
+            Assert.True(Run(state => m_logic.DownLoadReciveMessageDataSet("23", state)).Result, m_box.Text);
             Assert.Contains("更新接收消息在远程服务器上的标识成功！", m_box.Text);
             DataTable dt = Local("select * from tbMessage order by MESSAGENUM");
             Assert.Equal(2, dt.Rows.Count);
@@ -468,10 +452,7 @@ namespace Program.Tests
             Assert.Equal(2, m_logic.CurrentUserInfo.MessageCount);
 
             // 已接收的消息服务器不再发送
-            state = State();
-            Assert.True(m_logic.DownLoadReciveMessageDataSet("23", state));
-            Wait(() => state.IsEnd);
-            Assert.False(state.Result);
+            Assert.False(Run(state => m_logic.DownLoadReciveMessageDataSet("23", state)).Result);
             Assert.Contains("没有新的消息！", m_box.Text);
 
             // 后台接收：主管部门重发第 2 条，本地删掉的又收回来
