@@ -27,7 +27,7 @@ namespace Program.Tests
         private string m_strErrMsg = "";
 
         // 本文件所在仓库中替身的数据存储；每个测试前用 stubs/server/www/App_Data 的初始数据重置
-        private static string Repo([CallerFilePath] string strFile = "")
+        internal static string Repo([CallerFilePath] string strFile = "")
         {
             return Path.GetDirectoryName(Path.GetDirectoryName(strFile));
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -30,11 +31,11 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// 打开升级窗口，等待后台线程列出需要更新的文件
+        /// 打开升级窗口（strProID 为主程序进程ID），等待后台线程列出需要更新的文件
         /// </summary>
-        private static Update.MainForm OpenUpdater()
+        private static Update.MainForm OpenUpdater(string strProID)
         {
-            Update.MainForm form = new Update.MainForm("");
+            Update.MainForm form = new Update.MainForm(strProID);
             form.Show();
             RichTextBox box = Field<RichTextBox>(form, "richTextBox1");
             DateTime end = DateTime.Now.AddSeconds(30);
@@ -53,7 +54,7 @@ namespace Program.Tests
                 + "<File Name=\"Print_Accept.htm\" Path=\"Templates\" Ver=\"1.0\"/>"
                 + "<File Name=\"db20240601.sql.txt\" Path=\"\" Ver=\"1.1\"/></root>");
 
-            Update.MainForm form = OpenUpdater();
+            Update.MainForm form = OpenUpdater("");
             DataTable dt = Field<DataTable>(form, "dt");
             Assert.Single(dt.Rows);
             Assert.Equal("Print_Accept.htm", dt.Rows[0]["FileName"]);
@@ -67,10 +68,46 @@ namespace Program.Tests
             Database.Reset();
             File.Delete(Path.Combine(Root, "version.xml"));
             File.Delete(Template);
-
-            Update.MainForm form = OpenUpdater();
-            Assert.Equal(2, Field<DataTable>(form, "dt").Rows.Count);
-            Dialogs.WhileModal(Field<Button>(form, "button1").PerformClick, f => f.Close());
+            //服务器还发布了新的升级程序（比本机的多一个字节）；主程序在安装之前已经退出
+            string strWeb = Path.Combine(ServerJobsTests.Repo(), "out", "server", "Update", "ELLALIX");
+            string strVersion = File.ReadAllText(Path.Combine(strWeb, "version.xml"));
+            byte[] updater = File.ReadAllBytes(Path.Combine(Root, "Update.exe"));
+            Array.Resize(ref updater, updater.Length + 1);
+            File.WriteAllBytes(Path.Combine(strWeb, "Update.exe"), updater);
+            File.WriteAllText(Path.Combine(strWeb, "version.xml"), strVersion.Replace("</root>", "<File Name=\"Update.exe\" Path=\"\" Ver=\"1.2\"/></root>"));
+            Process main = Process.Start(new ProcessStartInfo("/bin/true") { UseShellExecute = false });
+            main.WaitForExit();
+            string strMessages = "";
+            try
+            {
+                Update.MainForm form = OpenUpdater(main.Id.ToString());
+                Assert.Equal(3, Field<DataTable>(form, "dt").Rows.Count);
+                Dialogs.WhileModal(Field<Button>(form, "button1").PerformClick,
+                    f => { strMessages += Dialogs.MessageText(f) + "\n"; ((Button)f.AcceptButton).PerformClick(); });
+                Assert.Equal(updater, File.ReadAllBytes(Path.Combine(Root, "Update.exe")));
+            }
+            finally
+            {
+                File.WriteAllText(Path.Combine(strWeb, "version.xml"), strVersion);
+                File.Delete(Path.Combine(strWeb, "Update.exe"));
+                if (File.Exists(Path.Combine(Root, "Update.exe.old")))
+                {
+                    File.Delete(Path.Combine(Root, "Update.exe"));
+                    File.Move(Path.Combine(Root, "Update.exe.old"), Path.Combine(Root, "Update.exe"));
+                }
+            }
+            Assert.Equal("现在要安装更新后的系统吗？如果要安装，系统将自动关闭？\n更新完成！\n", strMessages);
+            //安装后重新启动主程序
+            int nStarted = 0;
+            foreach (Process p in Process.GetProcesses())
+            {
+                if (File.Exists("/proc/" + p.Id + "/cmdline") && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains(Root + @"\ELLALIX.exe"))
+                {
+                    p.Kill();
+                    nStarted++;
+                }
+            }
+            Assert.Equal(1, nStarted);
 
             Assert.Contains("%PrjName%", File.ReadAllText(Template, System.Text.Encoding.GetEncoding("gb2312")));
             Assert.Contains("db20240601.sql.txt", File.ReadAllText(Path.Combine(Root, "version.xml")));

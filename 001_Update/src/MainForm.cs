@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Globalization;
 using System.Net;
 using System.Windows.Forms;
 using System.Xml;
@@ -104,7 +105,16 @@ namespace Update
             if (!int.TryParse(strProcessID, out index))
                 return;
 
-            Process p = Process.GetProcessById(index);
+            Process p = null;
+            try
+            {
+                p = Process.GetProcessById(index);
+            }
+            catch (ArgumentException)
+            {
+                //主程序已经退出
+                return;
+            }
             if (p == null)
                 return;
 
@@ -334,7 +344,7 @@ namespace Update
 
                 //本地版本不低于服务器版本时，只在本地文件不存在的情况下更新
                 if (xnFile != null && xnFile.Attributes.GetNamedItem("Ver") != null
-                    && float.Parse(xnFile.Attributes.GetNamedItem("Ver").InnerText) >= float.Parse(xn.Attributes.GetNamedItem("Ver").InnerText))
+                    && float.Parse(xnFile.Attributes.GetNamedItem("Ver").InnerText, CultureInfo.InvariantCulture) >= float.Parse(xn.Attributes.GetNamedItem("Ver").InnerText, CultureInfo.InvariantCulture))
                 {
                     //本地文件不存的情况下，更新
                     if (xn.Attributes.GetNamedItem("Path").InnerText.Trim() == "")
@@ -531,10 +541,6 @@ namespace Update
                 foreach (DataRow dr in dt.Rows)
                 {
                     strFileName = dr["FileName"].ToString();
-                    //本进程需要退出，最后启动，开始复制所需要的文件
-                    if (string.Compare(strFileName, "update.exe", true) == 0)
-                        continue;
-
                     richTextBox1.AppendText("\r\n" + string.Format("正在复制文件：{0} ......", strFileName)); 
                     Thread.Sleep(5);
 
@@ -580,6 +586,13 @@ namespace Update
                             if (!blError)
                                 continue;
                         }
+                    }
+
+                    //本进程（升级程序）正在运行，不能覆盖：先把它改名，再复制新的文件
+                    if (string.Compare(strFileName, "update.exe", true) == 0 && File.Exists(Application.StartupPath + strPath + strFileName))
+                    {
+                        File.Delete(Application.StartupPath + strPath + strFileName + ".old");
+                        File.Move(Application.StartupPath + strPath + strFileName, Application.StartupPath + strPath + strFileName + ".old");
                     }
 
                     File.Copy(strLocalPath + strFileName,
@@ -848,10 +861,14 @@ namespace Update
                     cmd.ExecuteNonQuery();
                 }
 
-                cmd.CommandText = "if not exists(select ID from tbDataBaseManage where SqlFileName=?) insert into tbDataBaseManage(SqlFileName) values(?)";
-                cmd.Parameters.AddWithValue("@SqlFileName1", strFileName);
-                cmd.Parameters.AddWithValue("@SqlFileName2", strFileName);
-                cmd.ExecuteNonQuery();
+                cmd.CommandText = "select ID from tbDataBaseManage where SqlFileName=?";
+                cmd.Parameters.AddWithValue("@SqlFileName", strFileName);
+                object obj = cmd.ExecuteScalar();
+                if (obj == null || obj == DBNull.Value)
+                {
+                    cmd.CommandText = "insert into tbDataBaseManage(SqlFileName) values(?)";
+                    cmd.ExecuteNonQuery();
+                }
 
                 trans.Commit();
 
@@ -966,18 +983,18 @@ namespace Update
             List<string> articles = new List<string>();
             string stt = "";
             string splittext = "";
-            string editText = strContent.ToUpper();
-            int index = editText.IndexOf("GO\r\n");
+            string editText = strContent;
+            int index = editText.IndexOf("GO\r\n", StringComparison.OrdinalIgnoreCase);
             if (index >= 0)
                 splittext = "GO\r\n";
             else
             {
-                index = editText.IndexOf("GO\n");
+                index = editText.IndexOf("GO\n", StringComparison.OrdinalIgnoreCase);
                 if (index > 0)
                     splittext = "GO\n";
                 else
                 {
-                    index = editText.IndexOf("GO\r");
+                    index = editText.IndexOf("GO\r", StringComparison.OrdinalIgnoreCase);
                     if (index > 0)
                         splittext = "GO\r";
                 }
@@ -990,7 +1007,7 @@ namespace Update
                     articles.Add(stt);
 
                 editText = editText.Substring(index + splittext.Length);
-                index = editText.IndexOf(splittext);
+                index = editText.IndexOf(splittext, StringComparison.OrdinalIgnoreCase);
 
             }
             if (editText.Trim() != "")

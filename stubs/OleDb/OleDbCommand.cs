@@ -182,8 +182,6 @@ namespace System.Data.OleDb
             //数据库的存储过程 GetPrimaryMaxValue 'T','C'：返回 max(C)+1
             sql = Regex.Replace(sql, @"\bexec\s+GetPrimaryMaxValue\s+\$(\d+)\s*,\s*\$(\d+)", m => string.Format("select coalesce(max(cast([{1}] as integer)),0)+1 from [{0}]",
                 vals[int.Parse(m.Groups[1].Value)], vals[int.Parse(m.Groups[2].Value)]), IC);
-            //if not exists(select ...) insert into T(...) values(...)
-            sql = Regex.Replace(sql, @"\bif\s+not\s+exists\s*\((.*?)\)\s*(insert\s+into\s+[^(;]+\([^)]*\))\s*values\s*\(([^;]*)\)", "$2 select $3 where not exists($1)", IC);
             //select top N → 在这一句（或所在的括号）末尾加 limit N
             for (Match m = s_Top.Match(sql); m.Success; m = s_Top.Match(sql))
             {
