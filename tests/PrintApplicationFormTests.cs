@@ -94,6 +94,19 @@ namespace Program.Tests
             Printed.Run(() => Doc.Print_HouseDesign_haerbin(Data(strPrj, Doc.PreparePrint_HouseDesign_haerbin()), "松北大楼", "Print_HouseDesign_haerbin.htm"))
                 .Check("松北大楼_行政性审查申请表_房屋建筑设计（" + Today + "）.doc", "ALLAREA</td><td>23456.789</td>", "ISSUPERHIGHBUILDING1</td><td>√", "PRJFUNCTIONNUM3</td><td>√",
                     "<td>1号楼</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>&nbsp;</td><td>剪力墙结构</td><td>&nbsp;</td><td>住宅</td><td>一类</td>");
+
+            // 项目没有省份时三种报审表照样打印，材料类型不按省份筛选
+            Action<DataSet, string, string>[] prints = { Doc.Print_Econ, Doc.Print_Design, Doc.Print_HouseDesign };
+            string[] strTables = { Doc.PreparePrint_Econ(), Doc.PreparePrint_Design(), Doc.PreparePrint_HouseDesign() };
+            string[] strForms = { "Econ|工程勘察|101", "Design|市政工程设计|301", "HouseDesign|房屋建筑工程设计|201" };
+            for (int i = 0; i < 3; i++)
+            {
+                string[] form = strForms[i].Split('|');
+                DataSet ds = Data(NewProject("00" + (i + 1), 1, 1, form[2]), strTables[i]);
+                ds.Tables["tbCensorPrjInfo"].Rows[0]["ProvinceNum"] = DBNull.Value;
+                Printed.Run(() => prints[i](ds, "松北大楼", "Print_" + form[0] + ".htm"))
+                    .Check("松北大楼_项目报审表_" + form[1] + "（" + Today + "）.doc", "PRJDOCTYPENUM_" + form[2] + "</td><td>√", "SumDocCount_" + form[2] + "</td><td>5");
+            }
         }
 
         /// <summary>受理通知单和补图通知单：受理部门是项目的主管部门</summary>
