@@ -61,7 +61,7 @@ namespace Program.Tests
             Print(Survey("003", "001", "建筑")).Check(Doc, "建筑其他", "HousePropertyNum1</td><td>√");
         }
 
-        /// <summary>空的勘察表、市政类别的建筑、未知专业不出专业栏；选项值不是整数时什么也不写，也不提示</summary>
+        /// <summary>空的勘察表、市政类别的建筑、未知专业不出专业栏；选项值不是整数时什么也不写，提示打印错误</summary>
         [Fact]
         public void CensorSurveySkipsAndFails()
         {
@@ -72,7 +72,7 @@ namespace Program.Tests
             ds.Tables["tbCensorSurvey_Elec"].Rows[0]["JieDi"] = "一";
             Printed p = Print(ds);
             Assert.Null(p.FileName);
-            Assert.Equal("", p.Messages);
+            Assert.Contains("打印文档处理错误！", p.Messages);
         }
     }
 }

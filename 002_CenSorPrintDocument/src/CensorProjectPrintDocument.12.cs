@@ -162,8 +162,8 @@ namespace CenSorPrintDocument
         public void Print_CensorSurvey(DataSet ds, string strPrjName, string strTemplateName)
         {
             // A missing table, an empty tbCensorPrjInfo, or a checkbox value that int.Parse
-            // rejects all land in this catch. The message is kept only in a local, so the user
-            // sees no output and no prompt.
+            // rejects all land in this catch. Nothing is printed and the error is shown, as
+            // PrintDoc shows its own.
             try
             {
                 NewTemplatePrint printDoc = new NewTemplatePrint(strTemplateName);
@@ -330,7 +330,7 @@ namespace CenSorPrintDocument
             }
             catch(Exception ee)
             {
-                string strError = ee.Message;
+                MessageBox.Show("打印文档处理错误！" + ee.Message, "提示");
             }
 
         }
