@@ -109,7 +109,7 @@ namespace Program.Tests
                 .Check(strName, "HT-01", "PRJPROPERTYNUM_2</td><td>√", "ISLIMITED_0</td><td>√", "MM_1</td><td>04", "DD_2</td><td>11",
                     "CensorResultNum_11</td><td>√", "CensorResultNum_02</td><td>√", "specname_3</td><td>_______", "CResultNum_1</td><td>√", "CYYYY</td><td>2024");
             Printed.Run(() => Doc.Print_CensorReport_haerbin(Censor("003", "008"), "松北大楼", "Print_CensorReport_haerbin.htm"))
-                .Check(strName, "HRB-0007", "MM1</td><td>03", "dd2</td><td>02", "1200万元", "3.5平米", "F1</td><td>18", "is1</td><td>√",
+                .Check(strName, "HRB-0007", "MM1</td><td>03", "dd2</td><td>02", "1200万元", "3.5万平米", "F1</td><td>18", "is1</td><td>√",
                     "result1</td><td>√", "spacname2</td><td>结构", "UserName1</td><td>李审", "UserName3</td><td>&nbsp;", "Result1</td><td>√");
         }
 

@@ -106,7 +106,7 @@ namespace CenSorPrintDocument
 			printDoc.ReplaceTable.Add("%PrjPropertyName%",ds.Tables["tbCensorPrjInfo"].Rows[0]["PrjPropertyName"].ToString());
 			printDoc.ReplaceTable.Add("%BUILDHEIGHT%",ds.Tables["tbCensorPrjInfo"].Rows[0]["BUILDHEIGHT"].ToString());
 			printDoc.ReplaceTable.Add("%ALLINVEST%",ds.Tables["tbCensorPrjInfo"].Rows[0]["ALLINVEST"].ToString() + "万元");
-			printDoc.ReplaceTable.Add("%ALLAREA%",ds.Tables["tbCensorPrjInfo"].Rows[0]["ALLAREA"].ToString() + "平米");
+			printDoc.ReplaceTable.Add("%ALLAREA%",ds.Tables["tbCensorPrjInfo"].Rows[0]["ALLAREA"].ToString() + "万平米");
 			printDoc.ReplaceTable.Add("%F1%",ds.Tables["tbCensorPrjInfo"].Rows[0]["FLOORCOUNT"].ToString());
 			printDoc.ReplaceTable.Add("%F2%",ds.Tables["tbCensorPrjInfo"].Rows[0]["BOTTOMFLOORCOUNT"].ToString());
 			printDoc.ReplaceTable.Add("%BaseTypeName%",ds.Tables["tbCensorPrjInfo"].Rows[0]["BaseTypeName"].ToString());
