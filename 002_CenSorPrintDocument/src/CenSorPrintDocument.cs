@@ -68,7 +68,8 @@ namespace CenSorPrintDocument
                 }
                 catch (Exception)
                 {
-                    return "";
+                    // The error goes on to the caller: an empty string would read as an empty section.
+                    throw;
                 }
                 finally
                 {
