@@ -174,9 +174,8 @@ namespace CenSorPrintDocument
                 {
                     //转换后的字符串数组
                     fs = new FileStream(saveFile.FileName, FileMode.Create, FileAccess.Write);
-                    // The saved bytes use the machine's default code page, while the template was
-                    // read as gb2312.
-                    ByteS = Encoding.Default.GetBytes(strContentFile);
+                    // The saved bytes use gb2312, the code page the template was read with.
+                    ByteS = Encoding.GetEncoding("gb2312").GetBytes(strContentFile);
                     fs.Write(ByteS, 0, ByteS.Length);
                     fs.Close();
                     fs.Dispose();
@@ -218,7 +217,7 @@ namespace CenSorPrintDocument
                 {
                     //转换后的字符串数组
                     fs = new FileStream(saveFile.FileName, FileMode.Create, FileAccess.Write);
-                    ByteS = Encoding.Default.GetBytes(strFileString);
+                    ByteS = Encoding.GetEncoding("gb2312").GetBytes(strFileString);
                     fs.Write(ByteS, 0, ByteS.Length);
                     fs.Close();
                     fs.Dispose();

@@ -704,8 +704,8 @@ namespace CenSorPrintDocument
                 try
                 {
                     fs = new FileStream(sFileDialog.FileName, FileMode.Create, FileAccess.Write);
-                    // The text is encoded with the system default code page before it is written.
-                    buffer = Encoding.Default.GetBytes(strSource);
+                    // The text is encoded with gb2312, as the template was read, before it is written.
+                    buffer = Encoding.GetEncoding("gb2312").GetBytes(strSource);
                     fs.Write(buffer, 0, buffer.Length);
                     fs.Close();
                     fs.Dispose();

@@ -460,8 +460,8 @@ namespace CenSorPrintDocument
 				try
 				{
 					fs = new FileStream(dlg.FileName,FileMode.Create,FileAccess.Write);
-					// The output is encoded with the system's default ANSI code page.
-					byte[] b = Encoding.Default.GetBytes(sPageTemplateContent);
+					// The output is encoded with gb2312, as the template was read.
+					byte[] b = Encoding.GetEncoding("gb2312").GetBytes(sPageTemplateContent);
 					fs.Write(b,0,b.Length);
 					fs.Close();
 					fs.Dispose();

@@ -344,10 +344,10 @@ namespace CenSorPrintDocument
 					try
 					{
 						fs = new FileStream( objFSD.FileName , FileMode.Create , FileAccess.Write );
-						// The HTML text is written in the system's default ANSI code page under a
+						// The HTML text is written in gb2312, as the template was read, under a
 						// .doc name. Process.Start then opens it with the program associated with
 						// .doc.
-						byteFile = System.Text.Encoding.Default.GetBytes( strHtml ) ; 
+						byteFile = System.Text.Encoding.GetEncoding("gb2312").GetBytes( strHtml ) ; 
 						fs.Write( byteFile , 0 , byteFile.Length );
 						fs.Close();
 						fs.Dispose();
