@@ -399,11 +399,14 @@ namespace Program.Tests
             dt.Columns.Add("SigPic", typeof(byte[]));
             dt.Rows.Add("QZ230001", "王建", "230102198001011234", "哈尔滨建筑设计院", "建筑学", "建筑", "", "", "2020-01-01", "高级工程师", new byte[] { 1, 2, 3 });
             Assert.True(Logic.DoneNoRegSigPicBuBao(0, ds, out m_Err), m_Err);
+            // 1-修改：按防伪标识码替换原记录
+            dt.Rows[0]["personname"] = "王建国";
+            Assert.True(Logic.DoneNoRegSigPicBuBao(1, ds, out m_Err), m_Err);
             DataTable list = Logic.GetNoRegSigPicBuBaoDataSet("", out m_Err);
-            Assert.Equal("QZ230001|王建|23|哈尔滨市|否", Values(list, "sigpicnum,personname,statenum,ownercity,CorpIsReported"));
+            Assert.Equal("QZ230001|王建国|23|哈尔滨市|否", Values(list, "sigpicnum,personname,statenum,ownercity,CorpIsReported"));
             Assert.Equal(new byte[] { 1, 2, 3 }, list.Rows[0]["SigPic"]);
             Assert.True(Logic.ReportNoRegSigPicBuBao(ds, out m_Err), m_Err);
-            list = Logic.GetNoRegSigPicBuBaoDataSet(" and personname='王建'", out m_Err);
+            list = Logic.GetNoRegSigPicBuBaoDataSet(" and personname='王建国'", out m_Err);
             Assert.Equal("是", list.Rows[0]["CorpIsReported"]);
             Assert.Equal(DateTime.Today, ((DateTime)list.Rows[0]["reportdate"]).Date);
         }

@@ -693,7 +693,7 @@ namespace ELLALIX.OperationLogic
             string strCmdText1 = "";
 
             strCmdText = "delete from tbnoregsigpic where  sigpicnum =@sigpicnum";
-            if (nAddType == 0)
+            if (nAddType == 0 || nAddType == 1)
             {
                 strCmdText1 += " insert into tbNoRegsigpic(sigpicnum ,personname,personcard,corpname,SigPic,isreported,LearnSpeciality,specialityname,specialityname2,specialityname3,nowspecialitybdate,TechTitleName,statenum,fullcorpcode,ownercity) values(@sigpicnum,@personname,@personcard,@corpname,@SigPic,@isreported,@LearnSpeciality,@specialityname,@specialityname2,@specialityname3,@nowspecialitybdate,@TechTitleName,@statenum,@fullcorpcode,@ownercity)";
             }
@@ -716,7 +716,7 @@ namespace ELLALIX.OperationLogic
                 tempCmd.Parameters.AddWithValue("@sigpicnum", Convert.ToString(ds.Tables["tbnoregsigpic"].Rows[0]["sigpicnum"]));
                 tempCmd.ExecuteNonQuery();
                 tempCmd.Parameters.Clear();
-                if (nAddType == 0)
+                if (nAddType == 0 || nAddType == 1)
                 {
 
                     tempCmd.CommandText = @"select cityname from tbcitydic where citynum=@citynum";
