@@ -235,11 +235,18 @@ namespace Program.Tests
             Assert.Equal("勘察任务书", Local("select * from tbPrjDocTypeDic where PrjDocTypeNum='104'").Rows[0]["PrjDocTypeName"]);
             Assert.Equal(4, Local("select * from tbPrjDocSubTypeDic").Rows.Count);
             Assert.Equal(7, Local("select * from TBPRJDOCDIC").Rows.Count);
+            // 有一行写不进本地库时整个下载回滚，本地字典保持原样
+            DataSet ds = Store("tbPrjDocDic");
+            ds.Tables["TBPRJDOCDIC"].ImportRow(ds.Tables["TBPRJDOCDIC"].Rows[0]);
+            Save(ds, "tbPrjDocDic");
+            Assert.False(m_logic.DownloadPrjDocData("23", out m_strErrMsg));
+            Assert.Equal(11, Local("select * from tbPrjDocTypeDic where ProvinceNum=23").Rows.Count);
+            Assert.Equal(7, Local("select * from TBPRJDOCDIC").Rows.Count);
 
             // 第二次下载时已有的单位按单位代码更新
             Assert.True(m_logic.DownloadCorpBasicInfoData("23", out m_strErrMsg), m_strErrMsg);
             Assert.Equal(3, Local("select * from tbCorpBasicInfo").Rows.Count);
-            DataSet ds = Store("tbCorpBasicInfo");
+            ds = Store("tbCorpBasicInfo");
             ds.Tables[0].Select("FullCorpCode='12230000-4'")[0]["LinkPhone"] = "0451-86289999";
             Save(ds, "tbCorpBasicInfo");
             Assert.True(m_logic.DownloadCorpBasicInfoData("23", out m_strErrMsg), m_strErrMsg);

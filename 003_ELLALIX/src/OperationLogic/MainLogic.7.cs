@@ -480,18 +480,17 @@ namespace ELLALIX.OperationLogic
                 strVars = strVars.Substring(1);
                 instPrjDocDic = string.Format(instPrjDocDic, strColumns, strVars);
 
+                tran = conn.BeginTransaction();   //定义事务
+                // The adapter's select command is reused as a plain command for the deletes and
+                // inserts. It carries the transaction, so a failed insert also undoes the deletes.
+                adapter.SelectCommand.Transaction = tran;
+
                 adapter.SelectCommand.CommandText = "delete from tbPrjDocTypeDic";
                 adapter.SelectCommand.ExecuteNonQuery();
                 adapter.SelectCommand.CommandText = "delete from tbPrjDocSubTypeDic";
                 adapter.SelectCommand.ExecuteNonQuery();
                 adapter.SelectCommand.CommandText = "delete from TBPRJDOCDIC";
                 adapter.SelectCommand.ExecuteNonQuery();
-
-                tran = conn.BeginTransaction();   //定义事务
-                // The adapter's select command is reused as a plain command for the inserts. It
-                // must carry the transaction to run on this connection once BeginTransaction has
-                // been called.
-                adapter.SelectCommand.Transaction = tran;
 
 
                 foreach (DataRow row2 in ds.Tables["tbPrjDocTypeDic"].Rows)
