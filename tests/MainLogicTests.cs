@@ -206,6 +206,12 @@ namespace Program.Tests
             Assert.True(Logic.SaveCensorPrjInfo(dr, null, out m_Err), m_Err);
             Assert.Equal("1|松北区第一中学（二期）|2024-05-06,2|道里区商业中心|2024-05-06,3|南岗区住宅小区|2024-05-06",
                 Values("select PrjNum,PrjName,substr(ReceiveCrePrjDate,1,10) from tbCensorPrjInfo order by PrjNum"));
+            // 连同子表再次保存：已保存的子表行按原编号替换，不再重复插入
+            edit.Tables["tbCensorSubPrjInfo"].Rows[0]["SubPrjName"] = "1号教学楼";
+            Assert.True(Logic.SaveCensorPrjInfo(dr, edit, out m_Err), m_Err);
+            Assert.Equal("1|1号教学楼", Values("select SubPrjNum,SubPrjName from tbCensorSubPrjInfo where PrjNum=1"));
+            Assert.Equal("1|2|1", Values("select (select count(*) from tbPrjDesignEconUserInfo where PrjNum=1),(select count(*) from tbCensorPrjDocInfoDetail where PrjNum=1),"
+                + "(select count(*) from tbDesignCorpHead where PrjNum=1)"));
 
             Assert.True(Logic.DeleteCensorPrjInfo("1", out m_Err), m_Err);
             Assert.Equal("0|0|0|0|2", Values("select (select count(*) from tbCensorPrjInfo where PrjNum=1),(select count(*) from tbCensorSubPrjInfo where PrjNum=1),"

@@ -148,15 +148,27 @@ namespace ELLALIX.OperationLogic
                             // Every child row is pointed at the parent number. For a new project
                             // this is the one just allocated above.
                             drChild["PrjNum"] = prjnum;
-                            // Each child key is max+1, read inside the same transaction after the
-                            // previous row was inserted, so the numbers run on: with a current max
-                            // of 7, three rows get 8, 9 and 10.
-                            ada.SelectCommand.CommandText = string.Format("select max({1}) from {0}", dt.TableName, priField);
-                            obj = ada.SelectCommand.ExecuteScalar();
-                            if (obj != null && obj != System.DBNull.Value)
-                                drChild[priField] = (int)obj + 1;
+                            // A row that already has its key replaces the stored row of this project
+                            // with that key. A new row gets max+1, read inside the same transaction
+                            // after the previous row was inserted, so the numbers run on: with a
+                            // current max of 7, three rows get 8, 9 and 10.
+                            if (drChild[priField] != System.DBNull.Value)
+                            {
+                                ada.SelectCommand.CommandText = string.Format("delete from {0} where {1}=@{1} and PrjNum=@PRJNUM", dt.TableName, priField);
+                                ada.SelectCommand.Parameters.AddWithValue("@" + priField, drChild[priField]);
+                                ada.SelectCommand.Parameters.AddWithValue("@PRJNUM", prjnum);
+                                ada.SelectCommand.ExecuteNonQuery();
+                                ada.SelectCommand.Parameters.Clear();
+                            }
                             else
-                                drChild[priField] = 1;
+                            {
+                                ada.SelectCommand.CommandText = string.Format("select max({1}) from {0}", dt.TableName, priField);
+                                obj = ada.SelectCommand.ExecuteScalar();
+                                if (obj != null && obj != System.DBNull.Value)
+                                    drChild[priField] = (int)obj + 1;
+                                else
+                                    drChild[priField] = 1;
+                            }
                             foreach (DataColumn dc in tableSchema.Columns)
                             {
                                 if (!dt.Columns.Contains(dc.ColumnName))
