@@ -214,8 +214,9 @@ namespace Program.Tests
                 + "(select count(*) from tbDesignCorpHead where PrjNum=1)"));
 
             Assert.True(Logic.DeleteCensorPrjInfo("1", out m_Err), m_Err);
-            Assert.Equal("0|0|0|0|2", Values("select (select count(*) from tbCensorPrjInfo where PrjNum=1),(select count(*) from tbCensorSubPrjInfo where PrjNum=1),"
-                + "(select count(*) from tbPrjDesignEconUserInfo where PrjNum=1),(select count(*) from tbCensorPrjDocInfoDetail where PrjNum=1),(select count(*) from tbCensorPrjInfo)"));
+            Assert.Equal("0|0|0|0|0|2", Values("select (select count(*) from tbCensorPrjInfo where PrjNum=1),(select count(*) from tbCensorSubPrjInfo where PrjNum=1),"
+                + "(select count(*) from tbPrjDesignEconUserInfo where PrjNum=1),(select count(*) from tbCensorPrjDocInfoDetail where PrjNum=1),"
+                + "(select count(*) from tbDesignCorpHead where PrjNum=1),(select count(*) from tbCensorPrjInfo)"));
         }
 
         [Fact]

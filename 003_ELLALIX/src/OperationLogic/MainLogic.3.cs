@@ -235,16 +235,18 @@ namespace ELLALIX.OperationLogic
             string strSqlPrjUser = "delete from tbPrjDesignEconUserInfo  where PrjNum=@PrjNum";
             //删除子项信息
             string strSqlSubPrj = "delete from tbCensorSubPrjInfo       where PrjNum=@PrjNum";
+            //删除设计单位负责人记录
+            string strSqlCorpHead = "delete from tbDesignCorpHead        where PrjNum=@PrjNum";
             //删除项目信息
             string strSqlPrj = "delete from tbCensorPrjInfo          where PrjNum=@PrjNum";
             try
             {
                 dbTran = conn.BeginTransaction();
                 // Dependent rows go first and the project row last, all in one transaction, so
-                // either all four deletes take effect or none does.
+                // either all five deletes take effect or none does.
                 cmd = new OleDbCommand(strSqlPrjDoc, conn);
                 cmd.Transaction = dbTran;
-                // The single parameter is reused by all four statements, each of which has exactly
+                // The single parameter is reused by all five statements, each of which has exactly
                 // one placeholder.
                 cmd.Parameters.AddWithValue("@PrjNum", strID);
                 cmd.ExecuteNonQuery();
@@ -253,6 +255,9 @@ namespace ELLALIX.OperationLogic
                 cmd.ExecuteNonQuery();
 
                 cmd.CommandText = strSqlSubPrj;
+                cmd.ExecuteNonQuery();
+
+                cmd.CommandText = strSqlCorpHead;
                 cmd.ExecuteNonQuery();
 
                 cmd.CommandText = strSqlPrj;
