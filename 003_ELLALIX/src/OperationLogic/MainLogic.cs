@@ -848,42 +848,56 @@ namespace ELLALIX.OperationLogic
         public bool MoveCensorShipDepartInfo(string strID1, string strID2, out string strErrMsg)
         {
             strErrMsg = "";
+            OleDbTransaction myTran;
             OleDbCommand comm;
+            object xIndex1, xIndex2;
             string strCommandText;
+            string strUpdateCommand;
             bool bRetVal = InitConnection(out strErrMsg);
             if (!bRetVal)
                 return false;
+            myTran = null;
             comm = null;
-            strCommandText = @"BEGIN TRANSACTION T12345 
-declare @xIndex1 int 
-declare @xIndex2 int 
-select @xIndex1=SortNum from tbCensorShipDepart where DepartNum=?
- select @xIndex2=SortNum from tbCensorShipDepart where DepartNum=?
-update tbCensorShipDepart set SortNum=@xIndex2 where DepartNum=? 
-update tbCensorShipDepart set SortNum=@xIndex1 where DepartNum=? 
-Commit Transaction T12345
-";
+            strCommandText = @"select SortNum from tbCensorShipDepart where DepartNum=?";
+            strUpdateCommand = @"update tbCensorShipDepart set SortNum=? where DepartNum=?";
             try
             {
+                myTran = conn.BeginTransaction();
                 comm = new OleDbCommand(strCommandText, conn);
+                comm.Transaction = myTran;
                 comm.Parameters.AddWithValue("@DepartNum1", strID1);
+                xIndex1 = comm.ExecuteScalar();
+                comm.Parameters.Clear();
                 comm.Parameters.AddWithValue("@DepartNum2", strID2);
+                xIndex2 = comm.ExecuteScalar();
+                comm.Parameters.Clear();
+                comm.CommandText = strUpdateCommand;
+                comm.Parameters.AddWithValue("@xIndex2", xIndex2);
                 comm.Parameters.AddWithValue("@UpdateDepartNum1", strID1);
+                comm.ExecuteNonQuery();
+                comm.Parameters.Clear();
+                comm.Parameters.AddWithValue("@xIndex1", xIndex1);
                 comm.Parameters.AddWithValue("@UpdateDepartNum2", strID2);
                 comm.ExecuteNonQuery();
+                myTran.Commit();
                 return true;
             }
             catch (Exception Ex)
             {
+                if (myTran != null)
+                    myTran.Rollback();
                 strErrMsg = Ex.Message;
                 return false;
             }
             finally
             {
                 conn.Close();
+                if (myTran != null)
+                    myTran.Dispose();
                 if (comm != null)
                     comm.Dispose(); ;
                 comm = null;
+                myTran = null;
             }
         }
         public DataSet ReadCensorPrjInfoDicDataSet(out string strErrMsg)
