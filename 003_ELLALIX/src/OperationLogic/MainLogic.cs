@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
 using System.Windows.Forms;
@@ -779,7 +780,7 @@ namespace ELLALIX.OperationLogic
             objResult = null;
             strQuery = @"select DepartNum from tbCensorShipDepart where PreDepartNum in(select PreDepartNum from tbCensorShipDepart where DepartNum=?) order by SortNum";
             strQuery1 = @"select count(DepartNum) from tbCensorShipDepart where PreDepartNum=?";
-            strDeleteCommand = @"delete tbCensorShipDepart where DepartNum=?";
+            strDeleteCommand = @"delete from tbCensorShipDepart where DepartNum=?";
             dt = null;
             try
             {
@@ -788,13 +789,12 @@ namespace ELLALIX.OperationLogic
                 da.SelectCommand.Parameters.AddWithValue("@DepartNum", strID);
                 da.Fill(dt);
                 int SortNum = 1;
-                string strUpdate = "";
+                List<object[]> updates = new List<object[]>();
                 foreach (DataRow r in dt.Rows)
                 {
                     if (r["DepartNum"].ToString() == strID)
                         continue;
-                    strUpdate += string.Format("update tbCensorShipDepart set SortNum={1} where DepartNum='{0}';",
-                        r["DepartNum"], SortNum);
+                    updates.Add(new object[] { SortNum, r["DepartNum"] });
                     SortNum++;
                 }
                 da.SelectCommand.CommandText = strQuery1;
@@ -808,10 +808,12 @@ namespace ELLALIX.OperationLogic
                 da.SelectCommand.Transaction = myTran;
                 da.SelectCommand.CommandText = strDeleteCommand;
                 da.SelectCommand.ExecuteNonQuery();
-                da.SelectCommand.Parameters.Clear();
-                if (strUpdate != "")
+                da.SelectCommand.CommandText = "update tbCensorShipDepart set SortNum=? where DepartNum=?";
+                foreach (object[] u in updates)
                 {
-                    da.SelectCommand.CommandText = strUpdate;
+                    da.SelectCommand.Parameters.Clear();
+                    da.SelectCommand.Parameters.AddWithValue("@SortNum", u[0]);
+                    da.SelectCommand.Parameters.AddWithValue("@DepartNum", u[1]);
                     da.SelectCommand.ExecuteNonQuery();
                 }
                 myTran.Commit();
