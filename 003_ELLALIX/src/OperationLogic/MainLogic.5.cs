@@ -730,8 +730,8 @@ left join tbTZLYDic
           strErrMsg = "";
           DataSet ds = null;
           OleDbDataAdapter odda = null;
-          string strCmd = "select * from tbDataUpdateTypeDic;" +
-              "select * from tbDataUpdateTableList order by UpdateTypeNum,TableListNum;";
+          string strCmd = "select * from tbDataUpdateTypeDic";
+          string strCmd2 = "select * from tbDataUpdateTableList order by UpdateTypeNum,TableListNum";
 
           if (!InitConnection(out strErrMsg))
           {
@@ -743,6 +743,8 @@ left join tbTZLYDic
               ds = new DataSet();
               odda.Fill(ds);
               ds.Tables[0].TableName = "tbDataUpdateTypeDic";
+              odda.SelectCommand.CommandText = strCmd2;
+              odda.Fill(ds);
               ds.Tables[1].TableName = "tbDataUpdateTableList";
 
               return ds;
@@ -829,7 +831,7 @@ left join tbTZLYDic
           odc = null;
           strCmd1 = "INSERT INTO TBCENSORSPECIALTYDIC(spenum,spename,serverspenum,isdeleted) values(?,?,null,0)";//新增
           strCmd2 = "UPDATE TBCENSORSPECIALTYDIC SET spenum=?,spename=? where spenum=?";//修改
-          strCmd3 = "delete TBCENSORSPECIALTYDIC where spenum=?";//删除
+          strCmd3 = "delete from TBCENSORSPECIALTYDIC where spenum=?";//删除
           try
           {
               odt = conn.BeginTransaction();
@@ -951,7 +953,9 @@ left join tbTZLYDic
           strErrMsg = "";
           DataSet ds = null;
           OleDbDataAdapter odda = null;
-          string strCmd = "select * from tbprjdocTypeDic;select * from tbCensorTypeDic;select PRJDOCSUBTYPENAME,PRJDOCTYPENUM from TBPRJDOCDIC order by PRJDOCTYPENUM";
+          string strCmd = "select * from tbprjdocTypeDic";
+          string strCmd2 = "select * from tbCensorTypeDic";
+          string strCmd3 = "select PRJDOCSUBTYPENAME,PRJDOCTYPENUM from TBPRJDOCDIC order by PRJDOCTYPENUM";
 
           if (!InitConnection(out strErrMsg))
           {
@@ -964,7 +968,11 @@ left join tbTZLYDic
               ds = new DataSet();
               odda.Fill(ds);
               ds.Tables[0].TableName = "tbprjdocTypeDic";
+              odda.SelectCommand.CommandText = strCmd2;
+              odda.Fill(ds);
               ds.Tables[1].TableName = "tbCensorTypeDic";
+              odda.SelectCommand.CommandText = strCmd3;
+              odda.Fill(ds);
               ds.Tables[2].TableName = "TBPRJDOCDIC";
               return ds;
           }

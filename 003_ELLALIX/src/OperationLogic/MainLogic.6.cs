@@ -142,7 +142,7 @@ namespace ELLALIX.OperationLogic
             if (!b1) return false;
 
             OleDbCommand DBcmd = null;
-            string strSQL = "delete TBPRJDOCDIC where docnum=?";
+            string strSQL = "delete from TBPRJDOCDIC where docnum=?";
             try
             {
                 DBcmd = new OleDbCommand(strSQL, conn);
