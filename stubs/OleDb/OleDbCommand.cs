@@ -75,76 +75,35 @@ namespace System.Data.OleDb
         private object Run(int nMode)
         {
             List<object> vals = new List<object>();
-            Dictionary<string, object> vars = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-            string sql = Translate(vals, vars);
+            string sql = Translate(vals);
             SqliteConnection conn = Connection.m_Conn;
             if (conn == null)
                 throw new InvalidOperationException("连接没有打开。");
+            //Jet 一条命令只执行一句 SQL（末尾可以有 ;）
+            if (Regex.IsMatch(sql, @";\s*\S"))
+                throw new InvalidOperationException("在 SQL 语句结尾之后找到字符。");
             foreach (string st in sql.Split(';'))
                 FixDates(conn, st, vals);
 
-            //有 declare 变量的 T-SQL 批处理逐句执行
-            object objResult = 0;
-            SqliteTransaction tran = null;
-            try
+            string strText = Regex.Replace(sql, @"\$(\d+)", v => "'" + vals[int.Parse(v.Groups[1].Value)].ToString().Replace("'", "''") + "'");
+            using (SqliteCommand cmd = new SqliteCommand(strText, conn))
             {
-                foreach (string st in vars.Count > 0 ? Regex.Split(sql, "[;\r\n]+") : new string[] { sql })
-                {
-                    if (st.Trim() == "" || Regex.IsMatch(st, @"^\s*declare\s", IC))
-                        continue;
-                    if (Regex.IsMatch(st, @"^\s*begin\s+tran", IC))
-                    {
-                        if (Connection.m_Tran == null)
-                            tran = conn.BeginTransaction();
-                        continue;
-                    }
-                    if (Regex.IsMatch(st, @"^\s*commit\s+tran", IC))
-                    {
-                        if (tran != null)
-                            tran.Commit();
-                        tran = null;
-                        continue;
-                    }
-                    Match m = Regex.Match(st, @"^\s*select\s+(@\w+)\s*=(.*)$", IC);
-                    string strText = Regex.Replace(m.Success ? "select " + m.Groups[2].Value : st, @"\$(\d+)",
-                        v => "'" + vals[int.Parse(v.Groups[1].Value)].ToString().Replace("'", "''") + "'");
-                    using (SqliteCommand cmd = new SqliteCommand(strText, conn))
-                    {
-                        for (int i = 0; i < vals.Count; i++)
-                            cmd.Parameters.AddWithValue("@p" + i, vals[i] ?? DBNull.Value);
-                        foreach (KeyValuePair<string, object> v in vars)
-                            cmd.Parameters.AddWithValue(v.Key, v.Value);
-                        if (m.Success)
-                        {
-                            object obj = cmd.ExecuteScalar();
-                            if (obj != null)
-                                vars[m.Groups[1].Value] = obj;
-                        }
-                        else if (nMode == 2)
-                            return cmd.ExecuteReader();
-                        else if (nMode == 1)
-                            objResult = cmd.ExecuteScalar();
-                        else
-                            objResult = (int)objResult + cmd.ExecuteNonQuery();
-                    }
-                }
-                return objResult;
-            }
-            finally
-            {
-                if (tran != null)
-                    tran.Dispose();
+                for (int i = 0; i < vals.Count; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, vals[i] ?? DBNull.Value);
+                if (nMode == 2)
+                    return cmd.ExecuteReader();
+                if (nMode == 1)
+                    return cmd.ExecuteScalar();
+                return cmd.ExecuteNonQuery();
             }
         }
 
         /// <summary>
         /// 改写 SQL：参数按位置改名为 @p0、@p1…（值放进 vals），字符串和日期常量换成 $n（值也放进 vals），再改写 Jet/T-SQL 的写法
         /// </summary>
-        private string Translate(List<object> vals, Dictionary<string, object> vars)
+        private string Translate(List<object> vals)
         {
             string s = CommandText;
-            foreach (Match m in Regex.Matches(s, @"\bdeclare\s+(@\w+)", IC))
-                vars[m.Groups[1].Value] = DBNull.Value;
             Dictionary<string, int> names = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
             int nNext = 0;
             string sql = s_Token.Replace(s, m =>
@@ -160,8 +119,6 @@ namespace System.Data.OleDb
                 }
                 else if (v == "+")   //字符串常量旁边的 + 是连接字符串
                     return s.Substring(0, m.Index).TrimEnd().EndsWith("'") || s.Substring(m.Index + 1).TrimStart().StartsWith("'") ? "||" : "+";
-                else if (vars.ContainsKey(v))
-                    return v;
                 else if (v == "?" || !names.TryGetValue(v, out n))
                 {
                     //? 是下一个参数；@名称 第一次出现是下一个参数，以后是同一个
@@ -177,8 +134,6 @@ namespace System.Data.OleDb
                 return "$" + (vals.Count - 1);
             });
 
-            //delete T where ... 补上 from
-            sql = Regex.Replace(sql, @"(^|;)(\s*delete\s+)(?!from\b)", "$1$2from ", IC);
             //数据库的存储过程 GetPrimaryMaxValue 'T','C'：返回 max(C)+1
             sql = Regex.Replace(sql, @"\bexec\s+GetPrimaryMaxValue\s+\$(\d+)\s*,\s*\$(\d+)", m => string.Format("select coalesce(max(cast([{1}] as integer)),0)+1 from [{0}]",
                 vals[int.Parse(m.Groups[1].Value)], vals[int.Parse(m.Groups[2].Value)]), IC);
