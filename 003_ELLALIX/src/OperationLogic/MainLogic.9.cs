@@ -622,6 +622,9 @@ namespace ELLALIX.OperationLogic
             // server or from DecompressDataSet is then returned as it stands.
             if (mDataSet == null)
                 return false;
+            // The insert adds PROVINCENUM itself, so a downloaded province column is left out.
+            if (mDataSet.Tables[0].Columns.Contains("PROVINCENUM"))
+                mDataSet.Tables[0].Columns.Remove("PROVINCENUM");
 
             string strsql = "";
             string strArg1 = "insert into {0}({1},PROVINCENUM) values({2},@PROVINCENUM)";
