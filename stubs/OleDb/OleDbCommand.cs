@@ -165,6 +165,10 @@ namespace System.Data.OleDb
                 if (m.Groups[2].Success)
                     cols.AddRange(m.Groups[2].Value.Split(','));
                 toks.AddRange(m.Groups[3].Value.Split(','));
+                //Jet 不接受重复的字段
+                for (int i = 0; i < cols.Count; i++)
+                    if (cols.FindIndex(c => string.Equals(c.Trim(), cols[i].Trim(), StringComparison.OrdinalIgnoreCase)) < i)
+                        throw new InvalidOperationException("重复的输出目标 '" + cols[i].Trim() + "'。");
             }
             else if ((m = s_Update.Match(st)).Success)
             {

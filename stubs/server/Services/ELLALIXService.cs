@@ -286,7 +286,7 @@ namespace Services
         }
 
         /// <summary>
-        /// 政策发文、地方规定和标准规范：登录单位所在省份、客户端还没有的；不发 ProvinceNum，由客户端填写
+        /// 政策发文、地方规定和标准规范：登录单位所在省份、客户端还没有的（客户端按本单位的省份写入 ProvinceNum）
         /// </summary>
         [WebMethod]
         [SoapHeader("AuthenticationHeaderValue")]
@@ -304,7 +304,6 @@ namespace Services
                 }
                 ds.Tables.Add(Store.Pick(Store.Load("tbRegionPubDoc").Tables["tbRegionPubDoc"], "ProvinceNum=" + account["ProvinceNum"] + " and RegionPubDocNum not in (" + Store.ToIntList(strPolicyNums) + ")"));
             }
-            ds.Tables[0].Columns.Remove("ProvinceNum");
             return Store.Compress(ds);
         }
 
