@@ -409,6 +409,12 @@ namespace Program.Tests
             Assert.Equal("哈建审〔2024〕15号", row["FCFileNum"]);
             Assert.Equal("同意。", row["SHYJ"]);
             Assert.Equal("哈尔滨市住房和城乡建设局", row["FCDepartName"]);
+
+            // 清空本机数据库后没有单位基本信息：上报给出提示
+            Assert.True(m_logic.ClearCurrentDB(out m_strErrMsg), m_strErrMsg);
+            Assert.True(m_logic.SaveFirstCensorInfo(dr, null, out m_strErrMsg), m_strErrMsg);
+            Assert.False(m_logic.UploadFirstCensorInfo(strGuid, false, out m_strErrMsg));
+            Assert.Equal("单位基本信息为空！不能进行上报。", m_strErrMsg);
         }
 
         [Fact]

@@ -61,6 +61,11 @@ namespace ELLALIX.OperationLogic
                 strErrMsg ="上报项目基本信息为空！不能进行上报。";
                 return false;
             }
+            if (ds.Tables["tbBuildCorpBasicInfo"].Rows.Count <= 0)
+            {
+                strErrMsg = "单位基本信息为空！不能进行上报。";
+                return false;
+            }
 
             QMIService.ELLALIXService tempELLALIXService = null;
             bool bResult = true;
