@@ -187,6 +187,8 @@ namespace Program.Tests
             nPage = 0;
             ds = Logic.ReadCensorPrjInfoDataSet(" and tbCensorPrjInfo.CensorTypeNum='003'", "", 2, ref nPage, ref nCount, ref nPages, out m_Err);
             Assert.Equal("1|3|3,2", nPage + "|" + nCount + "|" + Values(ds.Tables[0], "PrjNum"));
+            ds = Logic.ReadCensorPrjInfoDataSet("", "tbCensorPrjInfo.PrjNum asc", 2, ref nPage, ref nCount, ref nPages, out m_Err);
+            Assert.Equal("1,2", Values(ds.Tables[0], "PrjNum"));
             Assert.Equal("3,2,1", Values(Logic.ReadSelectProjectDicDataSet(" and tbCensorPrjInfo.CityNum=2301", out m_Err).Tables[0], "PrjNum"));
 
             DataSet edit = Logic.ReadCensorPrjInfo003("003", "1", "", out m_Err);

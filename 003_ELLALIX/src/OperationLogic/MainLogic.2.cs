@@ -51,7 +51,7 @@ namespace ELLALIX.OperationLogic
                 "    on tbCensorTypeDic.CensorTypeNum   = tbCensorPrjInfo.CensorTypeNum)" +
                  "   left join tbCityDic" +
                "          on tbCityDic.CityNum               = tbCensorPrjInfo.CityNum)" +
-              "  where (1=1) {0} order by PrjNum desc";
+              "  where (1=1) {0} order by {1}";
             if (strOrder == "")
                 strOrder = "tbCensorPrjInfo.CensorTypeNum asc,tbCensorPrjInfo.PrjNum desc";
             template = String.Format(template, strFilter);
