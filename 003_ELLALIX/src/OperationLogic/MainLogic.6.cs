@@ -63,7 +63,7 @@ namespace ELLALIX.OperationLogic
                 strSQL = "UPDATE TBPRJDOCDIC SET {0} WHERE DocNum=@DocNum";
                 foreach (DataColumn dc in dr.Table.Columns)
                 {
-                    if (dc.ColumnName.ToUpper() == "DocNum" || dc.ColumnName.ToUpper() == "CENSORTYPENAME" || dc.ColumnName.ToUpper() == "PRJDOCTYPENAME" || dc.ColumnName.ToUpper() == "CENSORTYPENUM") continue;
+                    if (dc.ColumnName.ToUpper() == "DOCNUM" || dc.ColumnName.ToUpper() == "CENSORTYPENAME" || dc.ColumnName.ToUpper() == "PRJDOCTYPENAME" || dc.ColumnName.ToUpper() == "CENSORTYPENUM") continue;
                     strFields += string.Format(",{0}=@{0}", dc.ColumnName.ToUpper());
                 }
                 strFields = strFields.Substring(1);
@@ -105,9 +105,12 @@ namespace ELLALIX.OperationLogic
                 foreach (DataColumn dc in dr.Table.Columns)
                 {
                     if (dc.ColumnName.ToUpper() == "CENSORTYPENAME" || dc.ColumnName.ToUpper() == "PRJDOCTYPENAME" || dc.ColumnName.ToUpper() == "CENSORTYPENUM") continue;
+                    // The update's SET list has no DOCNUM; its value is bound last, for the WHERE.
+                    if (dc.ColumnName.ToUpper() == "DOCNUM" && strSQL.StartsWith("UPDATE")) continue;
 
                     DBcmd.Parameters.AddWithValue("@" + dc.ColumnName.ToUpper(), dr[dc.ColumnName]);
                 }
+                if (strSQL.StartsWith("UPDATE")) DBcmd.Parameters.AddWithValue("@DocNum", dr["DocNum"]);
                 DBcmd.ExecuteNonQuery();
                 trans.Commit();
                 return true;
