@@ -296,7 +296,7 @@ namespace ELLALIX.OperationLogic
             {
                 if (comm != null)
                     comm.Dispose();
-                conn = null;
+                conn.Close();
                 comm = null;
             }
         }
