@@ -459,7 +459,7 @@ namespace ELLALIX.OperationLogic
 
             string strFront = strDMZ.Substring(0, 8);
             string strKey = strDMZ.Substring(strDMZ.Length - 1, 1);
-            if (!Regex.Match(strFront, "\\d+").Success)
+            if (!Regex.Match(strFront, "^\\d+$").Success)
             {
                 MessageBox.Show(textbox.FindForm(), strTitle + "不是一个有效的组织机构代码！\n     格式应如：12345678-9", textbox.FindForm().Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 textbox.Select();
