@@ -768,7 +768,7 @@ namespace ELLALIX.OperationLogic
                     out strReturnDepartName,
                     out bData,
                     out strErrMsg);
-                if (!bOK) return false;
+                if (!bOK) { ellalixService.Dispose(); return false; }
             }
             catch (Exception Err)
             {
@@ -795,6 +795,7 @@ namespace ELLALIX.OperationLogic
             {
                 if (bData == null)
                 {
+                    ellalixService.Dispose();
                     strErrMsg = "从远程服务器读取审查机构信息失败！";
                     return false;
                 }
@@ -802,6 +803,7 @@ namespace ELLALIX.OperationLogic
                 dsReturn = DecompressDataSet(bData, out strErrMsg);
                 if (dsReturn == null || dsReturn.Tables["tbCenSorShipBasicInfo"] == null)
                 {
+                    ellalixService.Dispose();
                     strErrMsg = "从远程服务器读取审查机构信息失败！";
                     return false;
                 }
@@ -811,6 +813,7 @@ namespace ELLALIX.OperationLogic
                 {
                     if (frmSelect.ShowDialog() != DialogResult.OK)
                     {
+                        ellalixService.Dispose();
                         strErrMsg = "您取消了本次上报操作！";
                         return false;
                     }
