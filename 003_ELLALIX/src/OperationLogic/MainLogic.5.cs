@@ -905,8 +905,8 @@ left join tbTZLYDic
           strErrMsg = "";
           DataTable dt = null;
           OleDbDataAdapter odda = null;
-          string strCmd = @"select TBPRJDOCDIC.*,tbCensorTypeDic.CensorTypeName,tbprjdocTypeDic.prjdocTypeName,tbCensorTypeDic.CensorTypeNum from TBPRJDOCDIC TBPRJDOCDIC 
-  left join tbprjdocTypeDic on tbprjdocTypeDic.prjdocTypeNum=TBPRJDOCDIC.prjdocTypeNum
+          string strCmd = @"select TBPRJDOCDIC.*,tbCensorTypeDic.CensorTypeName,tbprjdocTypeDic.prjdocTypeName,tbCensorTypeDic.CensorTypeNum from (TBPRJDOCDIC TBPRJDOCDIC 
+  left join tbprjdocTypeDic on tbprjdocTypeDic.prjdocTypeNum=TBPRJDOCDIC.prjdocTypeNum)
   left join tbCensorTypeDic on tbCensorTypeDic.CensorTypeNum=tbprjdocTypeDic.CensorTypeNum
   where (1=1) {0} order by TBPRJDOCDIC.DocNum";
           strCmd = string.Format(strCmd, strFilter);
