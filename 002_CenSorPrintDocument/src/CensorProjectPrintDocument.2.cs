@@ -220,8 +220,8 @@ namespace CenSorPrintDocument
             #region 判断json中存在特定字段，防止流转服务器报错找不到字段
             // The province filter is applied only when the dictionary table has a ProvinceNum
             // column and the project a province. Otherwise every document type with CensorTypeNum
-            // '003' is listed. MowenNum
-            // goes into the filter without quotes, so it is compared as a number.
+            // '003' is listed. MowenNum goes into the filter without quotes, so it is compared as
+            // a number.
             if (ds.Tables["tbPrjDocTypeDic"].Columns.Contains("ProvinceNum") && MowenNum != "")
             {
                 drs = ds.Tables["tbPrjDocTypeDic"].Select("CensorTypeNum='003' and ProvinceNum=" + MowenNum);
