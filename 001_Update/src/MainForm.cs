@@ -101,14 +101,14 @@ namespace Update
             if (strProcessID == null || strProcessID == "")
                 return;
 
-            int index = -1;
-            if (!int.TryParse(strProcessID, out index))
+            int nProcessID = -1;
+            if (!int.TryParse(strProcessID, out nProcessID))
                 return;
 
             Process p = null;
             try
             {
-                p = Process.GetProcessById(index);
+                p = Process.GetProcessById(nProcessID);
             }
             catch (ArgumentException)
             {
@@ -197,7 +197,7 @@ namespace Update
         #endregion
 
         #region 窗体加载时初始化数据
-        private void Form1_Load(object sender, EventArgs e)
+        private void MainForm_Load(object sender, EventArgs e)
         {
             if (!OpenXmlFile())
                 return;
@@ -488,7 +488,7 @@ namespace Update
             }
 
             //开始版本更新程序
-            bool blError = false;
+            bool blSuccess = false;
             string errMsg = "";
             string strFileName = "";
             string strPath = "";
@@ -566,16 +566,16 @@ namespace Update
                     {
                         if (strDataBaseUpdateType != "-1")
                         {
-                            blError = true; //是否为更新sql脚本失败
+                            blSuccess = true; //更新sql脚本是否成功
                             richTextBox1.AppendText("\r\n" + 
                                 string.Format("开始执行数据库脚本文件：{0}...", strFileName));
 
                             if (strDataBaseUpdateType == "1")
-                                blError = InsertDataBaseUpdateSqlForAccess(strFileName, out errMsg);
+                                blSuccess = InsertDataBaseUpdateSqlForAccess(strFileName, out errMsg);
                             else if (strDataBaseUpdateType == "0")
-                                blError = InsertDataBaseUpdateSqlForSqlServer(strFileName, out errMsg);
+                                blSuccess = InsertDataBaseUpdateSqlForSqlServer(strFileName, out errMsg);
 
-                            if (!blError)
+                            if (!blSuccess)
                                 richTextBox1.AppendText("\r\n" + 
                                     string.Format("执行数据库脚本文件：{0} 更新数据库失败！\r\n失败原因：{1}",
                                         strFileName, errMsg));
@@ -583,7 +583,7 @@ namespace Update
                                 richTextBox1.AppendText("\r\n" + 
                                     string.Format("执行数据库脚本文件：{0} 更新数据库成功！", strFileName));
 
-                            if (!blError)
+                            if (!blSuccess)
                                 continue;
                         }
                     }
@@ -840,7 +840,7 @@ namespace Update
             OleDbConnection conn = null;
             OleDbTransaction trans = null;
             OleDbCommand cmd = null;
-            string[] articles = strContent.Split(new char[] { ';' });
+            string[] statements = strContent.Split(new char[] { ';' });
 
             try
             {
@@ -852,7 +852,7 @@ namespace Update
                 cmd.Connection = conn;
                 cmd.Transaction = trans;
 
-                foreach (string str in articles)
+                foreach (string str in statements)
                 {
                     if (str.Trim() == "")
                         continue;
@@ -980,8 +980,8 @@ namespace Update
                 strErrMsg = string.Format("数据库更新脚本文件：{0} 内容为空！", strFileName);
             }
 
-            List<string> articles = new List<string>();
-            string stt = "";
+            List<string> statements = new List<string>();
+            string statement = "";
             string splittext = "";
             string editText = strContent;
             int index = editText.IndexOf("GO\r\n", StringComparison.OrdinalIgnoreCase);
@@ -1002,16 +1002,16 @@ namespace Update
 
             while (index > 0)
             {
-                stt = editText.Substring(0, index);
-                if (stt.Trim() != "")
-                    articles.Add(stt);
+                statement = editText.Substring(0, index);
+                if (statement.Trim() != "")
+                    statements.Add(statement);
 
                 editText = editText.Substring(index + splittext.Length);
                 index = editText.IndexOf(splittext, StringComparison.OrdinalIgnoreCase);
 
             }
             if (editText.Trim() != "")
-                articles.Add(editText);
+                statements.Add(editText);
 
             SqlConnection conn = null;
             SqlTransaction trans = null;
@@ -1027,7 +1027,7 @@ namespace Update
                 cmd.Connection = conn;
                 cmd.Transaction = trans;
 
-                foreach (string str in articles)
+                foreach (string str in statements)
                 {
                     if (str.Trim() == "")
                         continue;
