@@ -102,11 +102,11 @@ namespace CenSorPrintDocument
         /// <param name="strEndLoopTag">循环结束标记</param>
         /// <param name="dt">待打印数据</param>
         /// <param name="strLoopFieldList">待打印列名</param>
-        /// <param name="IsFimited">是不是限长</param>
+        /// <param name="IsLimited">是不是限长</param>
         /// <param name="nMaxRowCount">限长行数</param>
-        public void AddLoopInfo(string strBeginLoopTag, string strEndLoopTag, DataTable dt, string[] strLoopFieldList, int nMaxRowCount,bool IsFimited)
+        public void AddLoopInfo(string strBeginLoopTag, string strEndLoopTag, DataTable dt, string[] strLoopFieldList, int nMaxRowCount,bool IsLimited)
         {
-            NewLoopPageInfo tempLoopPageInfo = new NewLoopPageInfo(strBeginLoopTag, strEndLoopTag, strLoopFieldList, nMaxRowCount, dt, IsFimited );
+            NewLoopPageInfo tempLoopPageInfo = new NewLoopPageInfo(strBeginLoopTag, strEndLoopTag, strLoopFieldList, nMaxRowCount, dt, IsLimited );
             tempNewLoopPageInfoList.Add(tempLoopPageInfo);
         }
 
@@ -248,11 +248,11 @@ namespace CenSorPrintDocument
     /// </summary>
     public class NewLoopPageInfo
     {
-        private bool _IsFimited;    //新增是否定长属性
+        private bool _IsLimited;    //新增是否定长属性
         private string _strBeginTag; //标记开始循环标记
         private string _strEndTag;   //新增标记结束循环标记
         private int nMaxRowCount;    //计划一块分张循环的纪录数
-        private string[] tempComlunList;   //新增打印字段数组
+        private string[] tempColumnList;   //新增打印字段数组
         private DataTable dt;
         /// <summary>
         /// 构造函数
@@ -262,15 +262,15 @@ namespace CenSorPrintDocument
         /// <param name="strColList">新增打印字段数组</param>
         /// <param name="nRowCount">新增一天申请的循环行数</param>
         /// <param name="tempdt">新增待打印信息</param>
-        /// <param name="IsFimited">新增是否限长打印</param>
-        public NewLoopPageInfo(string strBeginTag, string strEndTag, string[] strColList, int nRowCount, DataTable tempdt,bool IsFimited)
+        /// <param name="IsLimited">新增是否限长打印</param>
+        public NewLoopPageInfo(string strBeginTag, string strEndTag, string[] strColList, int nRowCount, DataTable tempdt,bool IsLimited)
         {
             dt = tempdt; //新增待打印信息备注 
-            tempComlunList = strColList;
+            tempColumnList = strColList;
             _strBeginTag = strBeginTag;
             _strEndTag = strEndTag;
             nMaxRowCount = nRowCount;
-            _IsFimited = IsFimited;
+            _IsLimited = IsLimited;
         }
         /// <summary>
         /// 报表替换图层
@@ -292,7 +292,7 @@ namespace CenSorPrintDocument
             #region
             for (int i = 0; i < dt.Rows.Count; i++)//循环读取记录
             {
-                if (_IsFimited && 
+                if (_IsLimited && 
                     nMaxRowCount >0 &&i == nMaxRowCount)   //限长的扩频报表
                 {
                     break;
@@ -300,7 +300,7 @@ namespace CenSorPrintDocument
                 
                 strAddText = tempContent;
                 
-                foreach (string 字段 in tempComlunList)
+                foreach (string 字段 in tempColumnList)
                 {//循环处理相关字段         
                     // DBNull and empty values both give "" here, so they print as &nbsp; and keep
                     // empty HTML cells in shape. A column name missing from the table throws,
@@ -313,7 +313,7 @@ namespace CenSorPrintDocument
                 strResultText += strAddText;
             }
             #endregion
-            // Blank padding depends only on the row limit, not on IsFimited. For example, a limit
+            // Blank padding depends only on the row limit, not on IsLimited. For example, a limit
             // of 10 with 3 rows adds 7 blank copies of the block.
             if (nMaxRowCount > 0)
             {
@@ -323,7 +323,7 @@ namespace CenSorPrintDocument
                     {
                         strAddText = tempContent;
 
-                        foreach (string 字段 in tempComlunList)
+                        foreach (string 字段 in tempColumnList)
                         {//循环处理相关字段         
                             strAddText = strAddText.Replace(string.Format("%{0}%", 字段), "&nbsp;");
                         }
