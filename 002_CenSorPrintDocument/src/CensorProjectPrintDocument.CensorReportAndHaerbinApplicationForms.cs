@@ -47,10 +47,10 @@ namespace CenSorPrintDocument
                         else
                         {
                             NewTemplatePrint print = new NewTemplatePrint(strTemplateName);
-                            string str2 = string.Empty;
-                            int num = 0;
-                            DateTime minValue = DateTime.MinValue;
-                            DataRow[] rowArray = null;
+                            string strKey = string.Empty;
+                            int iChecked = 0;
+                            DateTime dt = DateTime.MinValue;
+                            DataRow[] drs = null;
                             print.ReplaceTable.Add("%PRJNAME%", ds.Tables["tbCensorPrjInfo"].Rows[0]["PRJNAME"].ToString());
                             print.ReplaceTable.Add("%BARGAINNUM%", ds.Tables["tbCensorPrjInfo"].Rows[0]["BARGAINNUM"].ToString());
                             print.ReplaceTable.Add("%ADDRESS%", ds.Tables["tbCensorPrjInfo"].Rows[0]["ADDRESS"].ToString());
@@ -80,16 +80,16 @@ namespace CenSorPrintDocument
                             // non-numeric value makes int.Parse throw.
                             if (ds.Tables["tbCensorPrjInfo"].Rows[0]["PRJPROPERTYNUM"].ToString() != "")
                             {
-                                num = int.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["PRJPROPERTYNUM"].ToString());
+                                iChecked = int.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["PRJPROPERTYNUM"].ToString());
                             }
                             else
                             {
-                                num = -1;
+                                iChecked = -1;
                             }
                             for (int i = 1; i <= 3; i++)
                             {
-                                str2 = "%PRJPROPERTYNUM_" + i.ToString() + "%";
-                                if (i == num)
+                                strKey = "%PRJPROPERTYNUM_" + i.ToString() + "%";
+                                if (i == iChecked)
                                 {
                                     printValue = "√";
                                 }
@@ -97,22 +97,22 @@ namespace CenSorPrintDocument
                                 {
                                     printValue = "□";
                                 }
-                                print.ReplaceTable.Add(str2, printValue);
+                                print.ReplaceTable.Add(strKey, printValue);
                             }
                             // An empty value is read as 0, so box _0 is ticked instead of leaving
                             // both boxes blank.
                             if (ds.Tables["tbCensorPrjInfo"].Rows[0]["ISSUPERHIGHBUILDING"].ToString() == "")
                             {
-                                num = 0;
+                                iChecked = 0;
                             }
                             else
                             {
-                                num = int.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["ISSUPERHIGHBUILDING"].ToString());
+                                iChecked = int.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["ISSUPERHIGHBUILDING"].ToString());
                             }
                             for (int j = 0; j <= 1; j++)
                             {
-                                str2 = "%ISSUPERHIGHBUILDING_" + j.ToString() + "%";
-                                if (j == num)
+                                strKey = "%ISSUPERHIGHBUILDING_" + j.ToString() + "%";
+                                if (j == iChecked)
                                 {
                                     printValue = "√";
                                 }
@@ -120,20 +120,20 @@ namespace CenSorPrintDocument
                                 {
                                     printValue = "□";
                                 }
-                                print.ReplaceTable.Add(str2, printValue);
+                                print.ReplaceTable.Add(strKey, printValue);
                             }
                             if (ds.Tables["tbCensorPrjInfo"].Rows[0]["ISLIMITED"].ToString() == "")
                             {
-                                num = 0;
+                                iChecked = 0;
                             }
                             else
                             {
-                                num = int.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["ISLIMITED"].ToString());
+                                iChecked = int.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["ISLIMITED"].ToString());
                             }
                             for (int k = 0; k <= 1; k++)
                             {
-                                str2 = "%ISLIMITED_" + k.ToString() + "%";
-                                if (k == num)
+                                strKey = "%ISLIMITED_" + k.ToString() + "%";
+                                if (k == iChecked)
                                 {
                                     printValue = "√";
                                 }
@@ -141,25 +141,25 @@ namespace CenSorPrintDocument
                                 {
                                     printValue = "□";
                                 }
-                                print.ReplaceTable.Add(str2, printValue);
+                                print.ReplaceTable.Add(strKey, printValue);
                             }
                             // Unlike the two flags above, an empty result leaves both boxes
                             // unticked.
                             if (ds.Tables["tbCensorPrjInfo"].Rows[0]["DEPCENSORRESULT"].ToString() == "")
                             {
-                                str2 = "%DEPCENSORRESULT_0%";
+                                strKey = "%DEPCENSORRESULT_0%";
                                 printValue = "□";
-                                print.ReplaceTable.Add(str2, printValue);
-                                str2 = "%DEPCENSORRESULT_1%";
-                                print.ReplaceTable.Add(str2, printValue);
+                                print.ReplaceTable.Add(strKey, printValue);
+                                strKey = "%DEPCENSORRESULT_1%";
+                                print.ReplaceTable.Add(strKey, printValue);
                             }
                             else
                             {
-                                num = int.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["DEPCENSORRESULT"].ToString());
+                                iChecked = int.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["DEPCENSORRESULT"].ToString());
                                 for (int n = 0; n <= 1; n++)
                                 {
-                                    str2 = "%DEPCENSORRESULT_" + n.ToString() + "%";
-                                    if (n == num)
+                                    strKey = "%DEPCENSORRESULT_" + n.ToString() + "%";
+                                    if (n == iChecked)
                                     {
                                         printValue = "√";
                                     }
@@ -167,7 +167,7 @@ namespace CenSorPrintDocument
                                     {
                                         printValue = "□";
                                     }
-                                    print.ReplaceTable.Add(str2, printValue);
+                                    print.ReplaceTable.Add(strKey, printValue);
                                 }
                             }
                             // A missing date prints as empty strings here, while the later dates
@@ -180,33 +180,33 @@ namespace CenSorPrintDocument
                             }
                             else
                             {
-                                minValue = (DateTime)ds.Tables["tbCensorPrjInfo"].Rows[0]["DEPCENSORDATE"];
-                                print.ReplaceTable.Add("%BYYYY%", minValue.ToString("yyyy"));
-                                print.ReplaceTable.Add("%BMM%", minValue.ToString("MM"));
-                                print.ReplaceTable.Add("%BDD%", minValue.ToString("dd"));
+                                dt = (DateTime)ds.Tables["tbCensorPrjInfo"].Rows[0]["DEPCENSORDATE"];
+                                print.ReplaceTable.Add("%BYYYY%", dt.ToString("yyyy"));
+                                print.ReplaceTable.Add("%BMM%", dt.ToString("MM"));
+                                print.ReplaceTable.Add("%BDD%", dt.ToString("dd"));
                             }
                             // The template has six discipline slots, and rows past the sixth in
                             // tbspeccensorinfo are not printed. Every slot still gets all of its
                             // placeholders filled.
                             for (int m = 1; m <= 6; m++)
                             {
-                                str2 = "%specname_" + m.ToString() + "%";
+                                strKey = "%specname_" + m.ToString() + "%";
                                 if (ds.Tables["tbspeccensorinfo"].Rows.Count >= m)
                                 {
                                     // Single quotes in SpecName are doubled because
                                     // DataTable.Select parses the filter as an expression with
                                     // quoted string literals.
-                                    rowArray = ds.Tables["tbspeccensorinfo2"].Select(string.Format("SpecName='{0}'", ds.Tables["tbspeccensorinfo"].Rows[m - 1]["SpecName"].ToString().Replace("'", "''")));
+                                    drs = ds.Tables["tbspeccensorinfo2"].Select(string.Format("SpecName='{0}'", ds.Tables["tbspeccensorinfo"].Rows[m - 1]["SpecName"].ToString().Replace("'", "''")));
                                     printValue = ds.Tables["tbspeccensorinfo"].Rows[m - 1]["SpecName"].ToString();
-                                    print.ReplaceTable.Add(str2, printValue);
+                                    print.ReplaceTable.Add(strKey, printValue);
                                     // Only the first matching row of tbspeccensorinfo2 is read.
                                     // With no match, the date prints as spaces.
-                                    if (((rowArray != null) && (rowArray.Length > 0)) && (rowArray[0]["ExamDate"] != DBNull.Value))
+                                    if (((drs != null) && (drs.Length > 0)) && (drs[0]["ExamDate"] != DBNull.Value))
                                     {
-                                        minValue = (DateTime)rowArray[0]["ExamDate"];
-                                        print.ReplaceTable.Add("%YYYY_" + m.ToString() + "%", minValue.ToString("yyyy"));
-                                        print.ReplaceTable.Add("%MM_" + m.ToString() + "%", minValue.ToString("MM"));
-                                        print.ReplaceTable.Add("%DD_" + m.ToString() + "%", minValue.ToString("dd"));
+                                        dt = (DateTime)drs[0]["ExamDate"];
+                                        print.ReplaceTable.Add("%YYYY_" + m.ToString() + "%", dt.ToString("yyyy"));
+                                        print.ReplaceTable.Add("%MM_" + m.ToString() + "%", dt.ToString("MM"));
+                                        print.ReplaceTable.Add("%DD_" + m.ToString() + "%", dt.ToString("dd"));
                                     }
                                     else
                                     {
@@ -216,21 +216,21 @@ namespace CenSorPrintDocument
                                     }
                                     // Any result other than "001" ticks box 0, and so does having
                                     // no matching row.
-                                    if (((rowArray != null) && (rowArray.Length > 0)) && (rowArray[0]["ExamResultNum"].ToString() == "001"))
+                                    if (((drs != null) && (drs.Length > 0)) && (drs[0]["ExamResultNum"].ToString() == "001"))
                                     {
-                                        num = 1;
+                                        iChecked = 1;
                                     }
                                     else
                                     {
-                                        num = 0;
+                                        iChecked = 0;
                                     }
                                     for (int resultIndex = 0; resultIndex <= 1; resultIndex++)
                                     {
                                         // The key joins the result index and the slot number with
                                         // no separator. For example, result box 1 of slot 3 is
                                         // %CensorResultNum_13%.
-                                        str2 = "%CensorResultNum_" + resultIndex.ToString() + m.ToString() + "%";
-                                        if (resultIndex == num)
+                                        strKey = "%CensorResultNum_" + resultIndex.ToString() + m.ToString() + "%";
+                                        if (resultIndex == iChecked)
                                         {
                                             printValue = "√";
                                         }
@@ -238,7 +238,7 @@ namespace CenSorPrintDocument
                                         {
                                             printValue = "□";
                                         }
-                                        print.ReplaceTable.Add(str2, printValue);
+                                        print.ReplaceTable.Add(strKey, printValue);
                                     }
                                 }
                                 else
@@ -246,15 +246,15 @@ namespace CenSorPrintDocument
                                     // An unused slot prints underscores for the name, two spaces
                                     // for each date part and two unticked result boxes.
                                     printValue = "_______";
-                                    print.ReplaceTable.Add(str2, printValue);
+                                    print.ReplaceTable.Add(strKey, printValue);
                                     print.ReplaceTable.Add("%YYYY_" + m.ToString() + "%", "  ");
                                     print.ReplaceTable.Add("%MM_" + m.ToString() + "%", "  ");
                                     print.ReplaceTable.Add("%DD_" + m.ToString() + "%", "  ");
                                     for (int emptyIndex = 0; emptyIndex <= 1; emptyIndex++)
                                     {
-                                        str2 = "%CensorResultNum_" + emptyIndex.ToString() + m.ToString() + "%";
+                                        strKey = "%CensorResultNum_" + emptyIndex.ToString() + m.ToString() + "%";
                                         printValue = "□";
-                                        print.ReplaceTable.Add(str2, printValue);
+                                        print.ReplaceTable.Add(strKey, printValue);
                                     }
                                 }
                             }
@@ -262,16 +262,16 @@ namespace CenSorPrintDocument
                             // %CResultNum_0%.
                             if (ds.Tables["tbCensorInfo"].Rows[0]["CensorResultNum"].ToString() == "001")
                             {
-                                num = 1;
+                                iChecked = 1;
                             }
                             else
                             {
-                                num = 0;
+                                iChecked = 0;
                             }
                             for (int finalIndex = 0; finalIndex <= 1; finalIndex++)
                             {
-                                str2 = "%CResultNum_" + finalIndex.ToString() + "%";
-                                if (finalIndex == num)
+                                strKey = "%CResultNum_" + finalIndex.ToString() + "%";
+                                if (finalIndex == iChecked)
                                 {
                                     printValue = "√";
                                 }
@@ -279,7 +279,7 @@ namespace CenSorPrintDocument
                                 {
                                     printValue = "□";
                                 }
-                                print.ReplaceTable.Add(str2, printValue);
+                                print.ReplaceTable.Add(strKey, printValue);
                             }
                             // A missing end date prints two spaces in each date part.
                             if (ds.Tables["tbCensorInfo"].Rows[0]["CensorEDate"] == DBNull.Value)
@@ -290,10 +290,10 @@ namespace CenSorPrintDocument
                             }
                             else
                             {
-                                minValue = (DateTime)ds.Tables["tbCensorInfo"].Rows[0]["CensorEDate"];
-                                print.ReplaceTable.Add("%CYYYY%", minValue.ToString("yyyy"));
-                                print.ReplaceTable.Add("%CMM%", minValue.ToString("MM"));
-                                print.ReplaceTable.Add("%CDD%", minValue.ToString("dd"));
+                                dt = (DateTime)ds.Tables["tbCensorInfo"].Rows[0]["CensorEDate"];
+                                print.ReplaceTable.Add("%CYYYY%", dt.ToString("yyyy"));
+                                print.ReplaceTable.Add("%CMM%", dt.ToString("MM"));
+                                print.ReplaceTable.Add("%CDD%", dt.ToString("dd"));
                             }
                             // The file name ends with today's date as yyyyMMdd, so prints made on
                             // the same day produce the same name.
