@@ -53,9 +53,9 @@ namespace CenSorPrintDocument
 
                     NewTemplatePrint tp = new NewTemplatePrint(strTemplateName);
 
-                    // Result collects the builder findings as Word HTML paragraphs. str2 collects
-                    // the surveyor findings and str3 the designer findings. Each CorpTypeNum flag
-                    // is 0 until at least one row for that company is seen, then 1.
+                    // Result collects the builder findings as Word HTML paragraphs. strKBadInfoDesc
+                    // collects the surveyor findings and strSHBadInfoDesc the designer findings. Each
+                    // CorpTypeNum flag is 0 until at least one row for that company is seen, then 1.
                     string Result = string.Empty;
                     //建设单位
                     int CorpTypeNum1 = 0;
@@ -73,10 +73,10 @@ namespace CenSorPrintDocument
                     string strJ4 = "";
                     string strJ5 = "";
 
-                    string str1 = "";
-                    string str2 = "";
+                    string strK1 = "";
+                    string strKBadInfoDesc = "";
 
-                    string str3 = "";
+                    string strSHBadInfoDesc = "";
                     string strSH1 = "";
 
                     // Findings are written in row order, not sorted by code. The order of the
@@ -141,86 +141,86 @@ namespace CenSorPrintDocument
                             // (12). For example, 210 gives "(10)" followed by the type name.
                             if (row["BADINFOTypeNum"].ToString() == "201")
                             {
-                                str1 = "(1)" + row["BADINFOTypeName"].ToString();
-                                str2 = str2 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + str1 + " <o:p></o:p></span></p>" +
+                                strK1 = "(1)" + row["BADINFOTypeName"].ToString();
+                                strKBadInfoDesc = strKBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strK1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
 
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "202")
                             {
-                                str1 = "(2)" + row["BADINFOTypeName"].ToString();
+                                strK1 = "(2)" + row["BADINFOTypeName"].ToString();
 
-                                str2 = str2 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + str1 + " <o:p></o:p></span></p>" +
+                                strKBadInfoDesc = strKBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strK1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "203")
                             {
-                                str1 = "(3)" + row["BADINFOTypeName"].ToString();
+                                strK1 = "(3)" + row["BADINFOTypeName"].ToString();
 
-                                str2 = str2 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + str1 + " <o:p></o:p></span></p>" +
+                                strKBadInfoDesc = strKBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strK1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "204")
                             {
-                                str1 = "(4)" + row["BADINFOTypeName"].ToString();
+                                strK1 = "(4)" + row["BADINFOTypeName"].ToString();
 
-                                str2 = str2 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + str1 + " <o:p></o:p></span></p>" +
+                                strKBadInfoDesc = strKBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strK1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "205")
                             {
-                                str1 = "(5)" + row["BADINFOTypeName"].ToString();
+                                strK1 = "(5)" + row["BADINFOTypeName"].ToString();
 
-                                str2 = str2 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + str1 + " <o:p></o:p></span></p>" +
+                                strKBadInfoDesc = strKBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strK1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "206")
                             {
-                                str1 = "(6)" + row["BADINFOTypeName"].ToString();
+                                strK1 = "(6)" + row["BADINFOTypeName"].ToString();
 
-                                str2 = str2 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + str1 + " <o:p></o:p></span></p>" +
+                                strKBadInfoDesc = strKBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strK1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "207")
                             {
-                                str1 = "(7)" + row["BADINFOTypeName"].ToString();
+                                strK1 = "(7)" + row["BADINFOTypeName"].ToString();
 
-                                str2 = str2 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + str1 + " <o:p></o:p></span></p>" +
+                                strKBadInfoDesc = strKBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strK1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "208")
                             {
-                                str1 = "(8)" + row["BADINFOTypeName"].ToString();
+                                strK1 = "(8)" + row["BADINFOTypeName"].ToString();
 
-                                str2 = str2 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + str1 + " <o:p></o:p></span></p>" +
+                                strKBadInfoDesc = strKBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strK1 + " <o:p></o:p></span></p>" +
                                  "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "209")
                             {
-                                str1 = "(9)" + row["BADINFOTypeName"].ToString();
+                                strK1 = "(9)" + row["BADINFOTypeName"].ToString();
 
-                                str2 = str2 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + str1 + " <o:p></o:p></span></p>" +
+                                strKBadInfoDesc = strKBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strK1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "210")
                             {
-                                str1 = "(10)" + row["BADINFOTypeName"].ToString();
+                                strK1 = "(10)" + row["BADINFOTypeName"].ToString();
 
-                                str2 = str2 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + str1 + " <o:p></o:p></span></p>" +
+                                strKBadInfoDesc = strKBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strK1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "211")
                             {
-                                str1 = "(11)" + row["BADINFOTypeName"].ToString();
+                                strK1 = "(11)" + row["BADINFOTypeName"].ToString();
 
-                                str2 = str2 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + str1 + " <o:p></o:p></span></p>" +
+                                strKBadInfoDesc = strKBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strK1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "212")
                             {
-                                str1 = "(12)" + row["BADINFOTypeName"].ToString();
+                                strK1 = "(12)" + row["BADINFOTypeName"].ToString();
 
-                                str2 = str2 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + str1 + " <o:p></o:p></span></p>" +
+                                strKBadInfoDesc = strKBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strK1 + " <o:p></o:p></span></p>" +
                                   "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                         }
@@ -234,7 +234,7 @@ namespace CenSorPrintDocument
                             {
                                 strSH1 = "(1)" + row["BADINFOTypeName"].ToString();
 
-                                str3 = str3 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
+                                strSHBadInfoDesc = strSHBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
 
                             }
@@ -242,77 +242,77 @@ namespace CenSorPrintDocument
                             {
                                 strSH1 = "(2)" + row["BADINFOTypeName"].ToString();
 
-                                str3 = str3 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
+                                strSHBadInfoDesc = strSHBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "203")
                             {
                                 strSH1 = "(3)" + row["BADINFOTypeName"].ToString();
 
-                                str3 = str3 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
+                                strSHBadInfoDesc = strSHBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "204")
                             {
                                 strSH1 = "(4)" + row["BADINFOTypeName"].ToString();
 
-                                str3 = str3 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
+                                strSHBadInfoDesc = strSHBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "205")
                             {
                                 strSH1 = "(5)" + row["BADINFOTypeName"].ToString();
 
-                                str3 = str3 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
+                                strSHBadInfoDesc = strSHBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "206")
                             {
                                 strSH1 = "(6)" + row["BADINFOTypeName"].ToString();
 
-                                str3 = str3 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
+                                strSHBadInfoDesc = strSHBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
                                "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "207")
                             {
                                 strSH1 = "(7)" + row["BADINFOTypeName"].ToString();
 
-                                str3 = str3 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
+                                strSHBadInfoDesc = strSHBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
                                  "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "208")
                             {
                                 strSH1 = "(8)" + row["BADINFOTypeName"].ToString();
 
-                                str3 = str3 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
+                                strSHBadInfoDesc = strSHBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "209")
                             {
                                 strSH1 = "(9)" + row["BADINFOTypeName"].ToString();
 
-                                str3 = str3 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
+                                strSHBadInfoDesc = strSHBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "210")
                             {
                                 strSH1 = "(10)" + row["BADINFOTypeName"].ToString();
 
-                                str3 = str3 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
+                                strSHBadInfoDesc = strSHBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "211")
                             {
                                 strSH1 = "(11)" + row["BADINFOTypeName"].ToString();
 
-                                str3 = str3 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
+                                strSHBadInfoDesc = strSHBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                             else if (row["BADINFOTypeNum"].ToString() == "212")
                             {
                                 strSH1 = "(12)" + row["BADINFOTypeName"].ToString();
 
-                                str3 = str3 + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
+                                strSHBadInfoDesc = strSHBadInfoDesc + "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + strSH1 + " <o:p></o:p></span></p>" +
                                 "<p class=MsoNormal style='line-height:22.0pt;mso-line-height-rule:exactly'><span lang=EN-US style='font-family:宋体;letter-spacing:1.0pt;mso-bidi-font-weight:bold'>" + row["BADINFODESC"].ToString() + " <o:p></o:p></span></p>";
                             }
                         }
@@ -379,9 +379,9 @@ namespace CenSorPrintDocument
                         tp.ReplaceTable.Add("%KCensorCorpName%", ds.Tables["tbCensorPrjInfo"].Rows[0]["CensorShipName"].ToString());
                         tp.ReplaceTable.Add("%KPrjCode%", ds.Tables["tbCensorPrjInfo"].Rows[0]["PrjCode"].ToString());
                         tp.ReplaceTable.Add("%KCorpName%", ds.Tables["tbCensorPrjInfo"].Rows[0]["EconCorpName"].ToString());
-                        // str2 already holds Word HTML paragraphs. It is passed on as it stands
-                        // and is not quoted as plain text.
-                        tp.ReplaceTable.Add("%KBADINFODESC%", str2);
+                        // strKBadInfoDesc already holds Word HTML paragraphs. It is passed on as it
+                        // stands and is not quoted as plain text.
+                        tp.ReplaceTable.Add("%KBADINFODESC%", strKBadInfoDesc);
 
                         // tbPrjDesignEconUserInfo1 is never renamed, so this list uses the plain
                         // column names.
@@ -414,7 +414,7 @@ namespace CenSorPrintDocument
                         tp.ReplaceTable.Add("%SHCensorCorpName%", ds.Tables["tbCensorPrjInfo"].Rows[0]["CensorShipName"].ToString());
                         tp.ReplaceTable.Add("%SHPrjCode%", ds.Tables["tbCensorPrjInfo"].Rows[0]["PrjCode"].ToString());
                         tp.ReplaceTable.Add("%SHCorpName%", ds.Tables["tbCensorPrjInfo"].Rows[0]["DesignCorpName"].ToString());
-                        tp.ReplaceTable.Add("%SHBADINFODESC%", str3);
+                        tp.ReplaceTable.Add("%SHBADINFODESC%", strSHBadInfoDesc);
 
                         // These names must match the columns renamed with suffix 3 above.
                         string[] PrjDesignBaseInfolist = { "USERNAME3", "SEXNAME3", "IDTYPENAME3", "IDCARD3", "PRJDUTY3", "BadRecordDesc3" };
