@@ -215,16 +215,16 @@ namespace CenSorPrintDocument
             }
             //工程勘察与设计文件审查（含外墙保温节能、四新审查）标识
             DataRow[] dr = null;
-            string MowenNum = ds.Tables["tbCensorPrjInfo"].Rows[0]["ProvinceNum"].ToString();
+            string strProvinceNum = ds.Tables["tbCensorPrjInfo"].Rows[0]["ProvinceNum"].ToString();
             DataRow[] drs = null;
             #region 判断json中存在特定字段，防止流转服务器报错找不到字段
             // The province filter is applied only when the dictionary table has a ProvinceNum
             // column and the project a province. Otherwise every document type with CensorTypeNum
-            // '003' is listed. MowenNum goes into the filter without quotes, so it is compared as
-            // a number.
-            if (ds.Tables["tbPrjDocTypeDic"].Columns.Contains("ProvinceNum") && MowenNum != "")
+            // '003' is listed. strProvinceNum goes into the filter without quotes, so it is
+            // compared as a number.
+            if (ds.Tables["tbPrjDocTypeDic"].Columns.Contains("ProvinceNum") && strProvinceNum != "")
             {
-                drs = ds.Tables["tbPrjDocTypeDic"].Select("CensorTypeNum='003' and ProvinceNum=" + MowenNum);
+                drs = ds.Tables["tbPrjDocTypeDic"].Select("CensorTypeNum='003' and ProvinceNum=" + strProvinceNum);
             }
             else
             {

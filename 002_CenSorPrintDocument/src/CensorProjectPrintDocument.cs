@@ -231,14 +231,14 @@ namespace CenSorPrintDocument
 
             // ProvinceNum is appended to the filter without quotes, so it is compared as a number
             // and, when not empty, must hold numeric text for Select to parse the expression.
-            string j2 = ds.Tables["tbCensorPrjInfo"].Rows[0]["ProvinceNum"].ToString();
+            string strProvinceNum = ds.Tables["tbCensorPrjInfo"].Rows[0]["ProvinceNum"].ToString();
 
             DataRow[] tbCensorPrjDocInfoDRow1 = null;
             DataRow[] tbCensorPrjDocInfoDRow2 = null;
             // When the dictionary has no ProvinceNum column or the project no province, every type
             // with CensorTypeNum '001' is used, whatever the province.
-            if (ds.Tables["tbPrjDocTypeDic"].Columns.Contains("ProvinceNum") && j2 != "")
-                tbCensorPrjDocInfoDRow2 = ds.Tables["tbPrjDocTypeDic"].Select("CensorTypeNum='001' and ProvinceNum=" + j2);//一级资料类型
+            if (ds.Tables["tbPrjDocTypeDic"].Columns.Contains("ProvinceNum") && strProvinceNum != "")
+                tbCensorPrjDocInfoDRow2 = ds.Tables["tbPrjDocTypeDic"].Select("CensorTypeNum='001' and ProvinceNum=" + strProvinceNum);//一级资料类型
             else//使用传统的机制
                 tbCensorPrjDocInfoDRow2 = ds.Tables["tbPrjDocTypeDic"].Select("CensorTypeNum='001'");//一级资料类型
             if (tbCensorPrjDocInfoDRow2 != null && tbCensorPrjDocInfoDRow2.Length > 0)
@@ -535,13 +535,13 @@ namespace CenSorPrintDocument
 
             // As in Print_Econ, ProvinceNum goes into the filter unquoted and, when not empty, must
             // be numeric text.
-            string j2 = ds.Tables["tbCensorPrjInfo"].Rows[0]["ProvinceNum"].ToString();
+            string strProvinceNum = ds.Tables["tbCensorPrjInfo"].Rows[0]["ProvinceNum"].ToString();
             DataRow[] tbCensorPrjDocInfoDRow1 = null;
             DataRow[] tbCensorPrjDocInfoDRow2 = null;
 
             // Without a ProvinceNum column or a province, all types with CensorTypeNum '002' are used.
-            if (ds.Tables["tbPrjDocTypeDic"].Columns.Contains("ProvinceNum") && j2 != "")
-                tbCensorPrjDocInfoDRow2 = ds.Tables["tbPrjDocTypeDic"].Select("CensorTypeNum='002' and ProvinceNum=" + j2);//一级资料类型
+            if (ds.Tables["tbPrjDocTypeDic"].Columns.Contains("ProvinceNum") && strProvinceNum != "")
+                tbCensorPrjDocInfoDRow2 = ds.Tables["tbPrjDocTypeDic"].Select("CensorTypeNum='002' and ProvinceNum=" + strProvinceNum);//一级资料类型
             else//使用传统的机制
                 tbCensorPrjDocInfoDRow2 = ds.Tables["tbPrjDocTypeDic"].Select("CensorTypeNum='002'");//一级资料类型
 
