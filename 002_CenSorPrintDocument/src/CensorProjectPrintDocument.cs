@@ -72,7 +72,7 @@ namespace CenSorPrintDocument
 
             // Every single value below reads row 0 of tbCensorPrjInfo, so that table needs at
             // least one row. Any further rows are ignored.
-            int i75 = 0;
+            int iBox = 0;
 
             #region 变量赋值特殊处理
             //工程名称
@@ -134,11 +134,11 @@ namespace CenSorPrintDocument
 
             // Each key in the range gets either √ or □, so every placeholder of the group is
             // replaced. A code outside 1 to 3 leaves all three boxes as □.
-            for (i75 = 1; i75 <= 3; i75++)
+            for (iBox = 1; iBox <= 3; iBox++)
             {
                     sCheck1 = "";
-                    sCheck = "%PRJECONTYPENUM_" + i75.ToString() + "%";
-                    if (i75 == iCheck1) sCheck1 = "√";
+                    sCheck = "%PRJECONTYPENUM_" + iBox.ToString() + "%";
+                    if (iBox == iCheck1) sCheck1 = "√";
                     else sCheck1 = "□";
                     np.ReplaceTable.Add(sCheck, sCheck1);           
             }
@@ -150,11 +150,11 @@ namespace CenSorPrintDocument
             else iCheck1 = -1;
 
             // Only keys 2 and 3 are written for this group, so a PRJTYPENUM of 1 ticks no box.
-            for (i75 = 2; i75 <= 3; i75++)
+            for (iBox = 2; iBox <= 3; iBox++)
             {
                 sCheck1 = "";
-                sCheck = "%PRJTYPENUM_" + i75.ToString() + "%";
-                if (i75 == iCheck1) sCheck1 = "√";
+                sCheck = "%PRJTYPENUM_" + iBox.ToString() + "%";
+                if (iBox == iCheck1) sCheck1 = "√";
                 else sCheck1 = "□";
                 np.ReplaceTable.Add(sCheck, sCheck1);
             }
@@ -165,11 +165,11 @@ namespace CenSorPrintDocument
                 iCheck1 = Int32.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["PRJPROPERTYNUM"].ToString());
             else iCheck1 = -1;
 
-            for (i75 = 1; i75 <= 3; i75++)
+            for (iBox = 1; iBox <= 3; iBox++)
             {
                 sCheck1 = "";
-                sCheck = "%PRJPROPERTYNUM_" + i75.ToString() + "%";
-                if (i75 == iCheck1) sCheck1 = "√";
+                sCheck = "%PRJPROPERTYNUM_" + iBox.ToString() + "%";
+                if (iBox == iCheck1) sCheck1 = "√";
                 else sCheck1 = "□";
                 np.ReplaceTable.Add(sCheck, sCheck1);                              
             }
@@ -179,11 +179,11 @@ namespace CenSorPrintDocument
                 iCheck1 = Int32.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["PRJFUNCTIONNUM"].ToString());
             else iCheck1 = -1;
 
-            for (i75 = 1; i75 <= 4; i75++)
+            for (iBox = 1; iBox <= 4; iBox++)
             {                  
                 sCheck1 = "";
-                sCheck = "%PRJFUNCTIONNUM_" + i75.ToString() + "%";
-                if (i75 == iCheck1) sCheck1 = "√";
+                sCheck = "%PRJFUNCTIONNUM_" + iBox.ToString() + "%";
+                if (iBox == iCheck1) sCheck1 = "√";
                 else sCheck1 = "□";
                 np.ReplaceTable.Add(sCheck, sCheck1);                   
             }
@@ -191,11 +191,11 @@ namespace CenSorPrintDocument
             // The same code is matched against a second range, 9 to 18, and keys 5 to 8 are never
             // written. At most one box across both ranges gets √. Example: code 12 ticks
             // %PRJFUNCTIONNUM_12% and leaves the other thirteen keys as □.
-            for (i75 = 9; i75 <= 18; i75++)
+            for (iBox = 9; iBox <= 18; iBox++)
             {
                 sCheck1 = "";
-                sCheck = "%PRJFUNCTIONNUM_" + i75.ToString() + "%";
-                if (i75 == iCheck1) sCheck1 = "√";
+                sCheck = "%PRJFUNCTIONNUM_" + iBox.ToString() + "%";
+                if (iBox == iCheck1) sCheck1 = "√";
                 else sCheck1 = "□";
                 np.ReplaceTable.Add(sCheck, sCheck1);
             }
@@ -207,11 +207,11 @@ namespace CenSorPrintDocument
 
             // Unlike the groups above, an empty flag defaults to 0, so the "_0" box is ticked
             // rather than none.
-            for (i75 = 0; i75 <= 1; i75++)
+            for (iBox = 0; iBox <= 1; iBox++)
             {                  
                 sCheck1 = "";
-                sCheck = "%ISSUPERHIGHBUILDING_" + i75.ToString() + "%";
-                if (i75 == iCheck1) sCheck1 = "√";
+                sCheck = "%ISSUPERHIGHBUILDING_" + iBox.ToString() + "%";
+                if (iBox == iCheck1) sCheck1 = "√";
                 else sCheck1 = "□";
                 np.ReplaceTable.Add(sCheck, sCheck1);                     
             }
@@ -220,11 +220,11 @@ namespace CenSorPrintDocument
             if (ds.Tables["tbCensorPrjInfo"].Rows[0]["ISLIMITED"].ToString() == "") iCheck1 = 0;
             else iCheck1 = Int32.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["ISLIMITED"].ToString());
 
-            for (i75 = 0; i75 <= 1; i75++)
+            for (iBox = 0; iBox <= 1; iBox++)
             {                                
                 sCheck1 = "";
-                sCheck = "%ISLIMITED_" + i75.ToString() + "%";
-                if (i75 == iCheck1) sCheck1 = "√";
+                sCheck = "%ISLIMITED_" + iBox.ToString() + "%";
+                if (iBox == iCheck1) sCheck1 = "√";
                 else sCheck1 = "□";
                 np.ReplaceTable.Add(sCheck, sCheck1);               
             }
