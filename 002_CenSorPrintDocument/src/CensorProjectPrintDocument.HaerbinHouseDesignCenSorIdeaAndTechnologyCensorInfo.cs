@@ -437,9 +437,9 @@ namespace CenSorPrintDocument
             string strSource = Encoding.GetEncoding("gb2312").GetString(buffer);
             Hashtable _hashtable = new Hashtable();
             DateTime dt = DateTime.MinValue;
-            string AddFieldName2 = "";
-            string value2 = "";
-            string _FieldName = ds.Tables["tbCensorInfo"].Rows[0]["CensorName"].ToString();
+            string strKey = "";
+            string strValue = "";
+            string strCensorName = ds.Tables["tbCensorInfo"].Rows[0]["CensorName"].ToString();
 
             _hashtable.Add("%PrjName%", ds.Tables["tbCensorPrjInfo"].Rows[0]["PrjName"].ToString());
             _hashtable.Add("%BuildCorpname%", ds.Tables["tbCensorPrjInfo"].Rows[0]["BuildCorpname"].ToString());
@@ -474,44 +474,44 @@ namespace CenSorPrintDocument
             // one box, and any other code leaves all three empty.
             if (ds.Tables["tbCensorInfo"].Rows[0]["CensorResultNum"].ToString() == "001")
             {
-                AddFieldName2 = "%BCRNum_1%";
-                value2 = "√";
-                _hashtable.Add(AddFieldName2, value2);
+                strKey = "%BCRNum_1%";
+                strValue = "√";
+                _hashtable.Add(strKey, strValue);
             }
             else
             {
-                AddFieldName2 = "%BCRNum_1%";
-                value2 = "□";
-                _hashtable.Add(AddFieldName2, value2);
+                strKey = "%BCRNum_1%";
+                strValue = "□";
+                _hashtable.Add(strKey, strValue);
             }
 
             if (ds.Tables["tbCensorInfo"].Rows[0]["CensorResultNum"].ToString() == "002")
             {
-                AddFieldName2 = "%BCRNum_2%";
-                value2 = "√";
-                _hashtable.Add(AddFieldName2, value2);
+                strKey = "%BCRNum_2%";
+                strValue = "√";
+                _hashtable.Add(strKey, strValue);
 
             }
             else
             {
-                AddFieldName2 = "%BCRNum_2%";
-                value2 = "□";
-                _hashtable.Add(AddFieldName2, value2);
+                strKey = "%BCRNum_2%";
+                strValue = "□";
+                _hashtable.Add(strKey, strValue);
             }
 
             if (ds.Tables["tbCensorInfo"].Rows[0]["CensorResultNum"].ToString() == "003")
             {
 
-                AddFieldName2 = "%BCRNum_3%";
-                value2 = "√";
-                _hashtable.Add(AddFieldName2, value2);
+                strKey = "%BCRNum_3%";
+                strValue = "√";
+                _hashtable.Add(strKey, strValue);
             }
             else
             {
 
-                AddFieldName2 = "%BCRNum_3%";
-                value2 = "□";
-                _hashtable.Add(AddFieldName2, value2);
+                strKey = "%BCRNum_3%";
+                strValue = "□";
+                _hashtable.Add(strKey, strValue);
             }
 
 
@@ -695,9 +695,9 @@ namespace CenSorPrintDocument
             strSource = strSource.Insert(pb_index, result_content);
             strSource = strSource.Replace("%PageIndex%", pNo.ToString());
             
-            string name2 = strPrjName + string.Format("_技术性审查_审查意见书【{0}】（{1}）", _FieldName, DateTime.Now.ToString("yyyyMMdd")) + ".doc";
+            string strFileName = strPrjName + string.Format("_技术性审查_审查意见书【{0}】（{1}）", strCensorName, DateTime.Now.ToString("yyyyMMdd")) + ".doc";
             SaveFileDialog sFileDialog = new SaveFileDialog();
-            sFileDialog.FileName = name2;
+            sFileDialog.FileName = strFileName;
             // Cancelling the dialog discards the filled document without a message.
             if (sFileDialog.ShowDialog() == DialogResult.OK)
             {

@@ -70,7 +70,7 @@ namespace CenSorPrintDocument
 					#region 替换公共部分
 				Hashtable objHtmlTableBM = new Hashtable() ;
 				string strFileName = "" ;
-				string strCorpName = ds.Tables["tbCensorInfo"].Rows[0]["CensorName"].ToString();
+				string strCensorName = ds.Tables["tbCensorInfo"].Rows[0]["CensorName"].ToString();
 					#endregion
 
 				DateTime dt = DateTime.MinValue ;
@@ -336,7 +336,7 @@ namespace CenSorPrintDocument
 
 							#endregion
 
-				strFileName = strPrjName + string.Format( "_技术性审查_审查意见书【{0}】（{1}）" , strCorpName , DateTime.Now.ToString("yyyyMMdd") ) + ".doc" ;
+				strFileName = strPrjName + string.Format( "_技术性审查_审查意见书【{0}】（{1}）" , strCensorName , DateTime.Now.ToString("yyyyMMdd") ) + ".doc" ;
 				SaveFileDialog objFSD	= new System.Windows.Forms.SaveFileDialog();
 				objFSD.FileName = strFileName ;
 				if( objFSD.ShowDialog()==DialogResult.OK)
