@@ -20,7 +20,6 @@ namespace CenSorPrintDocument
 			string sSpecName = "";
 			string sSpecValue = "";
 			NewTemplatePrint printDoc;
-			string[] sTemplateReplaceFiled;
 			string sFileName;
 			DateTime dt;
 			DataRow[] dr;
@@ -56,8 +55,6 @@ namespace CenSorPrintDocument
 			}
 			//初始化文档操作类
 			printDoc = new NewTemplatePrint(strTemplateName);
-			//初始化模板替换域
-			sTemplateReplaceFiled = new string[]{"USERNAME","IDCARD","SPECIALITYNAME","REGENGINEERTYPENAME","REGSEALNUM"};
 			sFileName = string.Empty;
 			dt = DateTime.MinValue;
 			//填充数据		基本信息
@@ -492,7 +489,7 @@ namespace CenSorPrintDocument
 			// Fills the qualification certificate template. Numeric fields are shown only when
 			// present and greater than zero.
 			NewTemplatePrint printDoc;
-			string sTemp,sTemp1;
+			string sTemp;
 			DateTime dt;
 			string sFloors,investment,height,buildArea;
 
@@ -515,7 +512,6 @@ namespace CenSorPrintDocument
 			printDoc = new NewTemplatePrint(strTemplateName);
 
 			sTemp = string.Empty;
-			sTemp1 = "";
 			dt = DateTime.MinValue;
 			//整理楼层
 			sFloors = "&nbsp;";
