@@ -139,13 +139,13 @@ namespace CenSorPrintDocument
             {
                 NewTemplatePrint newTemplate;
                 string strTemp;
-                int i1;
+                int iChecked;
                 DateTime dtTemp;
                 int i2;
                 //创建新文档
                 newTemplate = new NewTemplatePrint(strTemplateName);
                 strTemp = string.Empty;
-                i1 = 0;
+                iChecked = 0;
                 dtTemp = DateTime.MinValue;
                 newTemplate.ReplaceTable.Add("%PrjName%", ds.Tables["tbCensorPrjInfo"].Rows[0]["PrjName"].ToString()); //项目名称
                 newTemplate.ReplaceTable.Add("%Address%", ds.Tables["tbCensorPrjInfo"].Rows[0]["Address"].ToString());//项目地址
@@ -208,11 +208,11 @@ namespace CenSorPrintDocument
                     // branch above. Otherwise the value must parse as an integer or int.Parse
                     // throws; 0 ticks box _0, 1 ticks _1, and any other number leaves both
                     // unticked.
-                    i1 = int.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["DEPCENSORRESULT"].ToString());
+                    iChecked = int.Parse(ds.Tables["tbCensorPrjInfo"].Rows[0]["DEPCENSORRESULT"].ToString());
                     for (i2 = 0; i2 <= 1; i2++)
                     {
                         strTemp = "%DEPCENSORRESULT_" + i2.ToString() + "%";
-                        if (i2 == i1)
+                        if (i2 == iChecked)
                             strIsValue = "√";
                         else
                             strIsValue = "□";

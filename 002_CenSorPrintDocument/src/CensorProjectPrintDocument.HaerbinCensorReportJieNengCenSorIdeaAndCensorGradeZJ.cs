@@ -218,7 +218,7 @@ namespace CenSorPrintDocument
 			DataRow[] drFind = null;
 			string[] htArray = new String[]{"PlotNo","RuleBreakDesc","RegionRuleDetail","RuleBreakTypeName","CensorResultName"};
 
-			int iPrintCount = 0,iPreiod;
+			int iPrintCount = 0,iPadRowCount;
 			int iPageItemCount;
 			string sPageContent = "";
 			string sPageItemContent = "";
@@ -394,14 +394,14 @@ namespace CenSorPrintDocument
 					// Pages with fewer than ten findings are padded with blank, numbered rows.
 					// Three findings produce blank rows 4 to 10. With ten or more findings there
 					// is no padding, and all rows stay on this one page.
-					iPreiod = 10;
+					iPadRowCount = 10;
 					if(drFind != null)
-						iPreiod -= drFind.Length;
+						iPadRowCount -= drFind.Length;
 					if(drFind != null)
 						iPageItemCount = drFind.Length;
 					else
 						iPageItemCount = 0;
-					for(int i=0;i<iPreiod;i++)
+					for(int i=0;i<iPadRowCount;i++)
 					{
 						iPageItemCount++;
 						sTempPageContent = sPageItemTemplateContent;
