@@ -62,11 +62,11 @@ namespace CenSorPrintDocument
 
 
             //循环中需要显示的字段集合
-            string[] NodeLRow = 
+            string[] strSubPrjFields = 
                 { "SUBPRJNAME", "FLOORCOUNT", "BOTTOMFLOORCOUNT","BUILDHEIGHT", "AREA", "BASETYPENAME", "STRUCTURETYPENAME", "INVEST" };
-            string[] NodeLRow1 = 
+            string[] strUserFields = 
                 { "USERNAME", "IDCARD", "SPECIALITYNAME","REGENGINEERTYPENAME", "REGSEALNUM"};
-            string[] NodeLRow2 = 
+            string[] strDocFields = 
                 { "RowNo","DOCNAME", "PrjDocTypeName", "DOCCOUNT","REMARK"};
 
 
@@ -300,7 +300,7 @@ namespace CenSorPrintDocument
             #endregion
 
             #region 向模板中添加需要打印的子项目数据
-            np.AddLoopInfo("%BeginLoop_SubPrjInfo1%", "%EndLoop_SubPrjInfo1%", ds.Tables["tbCensorSubPrjInfo"], NodeLRow, 4, true);
+            np.AddLoopInfo("%BeginLoop_SubPrjInfo1%", "%EndLoop_SubPrjInfo1%", ds.Tables["tbCensorSubPrjInfo"], strSubPrjFields, 4, true);
             // The threshold 4 matches the count given to the first sub-project loop; keep the two
             // in step. Only above it is the second table kept: its markers are replaced with empty
             // strings, and it is filled from the same DataTable.
@@ -310,7 +310,7 @@ namespace CenSorPrintDocument
                 np.ReplaceTable.Add("%BeginVisibleTable1%", "");
                 np.ReplaceTable.Add("%EndVisibleTable1%", "");
 
-                np.AddLoopInfo("%BeginLoop_SubPrjInfo2%", "%EndLoop_SubPrjInfo2%", ds.Tables["tbCensorSubPrjInfo"], NodeLRow, 16, false);
+                np.AddLoopInfo("%BeginLoop_SubPrjInfo2%", "%EndLoop_SubPrjInfo2%", ds.Tables["tbCensorSubPrjInfo"], strSubPrjFields, 16, false);
 
             }
             else
@@ -321,7 +321,7 @@ namespace CenSorPrintDocument
             }
             
             //责任人
-            np.AddLoopInfo("%BeginLoop_PrjDesignEconUserInfo1%", "%EndLoop_PrjDesignEconUserInfo1%", ds.Tables["tbPrjDesignEconUserInfo"], NodeLRow1, 4, true);                   
+            np.AddLoopInfo("%BeginLoop_PrjDesignEconUserInfo1%", "%EndLoop_PrjDesignEconUserInfo1%", ds.Tables["tbPrjDesignEconUserInfo"], strUserFields, 4, true);                   
             // Same split for responsible persons, also at 4 rows.
             if (ds.Tables["tbPrjDesignEconUserInfo"].Rows.Count > 4)
             {
@@ -329,7 +329,7 @@ namespace CenSorPrintDocument
                 np.ReplaceTable.Add("%BeginVisibleTable2%", "");
                 np.ReplaceTable.Add("%EndVisibleTable2%", "");
 
-                np.AddLoopInfo("%BeginLoop_PrjDesignEconUserInfo2%", "%EndLoop_PrjDesignEconUserInfo2%", ds.Tables["tbPrjDesignEconUserInfo"], NodeLRow1, 16, false);
+                np.AddLoopInfo("%BeginLoop_PrjDesignEconUserInfo2%", "%EndLoop_PrjDesignEconUserInfo2%", ds.Tables["tbPrjDesignEconUserInfo"], strUserFields, 16, false);
 
             }
             else
@@ -339,7 +339,7 @@ namespace CenSorPrintDocument
 
 
             //报审清单
-            np.AddLoopInfo("%BeginLoop_PrjDoc%", "%EndLoop_PrjDoc%", ds.Tables["tbCensorPrjDocInfoDetail"], NodeLRow2, 16, false); 
+            np.AddLoopInfo("%BeginLoop_PrjDoc%", "%EndLoop_PrjDoc%", ds.Tables["tbCensorPrjDocInfoDetail"], strDocFields, 16, false); 
 
             #endregion
 
@@ -392,20 +392,20 @@ namespace CenSorPrintDocument
             ds.Tables["tbCensorSubPrjInfo"].Columns["PRJLEVELNAME"].ColumnName = "SUBPRJ_PRJLEVELNAME";
 
             #region 生成模板对象
-            // NodeLRow below lists SUBPRJ_PRJLEVELNAME, so the column rename just above has to
-            // stay ahead of the loop registration. The rename needs tbCensorSubPrjInfo to contain
-            // a PRJLEVELNAME column.
+            // strSubPrjFields below lists SUBPRJ_PRJLEVELNAME, so the column rename just above
+            // has to stay ahead of the loop registration. The rename needs tbCensorSubPrjInfo to
+            // contain a PRJLEVELNAME column.
             NewTemplatePrint np;
             np = new NewTemplatePrint(strTemplateName);
 
 
             //循环中需要显示的字段集合
-            string[] NodeLRow = 
+            string[] strSubPrjFields = 
                 {"RowNo","SUBPRJNAME", "FLOORCOUNT", "BOTTOMFLOORCOUNT","BUILDHEIGHT", "AREA", "SUBPRJ_PRJLEVELNAME",
                     "PJRSIZE", "FIREPROOFLEVELNAME", "STRUCTURETYPENAME", "INVEST" };
-            string[] NodeLRow1 = 
+            string[] strUserFields = 
                 { "RowNo","USERNAME", "IDCARD", "SPECIALITYNAME","REGENGINEERTYPENAME", "REGSEALNUM"};
-            string[] NodeLRow2 = 
+            string[] strDocFields = 
                 { "RowNo","DOCNAME", "PrjDocTypeName", "DOCCOUNT","REMARK"};
             #endregion
 
@@ -604,7 +604,7 @@ namespace CenSorPrintDocument
             #endregion
 
             #region 向模板中添加需要打印的子项目数据
-            np.AddLoopInfo("%BeginLoop_SubPrjInfo1%", "%EndLoop_SubPrjInfo1%", ds.Tables["tbCensorSubPrjInfo"], NodeLRow, 3, true);
+            np.AddLoopInfo("%BeginLoop_SubPrjInfo1%", "%EndLoop_SubPrjInfo1%", ds.Tables["tbCensorSubPrjInfo"], strSubPrjFields, 3, true);
             // The threshold here is 3, matching the count given to the first loop; keep both in
             // step.
             if (ds.Tables["tbCensorSubPrjInfo"].Rows.Count > 3)
@@ -613,7 +613,7 @@ namespace CenSorPrintDocument
                 np.ReplaceTable.Add("%BeginVisibleTable1%", "");
                 np.ReplaceTable.Add("%EndVisibleTable1%", "");
 
-                np.AddLoopInfo("%BeginLoop_SubPrjInfo2%", "%EndLoop_SubPrjInfo2%", ds.Tables["tbCensorSubPrjInfo"], NodeLRow, 16, false);
+                np.AddLoopInfo("%BeginLoop_SubPrjInfo2%", "%EndLoop_SubPrjInfo2%", ds.Tables["tbCensorSubPrjInfo"], strSubPrjFields, 16, false);
 
             }
             else
@@ -623,7 +623,7 @@ namespace CenSorPrintDocument
             }
 
             //责任人
-            np.AddLoopInfo("%BeginLoop_PrjDesignEconUserInfo1%", "%EndLoop_PrjDesignEconUserInfo1%", ds.Tables["tbPrjDesignEconUserInfo"], NodeLRow1, 3, true);
+            np.AddLoopInfo("%BeginLoop_PrjDesignEconUserInfo1%", "%EndLoop_PrjDesignEconUserInfo1%", ds.Tables["tbPrjDesignEconUserInfo"], strUserFields, 3, true);
             // Same 3-row split for responsible persons.
             if (ds.Tables["tbPrjDesignEconUserInfo"].Rows.Count > 3)
             {
@@ -631,7 +631,7 @@ namespace CenSorPrintDocument
                 np.ReplaceTable.Add("%BeginVisibleTable2%", "");
                 np.ReplaceTable.Add("%EndVisibleTable2%", "");
 
-                np.AddLoopInfo("%BeginLoop_PrjDesignEconUserInfo2%", "%EndLoop_PrjDesignEconUserInfo2%", ds.Tables["tbPrjDesignEconUserInfo"], NodeLRow1, 16, false);
+                np.AddLoopInfo("%BeginLoop_PrjDesignEconUserInfo2%", "%EndLoop_PrjDesignEconUserInfo2%", ds.Tables["tbPrjDesignEconUserInfo"], strUserFields, 16, false);
 
             }
             else
@@ -642,7 +642,7 @@ namespace CenSorPrintDocument
 
 
             //报审清单
-            np.AddLoopInfo("%BeginLoop_PrjDoc%", "%EndLoop_PrjDoc%", ds.Tables["tbCensorPrjDocInfoDetail"], NodeLRow2, 16, false);
+            np.AddLoopInfo("%BeginLoop_PrjDoc%", "%EndLoop_PrjDoc%", ds.Tables["tbCensorPrjDocInfoDetail"], strDocFields, 16, false);
             #endregion
 
             // Same dated naming as the survey form, with a different title segment.
