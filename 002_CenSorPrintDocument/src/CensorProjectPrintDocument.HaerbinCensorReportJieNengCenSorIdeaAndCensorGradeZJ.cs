@@ -228,7 +228,7 @@ namespace CenSorPrintDocument
 			string sPageItemTemplateContent = "";
 			string sPageBegin = "%PageB%",sPageEnd = "%PageE%";
 			string sLoopBegin = "%LoopB%",sLoopEnd = "%LoopE%";
-			int n0,n1;
+			int nBeginPos,nEndPos;
 			FileStream fs = null;
 			try
 			{
@@ -294,32 +294,32 @@ namespace CenSorPrintDocument
 			sLoopEnd = "%LoopE%";
 
 			//获取分页内容
-			n0 = sPageTemplateContent.IndexOf(sPageBegin);
+			nBeginPos = sPageTemplateContent.IndexOf(sPageBegin);
 			// The page slice is cut after the project fields were replaced across the whole
 			// template. Every page copy therefore already carries them.
-			n1 = sPageTemplateContent.IndexOf(sPageEnd);
+			nEndPos = sPageTemplateContent.IndexOf(sPageEnd);
 			// The template must contain both markers, with the end marker after the begin marker.
 			// Otherwise nothing is produced.
-			if(!(n0 >= 0 && n1 >= 0 && n1 > n0))
+			if(!(nBeginPos >= 0 && nEndPos >= 0 && nEndPos > nBeginPos))
 			{
 				MessageBox.Show("模板文件：" + strTemplateName + " 意外损坏！","提示");
 				return;
 			}
 			// The begin and end markers are both seven characters, so subtracting the end marker's
-			// length gives the span strictly between them. For "%PageB%abc%PageE%", n0 is 0 and n1
-			// is 10, so Substring(7, 3) yields "abc".
-			sOnePageContent = sPageTemplateContent.Substring(n0 + sPageBegin.Length,n1 - n0 - sPageEnd.Length);
+			// length gives the span strictly between them. For "%PageB%abc%PageE%", nBeginPos is 0
+			// and nEndPos is 10, so Substring(7, 3) yields "abc".
+			sOnePageContent = sPageTemplateContent.Substring(nBeginPos + sPageBegin.Length,nEndPos - nBeginPos - sPageEnd.Length);
 			//获取列表项
-			n0 = sOnePageContent.IndexOf(sLoopBegin);
-			n1 = sOnePageContent.IndexOf(sLoopEnd);
-			if(!(n0 >= 0 && n1 >= 0 && n1 > n0))
+			nBeginPos = sOnePageContent.IndexOf(sLoopBegin);
+			nEndPos = sOnePageContent.IndexOf(sLoopEnd);
+			if(!(nBeginPos >= 0 && nEndPos >= 0 && nEndPos > nBeginPos))
 			{
 				MessageBox.Show("模板文件：" + strTemplateName + " 意外损坏！","提示");
 				return;
 			}
 			// The same arithmetic applies to the row markers, which are also both seven
 			// characters. The result is one row template with the markers excluded.
-			sPageItemTemplateContent = sOnePageContent.Substring(n0 + sLoopBegin.Length,n1 - n0 - sLoopEnd.Length);
+			sPageItemTemplateContent = sOnePageContent.Substring(nBeginPos + sLoopBegin.Length,nEndPos - nBeginPos - sLoopEnd.Length);
 
 			//初始化审查表格
 			DataTable dtNew = new DataTable();
@@ -421,12 +421,12 @@ namespace CenSorPrintDocument
 				//将列表项置入页面
 				sLoopBegin = "%LoopB%";
 				sLoopEnd = "%LoopE%";
-				n0 = sTempPageContent.IndexOf(sLoopBegin);
-				n1 = sTempPageContent.IndexOf(sLoopEnd);
+				nBeginPos = sTempPageContent.IndexOf(sLoopBegin);
+				nEndPos = sTempPageContent.IndexOf(sLoopEnd);
 				// This removes the row block from the start of "%LoopB%" through the end of
 				// "%LoopE%". The filled rows are then inserted at the same offset.
-				sTempPageContent = sTempPageContent.Remove(n0,n1 - n0 + sLoopEnd.Length);
-				sTempPageContent = sTempPageContent.Insert(n0,sPageItemContent);
+				sTempPageContent = sTempPageContent.Remove(nBeginPos,nEndPos - nBeginPos + sLoopEnd.Length);
+				sTempPageContent = sTempPageContent.Insert(nBeginPos,sPageItemContent);
 				//加入页面队列
 				if(sPageContent == "")
 					sPageContent = sTempPageContent;
@@ -438,12 +438,12 @@ namespace CenSorPrintDocument
 			//将每页都置入整个文件中
 			sPageBegin = "%PageB%";
 			sPageEnd = "%PageE%";
-			n0 = sPageTemplateContent.IndexOf(sPageBegin);
-			n1 = sPageTemplateContent.IndexOf(sPageEnd);
+			nBeginPos = sPageTemplateContent.IndexOf(sPageBegin);
+			nEndPos = sPageTemplateContent.IndexOf(sPageEnd);
 			// The single page slice, markers included, is replaced by all generated pages joined
 			// together. Text before and after the slice appears once.
-			sPageTemplateContent = sPageTemplateContent.Remove(n0,n1 - n0 + sPageEnd.Length);
-			sPageTemplateContent = sPageTemplateContent.Insert(n0,sPageContent);
+			sPageTemplateContent = sPageTemplateContent.Remove(nBeginPos,nEndPos - nBeginPos + sPageEnd.Length);
+			sPageTemplateContent = sPageTemplateContent.Insert(nBeginPos,sPageContent);
 			//修改打印文件名
 			sTemp = strPrjName + string.Format("_{0}_审查意见书（",ds.Tables["tbCensorPrjInfo"].Rows[0]["JieNeng"]) + DateTime.Now.ToString("yyyyMMdd") + "）.doc";
 
