@@ -23,8 +23,8 @@ namespace ELLALIX.OperationLogic
         public bool SavePrjDocInfo(DataRow dr, out string strErrMsg)
         {
             strErrMsg = "";
-            bool b1 = InitConnection(out strErrMsg);
-            if (!b1) return false;
+            bool bRetVal = InitConnection(out strErrMsg);
+            if (!bRetVal) return false;
 
             strErrMsg = "";
             OleDbTransaction trans = null;
@@ -141,8 +141,8 @@ namespace ELLALIX.OperationLogic
         public bool DeletePrjDoc(string strID, out string strErrMsg)
         {
             strErrMsg = "";
-            bool b1 = InitConnection(out strErrMsg);
-            if (!b1) return false;
+            bool bRetVal = InitConnection(out strErrMsg);
+            if (!bRetVal) return false;
 
             OleDbCommand DBcmd = null;
             string strSQL = "delete from TBPRJDOCDIC where docnum=?";
@@ -177,8 +177,8 @@ namespace ELLALIX.OperationLogic
         {
             strErrMsg = "";
 
-            bool b1 = InitConnection(out strErrMsg);
-            if (!b1) return false;
+            bool bRetVal = InitConnection(out strErrMsg);
+            if (!bRetVal) return false;
 
             OleDbTransaction trans = null;
             OleDbCommand DBcmd = null;
@@ -672,8 +672,8 @@ namespace ELLALIX.OperationLogic
             string strSqlTemp3 = "select * from tbCensorPrjDocInfoDetail where PrjNum=?";
             string strSqlTemp4 = "select * from tbBuildCorpBasicInfo";
             string strSqlTemp5 = "select * from tbDesignCorpHead  where PrjNum=?";
-            bool b1 = InitConnection(out strErrMsg);
-            if (!b1) return false;
+            bool bRetVal = InitConnection(out strErrMsg);
+            if (!bRetVal) return false;
 
             try
             {//读取本地数据库中的该项目数据

@@ -37,10 +37,10 @@ namespace ELLALIX.OperationLogic
             DataRow row;
             DataColumn col;
 
-            // InitConnection returns true when the connection is ready, despite the variable name.
+            // InitConnection returns true when the connection is ready.
             // A false value here means failure.
-            bool bHaveError = this.InitConnection(out strErrMsg);
-            if (!bHaveError)
+            bool bRetVal = this.InitConnection(out strErrMsg);
+            if (!bRetVal)
             {
                 // This method runs after the upload itself, so the message says the upload
                 // succeeded and only saving its status failed.
@@ -262,9 +262,9 @@ namespace ELLALIX.OperationLogic
             // both.
             string CommandText = "UPDATE TBCENSORPRJINFO SET FullCorpCode=@FULLCORPCODE,ManageDepartName=@MANAGEDEPARTNAME,ReportDepFullCorpCode='',CenSorShipName='' WHERE PRJNUM     =@PRJNUM";
 
-            bool bHaveError = this.InitConnection(out strErrMsg);
+            bool bRetVal = this.InitConnection(out strErrMsg);
             // On failure, strErrMsg carries the message set by InitConnection.
-            if (!bHaveError) return false;
+            if (!bRetVal) return false;
 
             try
             {
@@ -305,8 +305,8 @@ namespace ELLALIX.OperationLogic
             // blanks the managing-department fields.
             string CommandText = "UPDATE TBCENSORPRJINFO SET FullCorpCode='',ManageDepartName='',ReportDepFullCorpCode=@REPORTDEPFULLCORPCODE,CenSorShipName=@CENSORSHIPNAME WHERE PRJNUM     =@PRJNUM";
 
-            bool bHaveError = this.InitConnection(out strErrMsg);
-            if (!bHaveError) return false;
+            bool bRetVal = this.InitConnection(out strErrMsg);
+            if (!bRetVal) return false;
 
             try
             {
