@@ -33,10 +33,6 @@ namespace ELLALIX.OperationLogic
             string prjDesignEconUserInfo = "UPDATE TBPRJDESIGNECONUSERINFO  SET {0} WHERE PRJUSERNUM =@PRJUSERNUM";
             string CensorPrjDocInfoDetail = "UPDATE TBCENSORPRJDOCINFODETAIL SET {0} WHERE DOCNUM=@DOCNUM";
 
-
-            DataRow row;
-            DataColumn col;
-
             // InitConnection returns true when the connection is ready.
             // A false value here means failure.
             bool bRetVal = this.InitConnection(out strErrMsg);
@@ -64,9 +60,8 @@ namespace ELLALIX.OperationLogic
                 {
                     // A missing table is skipped. An empty table runs no statements, and the call
                     // still commits and returns true.
-                    foreach (DataRow row2 in OutDS.Tables["tbCensorPrjInfo"].Rows)
+                    foreach (DataRow row in OutDS.Tables["tbCensorPrjInfo"].Rows)
                     {
-                        row = row2;
                         // Parameters are built only from the first row of the table, and later
                         // rows just overwrite their values. OleDb binds parameters by position,
                         // not by name, so they are added in the same order as the placeholders:
@@ -75,9 +70,8 @@ namespace ELLALIX.OperationLogic
                         if (comm.Parameters.Count <= 0)
                         {
                             strValue = "";
-                            foreach (DataColumn col2 in OutDS.Tables["tbCensorPrjInfo"].Columns)
+                            foreach (DataColumn col in OutDS.Tables["tbCensorPrjInfo"].Columns)
                             {
-                                col = col2;
                                 if (string.Compare(col.ColumnName, "PRJNUM", true) == 0) continue;
                                 strValue += string.Format(",{0}=@{0}", col.ColumnName.ToUpper());
                                 comm.Parameters.AddWithValue("@" + col.ColumnName.ToUpper(), row[col.ColumnName]);
@@ -102,9 +96,8 @@ namespace ELLALIX.OperationLogic
                         else
                         {
 
-                            foreach (DataColumn col2 in OutDS.Tables["tbCensorPrjInfo"].Columns)
+                            foreach (DataColumn col in OutDS.Tables["tbCensorPrjInfo"].Columns)
                             {
-                                col = col2;
                                 if (string.Compare(col.ColumnName, "PRJNUM", true) == 0) continue;
                                 // This relies on every row of the table having the columns the
                                 // first row was built from. Each parameter is found by its
@@ -124,15 +117,13 @@ namespace ELLALIX.OperationLogic
                 // the else branch would throw.
                 if (OutDS.Tables["tbCensorSubPrjInfo"] != null)
                 {
-                    foreach (DataRow row2 in OutDS.Tables["tbCensorSubPrjInfo"].Rows)
+                    foreach (DataRow row in OutDS.Tables["tbCensorSubPrjInfo"].Rows)
                     {
-                        row = row2;
                         if (comm.Parameters.Count <= 0)
                         {
                             strValue = "";
-                            foreach (DataColumn col2 in OutDS.Tables["tbCensorSubPrjInfo"].Columns)
+                            foreach (DataColumn col in OutDS.Tables["tbCensorSubPrjInfo"].Columns)
                             {
-                                col = col2;
                                 if (string.Compare(col.ColumnName, "SUBPRJNUM", true) == 0) continue;
                                 strValue += string.Format(",{0}=@{0}", col.ColumnName.ToUpper());
                                 comm.Parameters.AddWithValue("@" + col.ColumnName.ToUpper(), row[col.ColumnName]);
@@ -143,9 +134,8 @@ namespace ELLALIX.OperationLogic
                         }
                         else
                         {
-                            foreach (DataColumn col2 in OutDS.Tables["tbCensorSubPrjInfo"].Columns)
+                            foreach (DataColumn col in OutDS.Tables["tbCensorSubPrjInfo"].Columns)
                             {
-                                col = col2;
                                 if (string.Compare(col.ColumnName, "SUBPRJNUM", true) == 0) continue;
                                 comm.Parameters["@" + col.ColumnName.ToUpper()].Value = row[col.ColumnName];
                             }
@@ -159,15 +149,13 @@ namespace ELLALIX.OperationLogic
                 comm.Parameters.Clear();
                 if (OutDS.Tables["tbPrjDesignEconUserInfo"] != null)
                 {
-                    foreach (DataRow row2 in OutDS.Tables["tbPrjDesignEconUserInfo"].Rows)
+                    foreach (DataRow row in OutDS.Tables["tbPrjDesignEconUserInfo"].Rows)
                     {
-                        row = row2;
                         if (comm.Parameters.Count <= 0)
                         {
                             strValue = "";
-                            foreach (DataColumn col2 in OutDS.Tables["tbPrjDesignEconUserInfo"].Columns)
+                            foreach (DataColumn col in OutDS.Tables["tbPrjDesignEconUserInfo"].Columns)
                             {
-                                col = col2;
                                 if (string.Compare(col.ColumnName, "PRJUSERNUM", true) == 0) continue;
                                 strValue += string.Format(",{0}=@{0}", col.ColumnName.ToUpper());
                                 comm.Parameters.AddWithValue("@" + col.ColumnName.ToUpper(), row[col.ColumnName]);
@@ -178,9 +166,8 @@ namespace ELLALIX.OperationLogic
                         }
                         else
                         {
-                            foreach (DataColumn col2 in OutDS.Tables["tbPrjDesignEconUserInfo"].Columns)
+                            foreach (DataColumn col in OutDS.Tables["tbPrjDesignEconUserInfo"].Columns)
                             {
-                                col = col2;
                                 if (string.Compare(col.ColumnName, "PRJUSERNUM", true) == 0) continue;
                                 comm.Parameters["@" + col.ColumnName.ToUpper()].Value = row[col.ColumnName];
                             }
@@ -194,15 +181,13 @@ namespace ELLALIX.OperationLogic
                 comm.Parameters.Clear();
                 if (OutDS.Tables["tbCensorPrjDocInfoDetail"] != null)
                 {
-                    foreach (DataRow row2 in OutDS.Tables["tbCensorPrjDocInfoDetail"].Rows)
+                    foreach (DataRow row in OutDS.Tables["tbCensorPrjDocInfoDetail"].Rows)
                     {
-                        row = row2;
                         if (comm.Parameters.Count <= 0)
                         {
                             strValue = "";
-                            foreach (DataColumn col2 in OutDS.Tables["tbCensorPrjDocInfoDetail"].Columns)
+                            foreach (DataColumn col in OutDS.Tables["tbCensorPrjDocInfoDetail"].Columns)
                             {
-                                col = col2;
                                 if (string.Compare(col.ColumnName, "DocNum", true) == 0) continue;
                                 strValue += string.Format(",{0}=@{0}", col.ColumnName.ToUpper());
                                 comm.Parameters.AddWithValue("@" + col.ColumnName.ToUpper(), row[col.ColumnName]);
@@ -213,9 +198,8 @@ namespace ELLALIX.OperationLogic
                         }
                         else
                         {
-                            foreach (DataColumn col2 in OutDS.Tables["tbCensorPrjDocInfoDetail"].Columns)
+                            foreach (DataColumn col in OutDS.Tables["tbCensorPrjDocInfoDetail"].Columns)
                             {
-                                col = col2;
                                 if (string.Compare(col.ColumnName, "DocNum", true) == 0) continue;
                                 comm.Parameters["@" + col.ColumnName.ToUpper()].Value = row[col.ColumnName];
                             }
@@ -426,7 +410,6 @@ namespace ELLALIX.OperationLogic
             //取回数据
             try
             {
-                DataRow row;
                 // These "top 1" queries are used only to learn the local tables' columns. No row
                 // data from them is used.
                 adapter = new OleDbDataAdapter(sqlPrjDocTypeDic, conn);
@@ -438,9 +421,8 @@ namespace ELLALIX.OperationLogic
                 adapter.SelectCommand.CommandText = "select top 1 * from tbPrjDocSubTypeDic";
                 adapter.Fill(OutDs, "tbPrjDocSubTypeDic");
 
-                foreach (DataColumn col2 in ds.Tables["tbPrjDocTypeDic"].Columns)
+                foreach (DataColumn col in ds.Tables["tbPrjDocTypeDic"].Columns)
                 {
-                    DataColumn col = col2;
                     // Downloaded columns that the local table lacks are left out of the INSERT.
                     // This lets the server send extra fields without breaking the insert.
                     if (!OutDs.Tables["tbPrjDocTypeDic"].Columns.Contains(col.ColumnName)) continue;
@@ -455,9 +437,8 @@ namespace ELLALIX.OperationLogic
 
                 strColumns = "";
                 strVars = "";
-                foreach (DataColumn col2 in ds.Tables["tbPrjDocSubTypeDic"].Columns)
+                foreach (DataColumn col in ds.Tables["tbPrjDocSubTypeDic"].Columns)
                 {
-                    DataColumn col = col2;
                     if (!OutDs.Tables["tbPrjDocSubTypeDic"].Columns.Contains(col.ColumnName)) continue;
                     strColumns += "," + col.ColumnName.ToUpper();
                     strVars += ",@" + col.ColumnName.ToUpper();
@@ -469,9 +450,8 @@ namespace ELLALIX.OperationLogic
 
                 strColumns = "";
                 strVars = "";
-                foreach (DataColumn col2 in ds.Tables["TBPRJDOCDIC"].Columns)
+                foreach (DataColumn col in ds.Tables["TBPRJDOCDIC"].Columns)
                 {
-                    DataColumn col = col2;
                     if (!OutDs.Tables["TBPRJDOCDIC"].Columns.Contains(col.ColumnName)) continue;
                     strColumns += "," + col.ColumnName.ToUpper();
                     strVars += ",@" + col.ColumnName.ToUpper();
@@ -493,9 +473,8 @@ namespace ELLALIX.OperationLogic
                 adapter.SelectCommand.ExecuteNonQuery();
 
 
-                foreach (DataRow row2 in ds.Tables["tbPrjDocTypeDic"].Rows)
+                foreach (DataRow row in ds.Tables["tbPrjDocTypeDic"].Rows)
                 {
-                    row = row2;
                     // The command text is set on every row, but it stays the same for the whole
                     // loop.
                     adapter.SelectCommand.CommandText = instPrjDocTypeDic;
@@ -504,9 +483,8 @@ namespace ELLALIX.OperationLogic
                     // list.
                     if (adapter.SelectCommand.Parameters.Count <= 0)
                     {
-                        foreach (DataColumn col2 in ds.Tables["tbPrjDocTypeDic"].Columns)
+                        foreach (DataColumn col in ds.Tables["tbPrjDocTypeDic"].Columns)
                         {
-                            DataColumn col = col2;
                             if (!OutDs.Tables["tbPrjDocTypeDic"].Columns.Contains(col.ColumnName)) continue;
 
                             adapter.SelectCommand.Parameters.AddWithValue("@" + col.ColumnName.ToUpper(), row[col.ColumnName]);
@@ -517,9 +495,8 @@ namespace ELLALIX.OperationLogic
                     }
                     else
                     {
-                        foreach (DataColumn col2 in ds.Tables["tbPrjDocTypeDic"].Columns)
+                        foreach (DataColumn col in ds.Tables["tbPrjDocTypeDic"].Columns)
                         {
-                            DataColumn col = col2;
                             if (!OutDs.Tables["tbPrjDocTypeDic"].Columns.Contains(col.ColumnName)) continue;
                             adapter.SelectCommand.Parameters["@" + col.ColumnName.ToUpper()].Value = row[col.ColumnName];
                         }
@@ -532,15 +509,13 @@ namespace ELLALIX.OperationLogic
                 // Parameters are cleared so the sub-type insert builds its own positional list
                 // from its first row.
                 adapter.SelectCommand.Parameters.Clear();
-                foreach (DataRow row2 in ds.Tables["tbPrjDocSubTypeDic"].Rows)
+                foreach (DataRow row in ds.Tables["tbPrjDocSubTypeDic"].Rows)
                 {
-                    row = row2;
                     adapter.SelectCommand.CommandText = instPrjDocSubTypeDic;
                     if (adapter.SelectCommand.Parameters.Count <= 0)
                     {
-                        foreach (DataColumn col2 in ds.Tables["tbPrjDocSubTypeDic"].Columns)
+                        foreach (DataColumn col in ds.Tables["tbPrjDocSubTypeDic"].Columns)
                         {
-                            DataColumn col = col2;
                             if (!OutDs.Tables["tbPrjDocSubTypeDic"].Columns.Contains(col.ColumnName)) continue;
                             adapter.SelectCommand.Parameters.AddWithValue("@" + col.ColumnName.ToUpper(), row[col.ColumnName]);
                         }
@@ -548,9 +523,8 @@ namespace ELLALIX.OperationLogic
                     }
                     else
                     {
-                        foreach (DataColumn col2 in ds.Tables["tbPrjDocSubTypeDic"].Columns)
+                        foreach (DataColumn col in ds.Tables["tbPrjDocSubTypeDic"].Columns)
                         {
-                            DataColumn col = col2;
                             if (!OutDs.Tables["tbPrjDocSubTypeDic"].Columns.Contains(col.ColumnName)) continue;
                             adapter.SelectCommand.Parameters["@" + col.ColumnName.ToUpper()].Value = row[col.ColumnName];
                         }
@@ -562,16 +536,14 @@ namespace ELLALIX.OperationLogic
                 // Parameters are cleared again so the certificate dictionary insert builds its own
                 // list.
                 adapter.SelectCommand.Parameters.Clear();
-                foreach (DataRow row2 in ds.Tables["TBPRJDOCDIC"].Rows)
+                foreach (DataRow row in ds.Tables["TBPRJDOCDIC"].Rows)
                 {
-                    row = row2;
                     adapter.SelectCommand.CommandText = instPrjDocDic;
 
                     if (adapter.SelectCommand.Parameters.Count <= 0)
                     {
-                        foreach (DataColumn col2 in ds.Tables["TBPRJDOCDIC"].Columns)
+                        foreach (DataColumn col in ds.Tables["TBPRJDOCDIC"].Columns)
                         {
-                            DataColumn col = col2;
                             if (!OutDs.Tables["TBPRJDOCDIC"].Columns.Contains(col.ColumnName)) continue;
                             adapter.SelectCommand.Parameters.AddWithValue("@" + col.ColumnName.ToUpper(), row[col.ColumnName]);
                         }
@@ -579,9 +551,8 @@ namespace ELLALIX.OperationLogic
                     }
                     else
                     {
-                        foreach (DataColumn col2 in ds.Tables["TBPRJDOCDIC"].Columns)
+                        foreach (DataColumn col in ds.Tables["TBPRJDOCDIC"].Columns)
                         {
-                            DataColumn col = col2;
                             if (!OutDs.Tables["TBPRJDOCDIC"].Columns.Contains(col.ColumnName)) continue;
                             adapter.SelectCommand.Parameters["@" + col.ColumnName.ToUpper()].Value = row[col.ColumnName];
                         }
