@@ -9,7 +9,6 @@ namespace ELLALIX.OperationLogic
 
     public partial class MainLogic
     {
-        // Methods
         private bool UpdateCorpBasicInfoData(DataSet ds, out string strErrMsg)
         {
             strErrMsg = "";
@@ -19,9 +18,9 @@ namespace ELLALIX.OperationLogic
             string selectCommandText = "select * from tbCorpBasicInfo";
             string insertCommand = "insert into tbCorpBasicInfo({0}) values({1})";
             string updateCommand = "update tbCorpBasicInfo set {0} where FullCorpCode=@FULLCORPCODE";
-            string str4 = "";
-            string str5 = "";
-            string str6 = "";
+            string strColumns = "";
+            string strValues = "";
+            string strSetValues = "";
             DataRow[] rowArray = null;
             if (!this.InitConnection(out strErrMsg))
             {
@@ -39,23 +38,21 @@ namespace ELLALIX.OperationLogic
                 {
                     if (ds.Tables["tbCorpBasicInfo"].Columns.Contains(column.ColumnName))
                     {
-                        string str7 = str4;
-                        str4 = str7 + "," + column.ColumnName.ToUpper();
-                        str7 = str5;
-                        str5 = str7 + ",@" + column.ColumnName.ToUpper();
+                        strColumns = strColumns + "," + column.ColumnName.ToUpper();
+                        strValues = strValues + ",@" + column.ColumnName.ToUpper();
                         if (string.Compare(column.ColumnName, "FullCorpCode", true) != 0)
                         {
-                            str6 = str6 + string.Format(",{0}=@{0}", column.ColumnName.ToUpper());
+                            strSetValues = strSetValues + string.Format(",{0}=@{0}", column.ColumnName.ToUpper());
                         }
                     }
                 }
                 // With no shared columns these strings are empty and Substring(1) throws before
                 // the transaction starts, so the catch only reports the message.
-                str4 = str4.Substring(1);
-                str5 = str5.Substring(1);
-                str6 = str6.Substring(1);
-                insertCommand = string.Format(insertCommand, str4, str5);
-                updateCommand = string.Format(updateCommand, str6);
+                strColumns = strColumns.Substring(1);
+                strValues = strValues.Substring(1);
+                strSetValues = strSetValues.Substring(1);
+                insertCommand = string.Format(insertCommand, strColumns, strValues);
+                updateCommand = string.Format(updateCommand, strSetValues);
                 // The select command is reused to run the insert and update statements, so it has
                 // to be enlisted in the transaction.
                 transaction = this.conn.BeginTransaction();
@@ -71,14 +68,14 @@ namespace ELLALIX.OperationLogic
                     if ((rowArray != null) && (rowArray.Length > 0))
                     {
                         adapter.SelectCommand.CommandText = updateCommand;
-                        foreach (DataColumn column2 in dataTable.Columns)
+                        foreach (DataColumn column in dataTable.Columns)
                         {
-                            if (ds.Tables["tbCorpBasicInfo"].Columns.Contains(column2.ColumnName) && string.Compare(column2.ColumnName, "FullCorpCode", true) != 0)
+                            if (ds.Tables["tbCorpBasicInfo"].Columns.Contains(column.ColumnName) && string.Compare(column.ColumnName, "FullCorpCode", true) != 0)
                             {
                                 // Parameters are added in local table column order, the same order
                                 // that was used to build the SET list; FULLCORPCODE goes last, for
                                 // the WHERE clause.
-                                adapter.SelectCommand.Parameters.AddWithValue("@" + column2.ColumnName.ToUpper(), row[column2.ColumnName]);
+                                adapter.SelectCommand.Parameters.AddWithValue("@" + column.ColumnName.ToUpper(), row[column.ColumnName]);
                             }
                         }
                         adapter.SelectCommand.Parameters.AddWithValue("@FULLCORPCODE", row["FullCorpCode"]);
@@ -87,11 +84,11 @@ namespace ELLALIX.OperationLogic
                     else
                     {
                         adapter.SelectCommand.CommandText = insertCommand;
-                        foreach (DataColumn column3 in dataTable.Columns)
+                        foreach (DataColumn column in dataTable.Columns)
                         {
-                            if (ds.Tables["tbCorpBasicInfo"].Columns.Contains(column3.ColumnName))
+                            if (ds.Tables["tbCorpBasicInfo"].Columns.Contains(column.ColumnName))
                             {
-                                adapter.SelectCommand.Parameters.AddWithValue("@" + column3.ColumnName.ToUpper(), row[column3.ColumnName]);
+                                adapter.SelectCommand.Parameters.AddWithValue("@" + column.ColumnName.ToUpper(), row[column.ColumnName]);
                             }
                         }
                         adapter.SelectCommand.ExecuteNonQuery();
@@ -153,36 +150,36 @@ namespace ELLALIX.OperationLogic
                 strErrMsg = "单位基本信息还未进行上报！请先上报本单位的基本信息后，方能进行相应的数据下载操作！";
                 return false;
             }
-            bool flag = true;
+            bool bSuccess = true;
             // The server URL is looked up only while m_serverIP is still empty.
             if (this.m_serverIP == "")
             {
-                flag = this.GetServerUrl(out strErrMsg);
-                if (!flag)
+                bSuccess = this.GetServerUrl(out strErrMsg);
+                if (!bSuccess)
                 {
                     return false;
                 }
             }
             ELLALIXService manageService = null;
-            DataSet set = null;
+            DataSet ds = null;
             this.GetManageService(out manageService);
             try
             {
-                // A null buffer leaves set null, so the method returns false with whatever message
+                // A null buffer leaves ds null, so the method returns false with whatever message
                 // the service put in strErrMsg.
                 byte[] buffer = manageService.DownloadCenSorShipBasicInfoDataSet(strProvinceNum, out strErrMsg);
                 if (buffer != null)
                 {
-                    set = this.DecompressDataSet(buffer, out strErrMsg);
+                    ds = this.DecompressDataSet(buffer, out strErrMsg);
                 }
             }
             catch (Exception)
             {
-                if (set != null)
+                if (ds != null)
                 {
-                    set.Dispose();
+                    ds.Dispose();
                 }
-                set = null;
+                ds = null;
                 strErrMsg = "无法连接到远程服务器！";
                 return false;
             }
@@ -192,13 +189,13 @@ namespace ELLALIX.OperationLogic
                 manageService.Dispose();
                 manageService = null;
             }
-            if (set == null)
+            if (ds == null)
             {
                 return false;
             }
-            flag = this.UpdateCenSorShipBasicInfoData(set, out strErrMsg);
-            set.Dispose();
-            return flag;
+            bSuccess = this.UpdateCenSorShipBasicInfoData(ds, out strErrMsg);
+            ds.Dispose();
+            return bSuccess;
         }
 
         /// <summary>
@@ -214,9 +211,9 @@ namespace ELLALIX.OperationLogic
             string selectCommandText = "select * from tbCensorDepartInfo";
             string insertCommand = "insert into tbCensorDepartInfo({0}) values({1})";
             string updateCommand = "update tbCensorDepartInfo set {0} where FullCorpCode=@FULLCORPCODE";
-            string str4 = "";
-            string str5 = "";
-            string str6 = "";
+            string strColumns = "";
+            string strValues = "";
+            string strSetValues = "";
             DataRow[] rowArray = null;
             if (!this.InitConnection(out strErrMsg))
             {
@@ -231,21 +228,19 @@ namespace ELLALIX.OperationLogic
                 {
                     if (ds.Tables["tbCensorDepartInfo"].Columns.Contains(column.ColumnName))
                     {
-                        string str7 = str4;
-                        str4 = str7 + "," + column.ColumnName.ToUpper();
-                        str7 = str5;
-                        str5 = str7 + ",@" + column.ColumnName.ToUpper();
+                        strColumns = strColumns + "," + column.ColumnName.ToUpper();
+                        strValues = strValues + ",@" + column.ColumnName.ToUpper();
                         if (string.Compare(column.ColumnName, "FullCorpCode", true) != 0)
                         {
-                            str6 = str6 + string.Format(",{0}=@{0}", column.ColumnName.ToUpper());
+                            strSetValues = strSetValues + string.Format(",{0}=@{0}", column.ColumnName.ToUpper());
                         }
                     }
                 }
-                str4 = str4.Substring(1);
-                str5 = str5.Substring(1);
-                str6 = str6.Substring(1);
-                insertCommand = string.Format(insertCommand, str4, str5);
-                updateCommand = string.Format(updateCommand, str6);
+                strColumns = strColumns.Substring(1);
+                strValues = strValues.Substring(1);
+                strSetValues = strSetValues.Substring(1);
+                insertCommand = string.Format(insertCommand, strColumns, strValues);
+                updateCommand = string.Format(updateCommand, strSetValues);
                 transaction = this.conn.BeginTransaction();
                 adapter.SelectCommand.Transaction = transaction;
                 foreach (DataRow row in ds.Tables["tbCensorDepartInfo"].Rows)
@@ -255,11 +250,11 @@ namespace ELLALIX.OperationLogic
                     if ((rowArray != null) && (rowArray.Length > 0))
                     {
                         adapter.SelectCommand.CommandText = updateCommand;
-                        foreach (DataColumn column2 in dataTable.Columns)
+                        foreach (DataColumn column in dataTable.Columns)
                         {
-                            if (ds.Tables["tbCensorDepartInfo"].Columns.Contains(column2.ColumnName) && string.Compare(column2.ColumnName, "FullCorpCode", true) != 0)
+                            if (ds.Tables["tbCensorDepartInfo"].Columns.Contains(column.ColumnName) && string.Compare(column.ColumnName, "FullCorpCode", true) != 0)
                             {
-                                adapter.SelectCommand.Parameters.AddWithValue("@" + column2.ColumnName.ToUpper(), row[column2.ColumnName]);
+                                adapter.SelectCommand.Parameters.AddWithValue("@" + column.ColumnName.ToUpper(), row[column.ColumnName]);
                             }
                         }
                         adapter.SelectCommand.Parameters.AddWithValue("@FULLCORPCODE", row["FullCorpCode"]);
@@ -268,11 +263,11 @@ namespace ELLALIX.OperationLogic
                     else
                     {
                         adapter.SelectCommand.CommandText = insertCommand;
-                        foreach (DataColumn column3 in dataTable.Columns)
+                        foreach (DataColumn column in dataTable.Columns)
                         {
-                            if (ds.Tables["tbCensorDepartInfo"].Columns.Contains(column3.ColumnName))
+                            if (ds.Tables["tbCensorDepartInfo"].Columns.Contains(column.ColumnName))
                             {
-                                adapter.SelectCommand.Parameters.AddWithValue("@" + column3.ColumnName.ToUpper(), row[column3.ColumnName]);
+                                adapter.SelectCommand.Parameters.AddWithValue("@" + column.ColumnName.ToUpper(), row[column.ColumnName]);
                             }
                         }
                         adapter.SelectCommand.ExecuteNonQuery();
@@ -318,12 +313,12 @@ namespace ELLALIX.OperationLogic
         /// </summary>
         public bool ReceiveCenSorProjectInfo(string strProvinceNum, ELLALIXDownLoadDataState tempELLALIXDownLoadDataState)
         {
-            DataSet set = null;
+            DataSet ds = null;
             ELLALIXService tempELLALIXService = null;
             OleDbDataAdapter adapter = null;
             string strErrMsg = "";
             string selectCommandText = "select ServerPrjNum from tbCensorPrjInfo where ServerPrjNum is not null";
-            string str4 = "";
+            string strPrjNums = "";
             if (!this.InitConnection(out strErrMsg))
             {
                 tempELLALIXDownLoadDataState.SetDUpdateText(strErrMsg + "\r\n");
@@ -333,19 +328,19 @@ namespace ELLALIX.OperationLogic
             try
             {
                 adapter = new OleDbDataAdapter(selectCommandText, this.conn);
-                set = new DataSet();
-                adapter.Fill(set);
+                ds = new DataSet();
+                adapter.Fill(ds);
                 // Builds a comma-separated list, so rows 12 and 15 give "12,15".
-                foreach (DataRow row in set.Tables[0].Rows)
+                foreach (DataRow row in ds.Tables[0].Rows)
                 {
-                    str4 = str4 + "," + row["ServerPrjNum"].ToString();
+                    strPrjNums = strPrjNums + "," + row["ServerPrjNum"].ToString();
                 }
-                if (str4 != "")
+                if (strPrjNums != "")
                 {
-                    str4 = str4.Substring(1);
+                    strPrjNums = strPrjNums.Substring(1);
                 }
                 // With no projects to look up, the method stops before contacting the server.
-                if (str4 == "")
+                if (strPrjNums == "")
                 {
                     tempELLALIXDownLoadDataState.SetDUpdateText("没有需要下载审查信息的报审项目数据！\r\n");
                     return false;
@@ -361,23 +356,23 @@ namespace ELLALIX.OperationLogic
                 // The local connection is closed before the network call, and the completion
                 // handler needs it again for the update.
                 this.conn.Close();
-                if (set != null)
+                if (ds != null)
                 {
-                    set.Dispose();
+                    ds.Dispose();
                 }
                 if (adapter != null)
                 {
                     adapter.Dispose();
                 }
                 adapter = null;
-                set = null;
+                ds = null;
             }
             if (this.m_serverIP == "")
             {
-                bool flag = this.GetServerUrl(out strErrMsg);
+                bool bSuccess = this.GetServerUrl(out strErrMsg);
                 // The lookup message is shown even when the lookup succeeds.
                 tempELLALIXDownLoadDataState.SetDUpdateText(strErrMsg + "\r\n");
-                if (!flag)
+                if (!bSuccess)
                 {
                     return false;
                 }
@@ -390,7 +385,7 @@ namespace ELLALIX.OperationLogic
                 tempELLALIXService.ReceiveCenSorProjectInfoCompleted += new ReceiveCenSorProjectInfoCompletedEventHandler(this.tempELLALIXService_ReceiveCenSorProjectInfoCompleted);
                 // The state object is passed as the user state so the completion handler can
                 // report into it.
-                tempELLALIXService.ReceiveCenSorProjectInfoAsync(str4, tempELLALIXDownLoadDataState);
+                tempELLALIXService.ReceiveCenSorProjectInfoAsync(strPrjNums, tempELLALIXDownLoadDataState);
             }
             catch (Exception)
             {
@@ -429,11 +424,11 @@ namespace ELLALIX.OperationLogic
                 userState.SetDUpdateText("已经成功将远程服务器上的审查信息接收到本地！\r\n");
                 string strErrMsg = "";
                 DataSet ds = this.DecompressDataSet(e.Result, out strErrMsg);
-                bool flag = this.UpdateReceiveCenSorProjectInfo(ds, userState);
+                bool bSuccess = this.UpdateReceiveCenSorProjectInfo(ds, userState);
                 ds.Dispose();
                 userState.SetDUpdateText("项目审查信息下载结束！\r\n");
                 userState.IsEnd = true;
-                userState.Result = flag;
+                userState.Result = bSuccess;
             }
         }
     }
