@@ -152,7 +152,7 @@ namespace ELLALIX.OperationLogic
             strErrMsg = "";
             DataSet dataSet = null;
             OleDbDataAdapter OleDapter = null;
-            string sql_province = "select * from tbCensorShipTitleLevelDic";
+            string sql_CensorShipTitleLevel = "select * from tbCensorShipTitleLevelDic";
             string sql_ins = @" SELECT  tbCensorDepartInfo.*, tbCensorShipTitleLevelDic.CensorShipTitleLevelName
                 FROM tbCensorDepartInfo
                 LEFT JOIN tbCensorShipTitleLevelDic 
@@ -169,7 +169,7 @@ namespace ELLALIX.OperationLogic
                 OleDapter.Fill(dataSet, "tbCensorDepartInfo");
                 if (IsLoadDicData)
                 {
-                    OleDapter.SelectCommand.CommandText = sql_province;
+                    OleDapter.SelectCommand.CommandText = sql_CensorShipTitleLevel;
                     OleDapter.Fill(dataSet, "tbCensorShipTitleLevelDic");
                 }
 
@@ -204,7 +204,7 @@ namespace ELLALIX.OperationLogic
             DataSet dataSet = null;
             OleDbDataAdapter OleDapter = null;
 
-            List<string> ss = new List<string>();
+            List<string> discTableNames = new List<string>();
             string sql_ins = "select tbCensorPrjInfo.*,tbPrjStructureTypeDic.STRUCTURETYPENAME,tbCheckResultDic.CheckResultName,tbCensorTypeDic.CensorTypeName, " +
                              "(select top 1 CensorCertCode from tbCensorDepartInfo where FULLCORPCODE=tbCensorPrjInfo.CensorDepartFullcorpCode) as CensorCertCode, " +
                              " (select top 1 DepartName     from tbCensorDepartInfo where FULLCORPCODE=tbCensorPrjInfo.CensorDepartFullcorpCode) as DepartName, " +
@@ -269,7 +269,7 @@ namespace ELLALIX.OperationLogic
                     if (tname.Trim() == "")
                         continue;
                     else
-                        ss.Add(tname);
+                        discTableNames.Add(tname);
                 }
             }
 
@@ -311,7 +311,7 @@ namespace ELLALIX.OperationLogic
                 OleDapter.Fill(dataSet, "tbCensorPrjDocInfoDetail");
 
                 OleDapter.SelectCommand.Parameters.Clear();
-                foreach (string tname in ss)
+                foreach (string tname in discTableNames)
                 {
                     OleDapter.SelectCommand.CommandText = "select * from " + tname;
                     OleDapter.Fill(dataSet, tname);
@@ -372,7 +372,7 @@ namespace ELLALIX.OperationLogic
                     else
                     {
                         nNumber = ((int)objNumber) + 1;
-                        strPrintNumber = ((int)(1000000 + nNumber)).ToString().Substring(1);
+                        strPrintNumber = (1000000 + nNumber).ToString().Substring(1);
                     }
 
                     OleDapter.SelectCommand.CommandText = string.Format("insert into tbProjectPrintNumberManage(PrjNum,PrintYear,PrintNumber,[Number]) values(?,{0},'{1}',{2})", DateTime.Now.Year, strPrintNumber, nNumber);
@@ -469,7 +469,7 @@ namespace ELLALIX.OperationLogic
             DataSet dataSet = null;
             OleDbCommand OleDCmd = null;
             OleDbDataAdapter OleDapter = null;
-            object object1 = null;
+            object objResult = null;
             int iRowPos = 0;
 
             string sql_ins_total =  @"select count(tbFirstCensor.PrjCode) 
@@ -503,8 +503,8 @@ namespace ELLALIX.OperationLogic
                 OleDCmd = new OleDbCommand();
                 OleDCmd.Connection = conn;
                 OleDCmd.CommandText = sql_ins_total;
-                object1 = OleDCmd.ExecuteScalar();
-                nRecordSetCount = int.Parse(object1.ToString());
+                objResult = OleDCmd.ExecuteScalar();
+                nRecordSetCount = int.Parse(objResult.ToString());
                 nPageCount = nRecordSetCount / nPageSize;
                 if (nPageCount * nPageSize < nRecordSetCount)
                     nPageCount = nPageCount + 1;
@@ -611,22 +611,22 @@ namespace ELLALIX.OperationLogic
             OleDbTransaction OleDTran = null;
             OleDbCommand OleDCmd = null;
             OleDbDataAdapter OleDapter = null;
-            object object1 = null;
+            object objResult = null;
             DataTable dataTable = null;
 
             string sql_ins = "insert into tbFirstCensor({0}) values({1})";
             string sql_ins2 = "select count(*) from tbFirstCensor where PrjCode = ?";
-            string str1, str2;
-            str1 = "";
-            str2 = "";
+            string strFields, strValues;
+            strFields = "";
+            strValues = "";
             foreach (DataColumn dc in dr.Table.Columns)
             {
-                str1 = str1 + "," + dc.ColumnName.ToUpper();
-                str2 = str2 + ",@" + dc.ColumnName.ToUpper();
+                strFields = strFields + "," + dc.ColumnName.ToUpper();
+                strValues = strValues + ",@" + dc.ColumnName.ToUpper();
             }
-            str1 = str1.Substring(1);
-            str2 = str2.Substring(1);
-            sql_ins = string.Format(sql_ins, str1, str2);
+            strFields = strFields.Substring(1);
+            strValues = strValues.Substring(1);
+            sql_ins = string.Format(sql_ins, strFields, strValues);
 
             try
             {
@@ -639,8 +639,8 @@ namespace ELLALIX.OperationLogic
                     dr["Row_GUID"] = System.Guid.NewGuid().ToString();
                     OleDCmd.CommandText = sql_ins2;
                     OleDCmd.Parameters.AddWithValue("?", dr["PrjCode"].ToString());
-                    object1 = OleDCmd.ExecuteScalar();
-                    if (object1 != null && object1.ToString() != "0")
+                    objResult = OleDCmd.ExecuteScalar();
+                    if (objResult != null && objResult.ToString() != "0")
                     {
                         strErrMsg = "“项目编号”重复，不能重复添加！";
                         return false;
@@ -651,8 +651,8 @@ namespace ELLALIX.OperationLogic
                     OleDCmd.CommandText = "select count(*) from tbFirstCensor where PrjCode = ? and Row_GUID<>?";
                     OleDCmd.Parameters.AddWithValue("?", dr["PrjCode"].ToString());
                     OleDCmd.Parameters.AddWithValue("?", dr["Row_GUID"].ToString());
-                    object1 = OleDCmd.ExecuteScalar();
-                    if (object1 != null && object1.ToString() != "0")
+                    objResult = OleDCmd.ExecuteScalar();
+                    if (objResult != null && objResult.ToString() != "0")
                     {
                         strErrMsg = "“项目编号”重复，不能保存！";
                         return false;
