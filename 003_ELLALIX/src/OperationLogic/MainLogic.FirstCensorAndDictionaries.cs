@@ -299,20 +299,12 @@ namespace ELLALIX.OperationLogic
             OleDbDataAdapter odda = null;
             OleDbCommand odc = null;
             DataSet dstemp = null;
-            DataRow[] drTemp1 = null;
-            DataRow[] drTemp2 = null;
-            object objTemp = null;
 
             string strCmd = "select SHZTNum ,SHYJ ,SHDate,FCDepartName,FCFileNum,PrjCode "
                 + " from tbFirstCensor where 1<>1";
             string strUpdateCmd = "update tbFirstCensor set {0} where PrjCode =@PrjCode";
             
-            string strTempIDs = "";
-            string strMarriage = "";
-            string strCmdValue = "";//insert语句的后半部
-            string strCmdQian = "";//insert语句的前半部
-            string strTemp1 = "";
-            string strTemp2 = "";
+            string strSetValues = "";
 
             if (!InitConnection(out strErrMsg))
             {
@@ -330,7 +322,7 @@ namespace ELLALIX.OperationLogic
                 odc.Connection = conn;
                 foreach (DataRow dr in ds.Tables["tbFirstCensor"].Rows)
                 {
-                    strTemp1 = "";
+                    strSetValues = "";
                     tempELLALIXDownLoadDataState.SetDUpdateText(string.Format("开始保存项目：{0} 审查信息......" + "\r\n", dr["PrjName"]));
                     try
                     {
@@ -350,11 +342,11 @@ namespace ELLALIX.OperationLogic
                             
                             if (string.Compare(dc.ColumnName, "PRJCODE", true) == 0)
                                 continue;
-                            strTemp1 += string.Format(",[{0}]=@{0}",dc.ColumnName.ToUpper());
+                            strSetValues += string.Format(",[{0}]=@{0}",dc.ColumnName.ToUpper());
                         }
-                        if (strTemp1 != "")
-                            strTemp1 = strTemp1.Substring(1);
-                        odc.CommandText = string.Format(strUpdateCmd, strTemp1);
+                        if (strSetValues != "")
+                            strSetValues = strSetValues.Substring(1);
+                        odc.CommandText = string.Format(strUpdateCmd, strSetValues);
                         odc.ExecuteNonQuery();
                         odt.Commit();
                         tempELLALIXDownLoadDataState.SetDUpdateText(string.Format("保存项目：{0} 审查信息成功！" + "\r\n", dr["PrjName"]));
@@ -517,8 +509,6 @@ left join tbCensorStateDic
           strErrMsg = "";
           DataSet ds = null;
           OleDbDataAdapter odda = null;
-
-          List<string> ltTableName = new List<string>();
 
           string strCmd = @"select tbFirstCensor.*,tbTZLYDic.TZLYName, tbXMLBDic.XMLBName,tbXMXZDic.XMXZName,tbSHZTDic.SHZTName 
 from ((((tbFirstCensor 

@@ -389,7 +389,7 @@ namespace ELLALIX.OperationLogic
                     if (m_serverIP != "" && !m_serverIP.EndsWith("/"))
                         m_serverIP += "/";
                 }
-                catch (Exception server)
+                catch (Exception)
                 {
                     strErrMsg = "读取主管部门服务器地址失败，请稍候再试！";
                     return false;
