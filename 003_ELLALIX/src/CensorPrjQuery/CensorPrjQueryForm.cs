@@ -22,8 +22,8 @@ namespace ELLALIX.CensorPrjQuery
             // The address is ServerIP followed directly by "SearchForm.aspx", so ServerIP must be
             // an absolute URI ending in a slash. A relative result makes the Uri constructor
             // throw.
-            string text = logic.ServerIP + "SearchForm.aspx";
-            this.webBrowser1.Url = new Uri(text);
+            string strUrl = logic.ServerIP + "SearchForm.aspx";
+            this.webBrowser1.Url = new Uri(strUrl);
         }
 
         protected override void Dispose(bool disposing)

@@ -163,7 +163,7 @@ namespace ELLALIX.PolicyFlies
         /// <summary>
         /// Tables are released when the form closes and set to null so they are not disposed twice.
         /// </summary>
-        private void KehuManageForm_FormClosed(object sender, FormClosedEventArgs e)
+        private void LocalInfoListForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             if (dt != null) dt.Dispose();
             if (discdt != null) discdt.Dispose();
@@ -171,13 +171,13 @@ namespace ELLALIX.PolicyFlies
             discdt = null;
         }
 
-        private void linkLabel6_MouseHover(object sender, EventArgs e)
+        private void linkLabel7_MouseHover(object sender, EventArgs e)
         {
             LinkLabel label = (sender as LinkLabel);
             label.BorderStyle = BorderStyle.FixedSingle;
         }
 
-        private void linkLabel6_MouseLeave(object sender, EventArgs e)
+        private void linkLabel7_MouseLeave(object sender, EventArgs e)
         {
             LinkLabel label = (sender as LinkLabel);
             label.BorderStyle = BorderStyle.None;
@@ -461,9 +461,9 @@ namespace ELLALIX.PolicyFlies
             linkLabel7.Size = new Size(18, 20);
             linkLabel7.TabIndex = 0;
             toolTip1.SetToolTip(linkLabel7, "关闭当前模块");
-            linkLabel7.MouseLeave += new EventHandler(linkLabel6_MouseLeave);
+            linkLabel7.MouseLeave += new EventHandler(linkLabel7_MouseLeave);
             linkLabel7.Click += new EventHandler(linkLabel7_Click);
-            linkLabel7.MouseHover += new EventHandler(linkLabel6_MouseHover);
+            linkLabel7.MouseHover += new EventHandler(linkLabel7_MouseHover);
             // 
             // label1
             // 
@@ -845,7 +845,7 @@ namespace ELLALIX.PolicyFlies
             KeyPreview = true;
             Name = "LocalInfoListForm";
             Text = "政策发文管理";
-            FormClosed += new FormClosedEventHandler(KehuManageForm_FormClosed);
+            FormClosed += new FormClosedEventHandler(LocalInfoListForm_FormClosed);
             panel1.ResumeLayout(false);
             panel1.PerformLayout();
             panel4.ResumeLayout(false);
