@@ -29,7 +29,7 @@ namespace ELLALIX.OperationLogic
             DataSet dsLocal = null;
 
             DataRow[] dr = null;
-            DataRow[] drdd = null;
+            DataRow[] drLocal = null;
             Object objRes = null;
 
             // These tables map server numbers to local numbers. They are loaded once before any
@@ -325,10 +325,10 @@ namespace ELLALIX.OperationLogic
                                 strSubPrjNum = "";
                                 // A sub-volume already held locally is updated in place under its
                                 // local number. Any other sub-volume gets a new number.
-                                drdd = dsLocal.Tables["tbCensorSubPrjInfo1"].Select("ServerSubPrjNum=" + aDataRow2["ServerSubPrjNum"].ToString());
-                                if (drdd != null && drdd.Length > 0)
+                                drLocal = dsLocal.Tables["tbCensorSubPrjInfo1"].Select("ServerSubPrjNum=" + aDataRow2["ServerSubPrjNum"].ToString());
+                                if (drLocal != null && drLocal.Length > 0)
                                 {
-                                    strSubPrjNum = drdd[0]["SubPrjNum"].ToString();
+                                    strSubPrjNum = drLocal[0]["SubPrjNum"].ToString();
                                     cmd.CommandText = strSql_Update2;
                                     blNew = false;
                                 }
@@ -383,10 +383,10 @@ namespace ELLALIX.OperationLogic
                             {
                                 strPrjUserNum = "";
                                 cmd.Parameters.Clear();
-                                drdd = dsLocal.Tables["tbPrjDesignEconUserInfo1"].Select("ServerPrjUserNum=" + aDataRow2["ServerPrjUserNum"].ToString());
-                                if (drdd != null && drdd.Length > 0)
+                                drLocal = dsLocal.Tables["tbPrjDesignEconUserInfo1"].Select("ServerPrjUserNum=" + aDataRow2["ServerPrjUserNum"].ToString());
+                                if (drLocal != null && drLocal.Length > 0)
                                 {
-                                    strPrjUserNum = drdd[0]["PrjUserNum"].ToString();
+                                    strPrjUserNum = drLocal[0]["PrjUserNum"].ToString();
                                     cmd.CommandText = strSql_Update3;
                                     blNew = false;
                                 }
@@ -436,10 +436,10 @@ namespace ELLALIX.OperationLogic
                             {
                                 cmd.Parameters.Clear();
                                 strDocNum = "";
-                                drdd = dsLocal.Tables["tbCensorPrjDocInfoDetail1"].Select("ServerDocNum=" + aDataRow2["ServerDocNum"].ToString());
-                                if (drdd != null && drdd.Length > 0)
+                                drLocal = dsLocal.Tables["tbCensorPrjDocInfoDetail1"].Select("ServerDocNum=" + aDataRow2["ServerDocNum"].ToString());
+                                if (drLocal != null && drLocal.Length > 0)
                                 {
-                                    strDocNum = drdd[0]["DocNum"].ToString();
+                                    strDocNum = drLocal[0]["DocNum"].ToString();
                                     cmd.CommandText = strSql_Update4;
                                     blNew = false;
                                 }
