@@ -527,15 +527,15 @@ namespace ELLALIX.OperationLogic
             }
 
             DataSet ds = null;
-            OleDbDataAdapter cmd = null;
+            OleDbDataAdapter da = null;
             bool bOK = InitConnection(out strErrMsg);
             if (!bOK) return false;
 
             try
             {//读取本地数据库中的单位基本信息
-                cmd = new OleDbDataAdapter("select * from tbBuildCorpBasicInfo", conn);
+                da = new OleDbDataAdapter("select * from tbBuildCorpBasicInfo", conn);
                 ds = new DataSet();
-                cmd.Fill(ds, "tbBuildCorpBasicInfo");
+                da.Fill(ds, "tbBuildCorpBasicInfo");
             }
             catch (Exception Err)
             {
@@ -545,8 +545,8 @@ namespace ELLALIX.OperationLogic
             finally
             {
                 conn.Close();
-                if (cmd != null) cmd.Dispose();
-                cmd = null;
+                if (da != null) da.Dispose();
+                da = null;
             }
 
             if (ds.Tables["tbBuildCorpBasicInfo"].Rows.Count <= 0)
@@ -665,7 +665,7 @@ namespace ELLALIX.OperationLogic
             }
 
             DataSet ds = null;
-            OleDbDataAdapter cmd = null;
+            OleDbDataAdapter da = null;
             string strSqlTemp = "select * from tbCensorPrjInfo          where PrjNum=?";
             string strSqlTemp1 = "select * from tbCensorSubPrjInfo       where PrjNum=?";
             string strSqlTemp2 = "select * from tbPrjDesignEconUserInfo  where PrjNum=?";
@@ -677,11 +677,11 @@ namespace ELLALIX.OperationLogic
 
             try
             {//读取本地数据库中的该项目数据
-                cmd = new OleDbDataAdapter(strSqlTemp, conn);
-                cmd.SelectCommand.Parameters.AddWithValue("@PrjNum", strID);
+                da = new OleDbDataAdapter(strSqlTemp, conn);
+                da.SelectCommand.Parameters.AddWithValue("@PrjNum", strID);
                 ds = new DataSet();
 
-                cmd.Fill(ds, "tbCensorPrjInfo");
+                da.Fill(ds, "tbCensorPrjInfo");
                 // First upload of a project: a new GUID becomes its SingleKey. Only SingleKey is
                 // written back to the local table, so later uploads send the same key, including a
                 // retry after a failed status save. CensorStateNum "001" goes only into the
@@ -690,33 +690,33 @@ namespace ELLALIX.OperationLogic
                 {
                     ds.Tables["tbCensorPrjInfo"].Rows[0]["CensorStateNum"] = "001";
                     ds.Tables["tbCensorPrjInfo"].Rows[0]["SingleKey"] = System.Guid.NewGuid().ToString();
-                    cmd.SelectCommand.CommandText = "update tbCensorPrjInfo set SingleKey=? where PrjNum=?";
+                    da.SelectCommand.CommandText = "update tbCensorPrjInfo set SingleKey=? where PrjNum=?";
                     // OLE DB binds ? placeholders by position, not by name, so SingleKey has to go
                     // in ahead of the PrjNum parameter already bound. It is removed again so the
                     // next three selects see only PrjNum.
-                    cmd.SelectCommand.Parameters.Insert(0, new OleDbParameter("@SingleKey", ds.Tables["tbCensorPrjInfo"].Rows[0]["SingleKey"]));
-                    cmd.SelectCommand.ExecuteNonQuery();
-                    cmd.SelectCommand.Parameters.RemoveAt(0);
+                    da.SelectCommand.Parameters.Insert(0, new OleDbParameter("@SingleKey", ds.Tables["tbCensorPrjInfo"].Rows[0]["SingleKey"]));
+                    da.SelectCommand.ExecuteNonQuery();
+                    da.SelectCommand.Parameters.RemoveAt(0);
                 }
 
-                cmd.SelectCommand.CommandText = strSqlTemp1;
-                cmd.Fill(ds, "tbCensorSubPrjInfo");
+                da.SelectCommand.CommandText = strSqlTemp1;
+                da.Fill(ds, "tbCensorSubPrjInfo");
 
-                cmd.SelectCommand.CommandText = strSqlTemp2;
-                cmd.Fill(ds, "tbPrjDesignEconUserInfo");
+                da.SelectCommand.CommandText = strSqlTemp2;
+                da.Fill(ds, "tbPrjDesignEconUserInfo");
 
-                cmd.SelectCommand.CommandText = strSqlTemp3;
-                cmd.Fill(ds, "tbCensorPrjDocInfoDetail");
+                da.SelectCommand.CommandText = strSqlTemp3;
+                da.Fill(ds, "tbCensorPrjDocInfoDetail");
 
-                cmd.SelectCommand.CommandText = strSqlTemp4;
+                da.SelectCommand.CommandText = strSqlTemp4;
                 // This select has no placeholder, so the PrjNum parameter is dropped here and
                 // added back for the next one.
-                cmd.SelectCommand.Parameters.Clear();
-                cmd.Fill(ds, "tbBuildCorpBasicInfo");
+                da.SelectCommand.Parameters.Clear();
+                da.Fill(ds, "tbBuildCorpBasicInfo");
 
-                cmd.SelectCommand.CommandText = strSqlTemp5;
-                cmd.SelectCommand.Parameters.AddWithValue("@PrjNum", strID);
-                cmd.Fill(ds, "tbDesignCorpHead");
+                da.SelectCommand.CommandText = strSqlTemp5;
+                da.SelectCommand.Parameters.AddWithValue("@PrjNum", strID);
+                da.Fill(ds, "tbDesignCorpHead");
             }
             catch (Exception Err)
             {
@@ -726,8 +726,8 @@ namespace ELLALIX.OperationLogic
             finally
             {
                 conn.Close();
-                if (cmd != null) cmd.Dispose();
-                cmd = null;
+                if (da != null) da.Dispose();
+                da = null;
             }
 
             // An unknown PrjNum leaves this table empty and ends the upload here.

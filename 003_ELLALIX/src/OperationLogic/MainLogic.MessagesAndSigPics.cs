@@ -196,7 +196,7 @@ namespace ELLALIX.OperationLogic
 
             strMsgLists = "";
             string strErrMsg = "";
-            System.Data.OleDb.OleDbDataAdapter cmd = null;
+            System.Data.OleDb.OleDbDataAdapter da = null;
             System.Data.DataTable dt = null;
             System.Data.DataRow[] drFind = null;
 
@@ -216,11 +216,11 @@ namespace ELLALIX.OperationLogic
             {
 
 
-                cmd = new System.Data.OleDb.OleDbDataAdapter(strCmdText, conn);
+                da = new System.Data.OleDb.OleDbDataAdapter(strCmdText, conn);
                 dt = new System.Data.DataTable();
-                cmd.Fill(dt);
+                da.Fill(dt);
 
-                cmd.SelectCommand.CommandText = strInsertText;
+                da.SelectCommand.CommandText = strInsertText;
 
 
 
@@ -238,49 +238,49 @@ namespace ELLALIX.OperationLogic
                     else
                         strManagedepartName = dr["MANAGEDEPARTNAME"].ToString();
 
-                    if (cmd.SelectCommand.Parameters.Count <= 0)
+                    if (da.SelectCommand.Parameters.Count <= 0)
                     {
-                        cmd.SelectCommand.Parameters.AddWithValue("@MESSAGENUM", dr["MESSAGENUM"]);
-                        cmd.SelectCommand.Parameters.AddWithValue("@SENDDATETIME", dr["SENDDATETIME"]);
-                        cmd.SelectCommand.Parameters["@SENDDATETIME"].OleDbType = System.Data.OleDb.OleDbType.Date;
+                        da.SelectCommand.Parameters.AddWithValue("@MESSAGENUM", dr["MESSAGENUM"]);
+                        da.SelectCommand.Parameters.AddWithValue("@SENDDATETIME", dr["SENDDATETIME"]);
+                        da.SelectCommand.Parameters["@SENDDATETIME"].OleDbType = System.Data.OleDb.OleDbType.Date;
                         if (dr["MSGCONTENT"].ToString() == "")
-                            cmd.SelectCommand.Parameters.AddWithValue("@MSGCONTENT", System.DBNull.Value);
+                            da.SelectCommand.Parameters.AddWithValue("@MSGCONTENT", System.DBNull.Value);
                         else
-                            cmd.SelectCommand.Parameters.AddWithValue("@MSGCONTENT", dr["MSGCONTENT"]);
-                        cmd.SelectCommand.Parameters.AddWithValue("@SENDTYPE", dr["SENDTYPE"]);
-                        cmd.SelectCommand.Parameters.AddWithValue("@MANAGEDEPARTNAME", strManagedepartName);
+                            da.SelectCommand.Parameters.AddWithValue("@MSGCONTENT", dr["MSGCONTENT"]);
+                        da.SelectCommand.Parameters.AddWithValue("@SENDTYPE", dr["SENDTYPE"]);
+                        da.SelectCommand.Parameters.AddWithValue("@MANAGEDEPARTNAME", strManagedepartName);
 
-                        cmd.SelectCommand.Parameters.AddWithValue("@fujianname", dr["fujianname"]);
-                        cmd.SelectCommand.Parameters.AddWithValue("@fujian", dr["fujian"]);
+                        da.SelectCommand.Parameters.AddWithValue("@fujianname", dr["fujianname"]);
+                        da.SelectCommand.Parameters.AddWithValue("@fujian", dr["fujian"]);
 
                     }
                     else
                     {
-                        cmd.SelectCommand.Parameters["@MESSAGENUM"].Value = dr["MESSAGENUM"];
-                        cmd.SelectCommand.Parameters["@SENDDATETIME"].Value = dr["SENDDATETIME"];
+                        da.SelectCommand.Parameters["@MESSAGENUM"].Value = dr["MESSAGENUM"];
+                        da.SelectCommand.Parameters["@SENDDATETIME"].Value = dr["SENDDATETIME"];
 
                         if (dr["MSGCONTENT"].ToString() == "")
-                            cmd.SelectCommand.Parameters["@MSGCONTENT"].Value = System.DBNull.Value;
+                            da.SelectCommand.Parameters["@MSGCONTENT"].Value = System.DBNull.Value;
                         else
-                            cmd.SelectCommand.Parameters["@MSGCONTENT"].Value = dr["MSGCONTENT"];
-                        cmd.SelectCommand.Parameters["@SENDTYPE"].Value = dr["SENDTYPE"];
-                        cmd.SelectCommand.Parameters["@MANAGEDEPARTNAME"].Value = strManagedepartName;
+                            da.SelectCommand.Parameters["@MSGCONTENT"].Value = dr["MSGCONTENT"];
+                        da.SelectCommand.Parameters["@SENDTYPE"].Value = dr["SENDTYPE"];
+                        da.SelectCommand.Parameters["@MANAGEDEPARTNAME"].Value = strManagedepartName;
 
-                        cmd.SelectCommand.Parameters["@fujianname"].Value = dr["fujianname"];
-                        cmd.SelectCommand.Parameters["@fujian"].Value = dr["fujian"];
+                        da.SelectCommand.Parameters["@fujianname"].Value = dr["fujianname"];
+                        da.SelectCommand.Parameters["@fujian"].Value = dr["fujian"];
                     }
 
 
-                    cmd.SelectCommand.ExecuteNonQuery();
+                    da.SelectCommand.ExecuteNonQuery();
 
                     strMsgLists += "," + dr["MESSAGENUM"].ToString();
 
                 }
 
-                cmd.SelectCommand.Parameters.Clear();
+                da.SelectCommand.Parameters.Clear();
 
-                cmd.SelectCommand.CommandText = "select count(MESSAGENUM) from TBMESSAGE where issee=0";
-                object obj = cmd.SelectCommand.ExecuteScalar();
+                da.SelectCommand.CommandText = "select count(MESSAGENUM) from TBMESSAGE where issee=0";
+                object obj = da.SelectCommand.ExecuteScalar();
                 if (obj != null && obj != System.DBNull.Value)
                     m_UserInfo.MessageCount = (int)obj;
                 else
@@ -298,9 +298,9 @@ namespace ELLALIX.OperationLogic
                 conn.Close();
                 if (dt != null)
                     dt.Dispose();
-                if (cmd != null)
-                    cmd.Dispose();
-                cmd = null;
+                if (da != null)
+                    da.Dispose();
+                da = null;
                 dt = null;
             }
 
@@ -968,7 +968,7 @@ namespace ELLALIX.OperationLogic
         {
             strErrMsg = "";
             DataTable dt = null;
-            System.Data.OleDb.OleDbDataAdapter cmd = null;
+            System.Data.OleDb.OleDbDataAdapter da = null;
             string strCmdText = "select * from TBPROVINCEDIC";
 
             bool boolResult = InitConnection(out strErrMsg);
@@ -977,9 +977,9 @@ namespace ELLALIX.OperationLogic
 
             try
             {
-                cmd = new System.Data.OleDb.OleDbDataAdapter(strCmdText, conn);
+                da = new System.Data.OleDb.OleDbDataAdapter(strCmdText, conn);
                 dt = new System.Data.DataTable();
-                cmd.Fill(dt);
+                da.Fill(dt);
 
                 return dt;
             }
@@ -994,10 +994,10 @@ namespace ELLALIX.OperationLogic
                 if (dt != null)
                     dt.Dispose();
 
-                if (cmd != null)
-                    cmd.Dispose();
+                if (da != null)
+                    da.Dispose();
 
-                cmd = null;
+                da = null;
                 dt = null;
             }
 
