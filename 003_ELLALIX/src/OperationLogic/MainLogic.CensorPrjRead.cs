@@ -108,7 +108,7 @@ namespace ELLALIX.OperationLogic
             strErrMsg = "";
             DataSet ds = null;
             OleDbDataAdapter oda = null;
-            string delID = ((strID == "" || strID == "-1") && (strCopyProjectID != "" && strCopyProjectID != "-1")) ? strCopyProjectID : strID;
+            string readID = ((strID == "" || strID == "-1") && (strCopyProjectID != "" && strCopyProjectID != "-1")) ? strCopyProjectID : strID;
             //获取需要的数据集表
             string template0 = "select * from tbProvinceDic";
             string template1 = "select * from tbCityDic";
@@ -122,7 +122,7 @@ namespace ELLALIX.OperationLogic
             string template9 = "select * from TBCERTTITLELEVELDIC";
             string template10 = "select * from tbPrjBaseTypeDic";
             string template11 = "select * from tbRegEngineerTypeDic";
-            string template12 = "select * from tbCensorPrjInfo where PrjNum=" + ToSqlNumber(delID);
+            string template12 = "select * from tbCensorPrjInfo where PrjNum=" + ToSqlNumber(readID);
             string template13 = "SELECT tbCensorSubPrjInfo.*,tbPrjLevelDic.PrjLevelName,tbPrjSafeLevelDic.SafeLevelName, tbPrjStructureTypeDic.StructureTypeName FROM (((tbCensorSubPrjInfo LEFT OUTER JOIN tbPrjSafeLevelDic     ON tbCensorSubPrjInfo.SafeLevelNum     = tbPrjSafeLevelDic.SafeLevelNum) LEFT OUTER JOIN tbPrjLevelDic         ON tbCensorSubPrjInfo.PrjLevelNum      = tbPrjLevelDic.PrjLevelNum) LEFT OUTER JOIN tbPrjStructureTypeDic ON tbCensorSubPrjInfo.StructureTypeNum = tbPrjStructureTypeDic.StructureTypeNum) where tbCensorSubPrjInfo.PrjNum =" + ToSqlNumber(strID);
             string template14 = " SELECT  tbPrjDesignEconUserInfo.*      ,tbSexDic.SexName,tbIDTypeDic.IDTypeName,tbRegEngineerTypeDic.RegEngineerTypeName,(tbProfessionalPositionDic.ProfessionalPositionName + '（' + tbProfessionalPositionDic.leveldesc +'）') as ProfessionalPositionName FROM ((((tbPrjDesignEconUserInfo LEFT OUTER JOIN tbSexDic                  ON tbPrjDesignEconUserInfo.SexNum                  = tbSexDic.SexNum) LEFT OUTER JOIN tbIDTypeDic               ON tbPrjDesignEconUserInfo.IDTypeNum               = tbIDTypeDic.IDTypeNum) LEFT OUTER JOIN tbRegEngineerTypeDic      ON tbPrjDesignEconUserInfo.RegEngineerTypeNum      = tbRegEngineerTypeDic.RegEngineerTypeNum) LEFT OUTER JOIN tbProfessionalPositionDic ON tbPrjDesignEconUserInfo.ProfessionalPositionNum = tbProfessionalPositionDic.ProfessionalPositionNum) Where tbPrjDesignEconUserInfo.PrjNum =" + ToSqlNumber(strID);
             string template15 = "SELECT tbCensorPrjDocInfoDetail.*,tbPrjDocTypeDic.PrjDocTypeName FROM tbCensorPrjDocInfoDetail LEFT JOIN tbPrjDocTypeDic ON (tbCensorPrjDocInfoDetail.PrjDocTypeNum = tbPrjDocTypeDic.PrjDocTypeNum and tbPrjDocTypeDic.ProvinceNum={2} and tbPrjDocTypeDic.CensorTypeNum='{1}')WHERE tbCensorPrjDocInfoDetail.PrjNum={0}";
@@ -209,7 +209,7 @@ namespace ELLALIX.OperationLogic
             strErrMsg = "";
             DataSet ds = null;
             OleDbDataAdapter oda = null;
-            string delID = ((strID == "" || strID == "-1") && (strCopyProjectID != "" && strCopyProjectID != "-1")) ? strCopyProjectID : strID;
+            string readID = ((strID == "" || strID == "-1") && (strCopyProjectID != "" && strCopyProjectID != "-1")) ? strCopyProjectID : strID;
             //获取需要的数据集表
             string template0 = "select * from tbProvinceDic";
             string template1 = "select * from tbCityDic";
@@ -220,7 +220,7 @@ namespace ELLALIX.OperationLogic
             string template6 = "select * from tbCheckResultDic";
             string template7 = "select * from TBCERTTITLELEVELDIC";
             string template8 = "select * from tbPrjBaseTypeDic";
-            string template9 = "select * from tbCensorPrjInfo where PrjNum=" + ToSqlNumber(delID);
+            string template9 = "select * from tbCensorPrjInfo where PrjNum=" + ToSqlNumber(readID);
             string template10 = "SELECT tbCensorSubPrjInfo.*,tbPrjLevelDic.PrjLevelName,tbPrjSafeLevelDic.SafeLevelName,  tbPrjStructureTypeDic.StructureTypeName FROM (((tbCensorSubPrjInfo LEFT OUTER JOIN tbPrjSafeLevelDic     ON tbCensorSubPrjInfo.SafeLevelNum     = tbPrjSafeLevelDic.SafeLevelNum) LEFT OUTER JOIN tbPrjLevelDic         ON tbCensorSubPrjInfo.PrjLevelNum      = tbPrjLevelDic.PrjLevelNum) LEFT OUTER JOIN tbPrjStructureTypeDic ON tbCensorSubPrjInfo.StructureTypeNum = tbPrjStructureTypeDic.StructureTypeNum) where tbCensorSubPrjInfo.PrjNum =" + ToSqlNumber(strID);
             string template11 = " SELECT  tbPrjDesignEconUserInfo.*      ,tbSexDic.SexName,tbIDTypeDic.IDTypeName,tbRegEngineerTypeDic.RegEngineerTypeName,(tbProfessionalPositionDic.ProfessionalPositionName + '（' + tbProfessionalPositionDic.leveldesc +'）') as ProfessionalPositionName FROM ((((tbPrjDesignEconUserInfo LEFT OUTER JOIN tbSexDic                  ON tbPrjDesignEconUserInfo.SexNum                  = tbSexDic.SexNum) LEFT OUTER JOIN tbIDTypeDic               ON tbPrjDesignEconUserInfo.IDTypeNum               = tbIDTypeDic.IDTypeNum) LEFT OUTER JOIN tbRegEngineerTypeDic      ON tbPrjDesignEconUserInfo.RegEngineerTypeNum      = tbRegEngineerTypeDic.RegEngineerTypeNum) LEFT OUTER JOIN tbProfessionalPositionDic ON tbPrjDesignEconUserInfo.ProfessionalPositionNum = tbProfessionalPositionDic.ProfessionalPositionNum) Where tbPrjDesignEconUserInfo.PrjNum =" + ToSqlNumber(strID);
             string template12 = "SELECT tbCensorPrjDocInfoDetail.*,tbPrjDocTypeDic.PrjDocTypeName FROM tbCensorPrjDocInfoDetail LEFT JOIN tbPrjDocTypeDic ON (tbCensorPrjDocInfoDetail.PrjDocTypeNum = tbPrjDocTypeDic.PrjDocTypeNum and tbPrjDocTypeDic.ProvinceNum={2} and tbPrjDocTypeDic.CensorTypeNum='{1}')WHERE tbCensorPrjDocInfoDetail.PrjNum={0}";
@@ -266,7 +266,7 @@ namespace ELLALIX.OperationLogic
                 oda.Fill(ds, "tbCensorPrjDocInfoDetail");
                 oda.SelectCommand.CommandText = string.Format(template13, ToSqlText(strCensorTypeNum));
                 oda.Fill(ds, "tbPrjDocDic");
-                oda.SelectCommand.CommandText = string.Format(template14, ToSqlNumber(delID));
+                oda.SelectCommand.CommandText = string.Format(template14, ToSqlNumber(readID));
                 oda.Fill(ds, "tbCensorDepartInfo");
                 oda.SelectCommand.CommandText = template15;
                 oda.Fill(ds, "tbCountyDic");
@@ -305,7 +305,7 @@ namespace ELLALIX.OperationLogic
             strErrMsg = "";
             DataSet ds = null;
             OleDbDataAdapter oda = null;
-            string delID = ((strID == "" || strID == "-1") && (strCopyProjectID != "" && strCopyProjectID != "-1")) ? strCopyProjectID : strID; 
+            string readID = ((strID == "" || strID == "-1") && (strCopyProjectID != "" && strCopyProjectID != "-1")) ? strCopyProjectID : strID; 
             //获取需要的数据集表
             string template0 = "select * from tbProvinceDic";
             string template1 = "select * from tbCityDic";
@@ -318,7 +318,7 @@ namespace ELLALIX.OperationLogic
             string template8 = "select * from tbCheckResultDic";
             string template9 = "select * from TBCERTTITLELEVELDIC";
             string template10 = "select * from tbPrjBaseTypeDic";
-            string template11 = "select * from tbCensorPrjInfo where PrjNum=" + ToSqlNumber(delID);
+            string template11 = "select * from tbCensorPrjInfo where PrjNum=" + ToSqlNumber(readID);
             string template12 = "SELECT tbCensorSubPrjInfo.*,tbPrjLevelDic.PrjLevelName,tbPrjSafeLevelDic.SafeLevelName,  tbPrjStructureTypeDic.StructureTypeName, tbPrjFunkholeLevelDic.FunkholeLevelName,tbFireproofLevelDic.FireproofLevelName,HEATINGSYSTEMTYPEDIC.HeatingSystemTypeName FROM ((((((tbCensorSubPrjInfo LEFT OUTER JOIN tbPrjSafeLevelDic     ON tbCensorSubPrjInfo.SafeLevelNum      = tbPrjSafeLevelDic.SafeLevelNum) LEFT OUTER JOIN tbPrjLevelDic         ON tbCensorSubPrjInfo.PrjLevelNum       = tbPrjLevelDic.PrjLevelNum) LEFT OUTER JOIN tbPrjStructureTypeDic ON tbCensorSubPrjInfo.StructureTypeNum  = tbPrjStructureTypeDic.StructureTypeNum) LEFT OUTER JOIN tbPrjFunkholeLevelDic ON tbCensorSubPrjInfo.FunkholeLevelNum  = tbPrjFunkholeLevelDic.FunkholeLevelNum) LEFT OUTER JOIN tbFireproofLevelDic   ON tbCensorSubPrjInfo.FireproofLevelNum = tbFireproofLevelDic.FireproofLevelNum) LEFT JOIN HEATINGSYSTEMTYPEDIC   ON tbCensorSubPrjInfo.HeatingSystemTypeNum = HEATINGSYSTEMTYPEDIC.HeatingSystemTypeNum) where tbCensorSubPrjInfo.PrjNum =" + ToSqlNumber(strID);
             string template13 = " SELECT  tbPrjDesignEconUserInfo.*      ,tbSexDic.SexName,tbIDTypeDic.IDTypeName,tbRegEngineerTypeDic.RegEngineerTypeName,(tbProfessionalPositionDic.ProfessionalPositionName + '（' + tbProfessionalPositionDic.leveldesc +'）') as ProfessionalPositionName FROM ((((tbPrjDesignEconUserInfo LEFT OUTER JOIN tbSexDic                  ON tbPrjDesignEconUserInfo.SexNum                  = tbSexDic.SexNum) LEFT OUTER JOIN tbIDTypeDic               ON tbPrjDesignEconUserInfo.IDTypeNum               = tbIDTypeDic.IDTypeNum) LEFT OUTER JOIN tbRegEngineerTypeDic      ON tbPrjDesignEconUserInfo.RegEngineerTypeNum      = tbRegEngineerTypeDic.RegEngineerTypeNum) LEFT OUTER JOIN tbProfessionalPositionDic ON tbPrjDesignEconUserInfo.ProfessionalPositionNum = tbProfessionalPositionDic.ProfessionalPositionNum) Where tbPrjDesignEconUserInfo.PrjNum =" + ToSqlNumber(strID);
             string template14 = "SELECT tbCensorPrjDocInfoDetail.*,tbPrjDocTypeDic.PrjDocTypeName FROM tbCensorPrjDocInfoDetail LEFT JOIN tbPrjDocTypeDic ON (tbCensorPrjDocInfoDetail.PrjDocTypeNum = tbPrjDocTypeDic.PrjDocTypeNum and tbPrjDocTypeDic.ProvinceNum={2} and tbPrjDocTypeDic.CensorTypeNum='{1}')WHERE tbCensorPrjDocInfoDetail.PrjNum={0}";
@@ -368,7 +368,7 @@ namespace ELLALIX.OperationLogic
                 oda.Fill(ds, "tbCensorPrjDocInfoDetail");
                 oda.SelectCommand.CommandText = string.Format(template15, ToSqlText(strCensorTypeNum));
                 oda.Fill(ds, "tbPrjDocDic");
-                oda.SelectCommand.CommandText = string.Format(template16, ToSqlNumber(delID));
+                oda.SelectCommand.CommandText = string.Format(template16, ToSqlNumber(readID));
                 oda.Fill(ds, "tbCensorDepartInfo");
                 oda.SelectCommand.CommandText = template17;
                 oda.Fill(ds, "tbCountyDic");
