@@ -546,7 +546,7 @@ namespace ELLALIX.OperationLogic
                 return false;
             }
 
-            OleDbDataAdapter dt = new OleDbDataAdapter();
+            OleDbDataAdapter da = new OleDbDataAdapter();
             DataTable table = null;
             string strPolicyNum = "";
             List<string> arrList = null;
@@ -554,11 +554,11 @@ namespace ELLALIX.OperationLogic
                 return false;
             try
             {
-                dt = new OleDbDataAdapter("select RegionPubDocNum from tbRegionPubDoc where ProvinceNum=@PROVINCENUM", conn);
-                dt.SelectCommand.Parameters.AddWithValue("@PROVINCENUM", strProvinceNum);
+                da = new OleDbDataAdapter("select RegionPubDocNum from tbRegionPubDoc where ProvinceNum=@PROVINCENUM", conn);
+                da.SelectCommand.Parameters.AddWithValue("@PROVINCENUM", strProvinceNum);
                 table = new DataTable();
 
-                dt.Fill(table);
+                da.Fill(table);
 
                 arrList = new List<string>();
                 foreach (DataRow dr in table.Rows)
@@ -583,8 +583,8 @@ namespace ELLALIX.OperationLogic
                 conn.Close();
                 if (table != null)
                     table.Dispose();
-                if (dt != null)
-                    dt.Dispose();
+                if (da != null)
+                    da.Dispose();
             }
 
             ELLALIX.QMIService.ELLALIXService mServer = null;
@@ -627,9 +627,9 @@ namespace ELLALIX.OperationLogic
                 mDataSet.Tables[0].Columns.Remove("PROVINCENUM");
 
             string strsql = "";
-            string strArg1 = "insert into {0}({1},PROVINCENUM) values({2},@PROVINCENUM)";
-            string strArg2 = "";
-            string strArg3 = "";
+            string strInsertTemplate = "insert into {0}({1},PROVINCENUM) values({2},@PROVINCENUM)";
+            string strColumns = "";
+            string strValues = "";
             if (!InitConnection(out strErrMsg))
                 return false;
 
@@ -637,27 +637,27 @@ namespace ELLALIX.OperationLogic
             {
                 // top 1 is read only for the column list. Only downloaded columns that also exist
                 // locally are inserted.
-                dt = new OleDbDataAdapter("select top 1 * from tbRegionPubDoc", conn);
+                da = new OleDbDataAdapter("select top 1 * from tbRegionPubDoc", conn);
                 table = new DataTable();
-                dt.Fill(table);
+                da.Fill(table);
 
                 foreach (DataColumn ptDataColumn in mDataSet.Tables[0].Columns)
                 {
                     if (!table.Columns.Contains(ptDataColumn.ColumnName))
                         continue;
-                    strArg2 += string.Format(",{0}", ptDataColumn.ColumnName.ToUpper());
-                    strArg3 += string.Format(",@{0}", ptDataColumn.ColumnName.ToUpper());
+                    strColumns += string.Format(",{0}", ptDataColumn.ColumnName.ToUpper());
+                    strValues += string.Format(",@{0}", ptDataColumn.ColumnName.ToUpper());
                 }
                 // If no downloaded column exists locally, Substring(1) on an empty string throws,
                 // and the method returns false with that message.
-                strArg2 = strArg2.Substring(1);
-                strArg3 = strArg3.Substring(1);
+                strColumns = strColumns.Substring(1);
+                strValues = strValues.Substring(1);
 
-                strsql = string.Format(strArg1, "tbRegionPubDoc", strArg2, strArg3);
+                strsql = string.Format(strInsertTemplate, "tbRegionPubDoc", strColumns, strValues);
 
                 // The adapter's select command is reused to run the insert through
                 // ExecuteNonQuery.
-                dt.SelectCommand.CommandText = strsql;
+                da.SelectCommand.CommandText = strsql;
 
                 // No transaction wraps these inserts, so rows inserted before a failing row stay
                 // in the table.
@@ -669,23 +669,23 @@ namespace ELLALIX.OperationLogic
                     // Parameters are created once, from the first row that is not skipped, and
                     // later rows only replace their values. The order matches the column list
                     // built above, and PROVINCENUM comes last to match its placeholder.
-                    if (dt.SelectCommand.Parameters.Count <= 0)
+                    if (da.SelectCommand.Parameters.Count <= 0)
                     {
                         foreach (DataColumn ptDataColumn in mDataSet.Tables[0].Columns)
                         {
                             if (!table.Columns.Contains(ptDataColumn.ColumnName))
                                 continue;
 
-                            dt.SelectCommand.Parameters.AddWithValue("@" + ptDataColumn.ColumnName.ToUpper(), ptDataRow[ptDataColumn.ColumnName]);
+                            da.SelectCommand.Parameters.AddWithValue("@" + ptDataColumn.ColumnName.ToUpper(), ptDataRow[ptDataColumn.ColumnName]);
 
                             // The OleDbType is set only when a parameter is created. Later rows
                             // keep that type for their values.
                             if (ptDataColumn.DataType == typeof(byte[]))
-                                dt.SelectCommand.Parameters["@" + ptDataColumn.ColumnName.ToUpper()].OleDbType = OleDbType.VarBinary;
+                                da.SelectCommand.Parameters["@" + ptDataColumn.ColumnName.ToUpper()].OleDbType = OleDbType.VarBinary;
                             else if (ptDataColumn.DataType == typeof(DateTime))
-                                dt.SelectCommand.Parameters["@" + ptDataColumn.ColumnName.ToUpper()].OleDbType = OleDbType.Date;
+                                da.SelectCommand.Parameters["@" + ptDataColumn.ColumnName.ToUpper()].OleDbType = OleDbType.Date;
                         }
-                        dt.SelectCommand.Parameters.AddWithValue("@PROVINCENUM", strProvinceNum);
+                        da.SelectCommand.Parameters.AddWithValue("@PROVINCENUM", strProvinceNum);
                     }
                     else
                     {
@@ -694,13 +694,13 @@ namespace ELLALIX.OperationLogic
                             if (!table.Columns.Contains(ptDataColumn.ColumnName))
                                 continue;
 
-                            dt.SelectCommand.Parameters["@" + ptDataColumn.ColumnName.ToUpper()].Value = ptDataRow[ptDataColumn.ColumnName];
+                            da.SelectCommand.Parameters["@" + ptDataColumn.ColumnName.ToUpper()].Value = ptDataRow[ptDataColumn.ColumnName];
                         }
-                        dt.SelectCommand.Parameters["@PROVINCENUM"].Value = strProvinceNum;
+                        da.SelectCommand.Parameters["@PROVINCENUM"].Value = strProvinceNum;
                     }
                     // Each row is inserted with the caller's province number, whatever province
                     // the server row carries.
-                    dt.SelectCommand.ExecuteNonQuery();
+                    da.SelectCommand.ExecuteNonQuery();
                 }
                 return true;
             }
@@ -712,8 +712,8 @@ namespace ELLALIX.OperationLogic
             finally
             {
                 conn.Close();
-                if (dt != null)
-                    dt.Dispose(); dt = null;
+                if (da != null)
+                    da.Dispose(); da = null;
                 mDataSet.Dispose();
             }
         }
