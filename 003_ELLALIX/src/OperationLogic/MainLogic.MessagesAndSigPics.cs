@@ -687,8 +687,6 @@ namespace ELLALIX.OperationLogic
             System.Data.OleDb.OleDbParameter[] parastemp = null;
 
 
-            System.Collections.ArrayList CmdList = new System.Collections.ArrayList();
-
             string strCmdText = "";
             string strCmdText1 = "";
 
@@ -913,7 +911,7 @@ namespace ELLALIX.OperationLogic
 
             try
             {
-                string strV = strOutBeiAnSigPicXml.GetXml();
+                string strXml = strOutBeiAnSigPicXml.GetXml();
 
                 List<byte[]> tempLIST = new List<byte[]>();
                 
@@ -922,7 +920,7 @@ namespace ELLALIX.OperationLogic
 
                     tempLIST.Add(dr["sigpic"] as byte[]); 
                 }
-                int nResult = tempEIReceiveService.UpLoadBeiAnSigPicData(SecretKey, ValidateKey, strV, tempLIST.ToArray(), out strErrMsg);
+                int nResult = tempEIReceiveService.UpLoadBeiAnSigPicData(SecretKey, ValidateKey, strXml, tempLIST.ToArray(), out strErrMsg);
                 if (nResult != 1)
                 {
                     return false;
