@@ -374,18 +374,18 @@ namespace ELLALIX.OperationLogic
                 strErrMsg = "当前省份对应的信息不存在！";
                 return false;
             }
-            ELLALIX.BelralinService.NameServer ts = new ELLALIX.BelralinService.NameServer();
+            ELLALIX.BelralinService.NameServer nameServer = new ELLALIX.BelralinService.NameServer();
 
-            ts.Timeout = m_nTimeOut;
+            nameServer.Timeout = m_nTimeOut;
 
             if (m_ProxyServer != "")
-                ts.Proxy = new System.Net.WebProxy(m_ProxyServer, true); 
+                nameServer.Proxy = new System.Net.WebProxy(m_ProxyServer, true); 
 
             try
             {
                 try
                 {
-                    m_serverIP = ts.getConfigUrl(2501, "0",m_strProvinceID);
+                    m_serverIP = nameServer.getConfigUrl(2501, "0",m_strProvinceID);
                     if (m_serverIP != "" && !m_serverIP.EndsWith("/"))
                         m_serverIP += "/";
                 }
@@ -396,8 +396,8 @@ namespace ELLALIX.OperationLogic
                 }
             }
             finally {
-                ts.Dispose();
-                ts = null;
+                nameServer.Dispose();
+                nameServer = null;
             }
 
             

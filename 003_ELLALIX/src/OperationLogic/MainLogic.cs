@@ -247,11 +247,11 @@ namespace ELLALIX.OperationLogic
             }
         }
 
-        private bool HaveUpdate(OleDbCommand comm, string p)
+        private bool HaveUpdate(OleDbCommand comm, string strUpdateID)
         {
             try
             {
-                comm.CommandText = string.Format(@"select count(*) from tbDBUpdateLog where ID='{0}'", p);
+                comm.CommandText = string.Format(@"select count(*) from tbDBUpdateLog where ID='{0}'", strUpdateID);
                 object objResult = comm.ExecuteScalar();
                 if (objResult != null && int.Parse(objResult.ToString()) > 0)
                 {
