@@ -540,7 +540,7 @@ namespace ELLALIX.OperationLogic
                 if (myTran != null)
                     myTran.Dispose();
                 if (comm != null)
-                    comm.Dispose(); ;
+                    comm.Dispose();
                 comm = null;
                 myTran = null;
             }
@@ -751,7 +751,7 @@ namespace ELLALIX.OperationLogic
                 if (myTran != null)
                     myTran.Dispose();
                 if (comm != null)
-                    comm.Dispose(); ;
+                    comm.Dispose();
                 comm = null;
                 myTran = null;
             }
@@ -832,7 +832,7 @@ namespace ELLALIX.OperationLogic
                 if (dt != null)
                     dt.Dispose();
                 if (da != null)
-                    da.Dispose(); ;
+                    da.Dispose();
                 if (myTran != null)
                     myTran.Dispose();
                 dt = null;
@@ -897,7 +897,7 @@ namespace ELLALIX.OperationLogic
                 if (myTran != null)
                     myTran.Dispose();
                 if (comm != null)
-                    comm.Dispose(); ;
+                    comm.Dispose();
                 comm = null;
                 myTran = null;
             }
